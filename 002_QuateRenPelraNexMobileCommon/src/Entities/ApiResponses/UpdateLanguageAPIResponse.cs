@@ -1,0 +1,7 @@
+namespace QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses
+{
+    public class UpdateLanguageAPIResponse : ApiResponseBase
+    {
+        //No Default implementation
+    }
+}

@@ -1,0 +1,23 @@
+using QuateRen.PelraNex.Mobile.Common.IOC;
+using QuateRen.PelraNex.Mobile.Common.Logging;
+using QuateRen.PelraNex.Mobile.Common.Managers;
+using QuateRen.PelraNex.Mobile.Common.PopupDialogHelper.Interfaces;
+using QuateRen.PelraNex.Mobile.Common.Proxy;
+using QuateRen.PelraNex.Mobile.Common.Providers;
+using QuateRen.PelraNex.Mobile.Common.UserInterface.Abstract;
+using AndroidApp = Android.App.Application;
+using AndroidSecure = Android.Provider.Settings.Secure;
+
+namespace QuateRen.PelraNex.Mobile.Common.Platforms.Androidd
+{
+    public static class Initainer
+    {
+        /// <summary>
+        /// Only writes a debug log line; calling it gives no other effect from this code.
+        /// </summary>
+        public static void Initalize()
+        {
+            MobileLogger.Instance.LogDebug(nameof(AndroidCommon), "Initainer initalize on Android");
+        }
+    }
+}

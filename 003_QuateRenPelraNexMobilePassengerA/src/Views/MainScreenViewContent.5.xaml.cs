@@ -1,0 +1,13 @@
+using QuateRen.PelraNex.Mobile.Common.Views;
+using QuateRen.PelraNex.Mobile.PassengerApp.CommonViews;
+using QuateRen.PelraNex.Mobile.PassengerApp.Views.Elements;
+
+namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
+
+public partial class MainScreenViewContent : ViewBase
+{
+    /// <summary>
+    /// Zoom level the map starts at; public static and mutable, so any code can change it.
+    /// </summary>
+    public static float MapBasicZoomLevel = 15.0f;
+}

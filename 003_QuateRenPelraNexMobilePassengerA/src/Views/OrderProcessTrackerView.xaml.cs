@@ -1,0 +1,6 @@
+namespace QuateRen.PelraNex.Mobile.PassengerApp.Views
+{
+    public partial class OrderProcessTrackerView
+    {
+    }
+}

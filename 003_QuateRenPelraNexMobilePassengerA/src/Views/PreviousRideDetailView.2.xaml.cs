@@ -1,0 +1,197 @@
+using System;
+using Microsoft.Maui.Controls;
+using QuateRen.PelraNex.Mobile.Common.Views;
+using QuateRen.PelraNex.Mobile.PassengerApp.Extensions;
+using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
+
+namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
+
+public partial class PreviousRideDetailView : ViewBase
+{
+    protected override void RegisterEvents()
+    {
+        base.RegisterEvents();
+        // The cast gives null when the context is another type, and reassigning that null clears
+        // BindingContext.
+        PreviousRideDetailViewModel viewModel = BindingContext as PreviousRideDetailViewModel;
+        BindingContext = viewModel;
+        if (viewModel != null)
+        {
+            // Starts the overlay spinner, which stays on until the view model clears IsBusy.
+            viewModel.IsBusy = true;
+            viewModel.OnBackButtonPressedCommand = base.OnBackButtonPressedCommand;
+        }
+    }
+
+    protected override void UnRegisterEvents()
+    {
+        base.UnRegisterEvents();
+        (BindingContext as PreviousRideDetailViewModel)?.Unsubscribe();
+        // Unsubscribe runs before IsBusy is cleared and before BindingContext is nulled, because
+        // once BindingContext is null the cast yields null and neither step would reach the view
+        // model.
+        PreviousRideDetailViewModel? obj = BindingContext as PreviousRideDetailViewModel;
+        if (obj != null)
+        {
+            obj.IsBusy = false;
+        }
+        BindingContext = null;
+    }
+
+    protected override object? GetBindingContext()
+    {
+        return BindingContext;
+    }
+
+    private void InvoicesButton_ShowPreviousRideInvoices_OnClicked(object sender, EventArgs e)
+    {
+        var bindingContext = BindingContext as PreviousRideDetailViewModel;
+        if (bindingContext != null)
+        {
+            bindingContext.ShowInvoicesCommand.Execute(null);
+        }
+    }
+
+    private PreviousRideDetailViewModel ViewModel
+    {
+        get
+        {
+            return (PreviousRideDetailViewModel)base.BindingContext;
+        }
+    }
+
+    private void InitializeComponent()
+    {
+        var busyIndicator = new ActivityIndicator
+        {
+            HorizontalOptions = LayoutOptions.Center,
+            VerticalOptions = LayoutOptions.Center
+        };
+        busyIndicator.SetBinding(ActivityIndicator.IsRunningProperty, nameof(PreviousRideDetailViewModel.IsBusy));
+
+        var backButton = new Button { Text = "Back", HorizontalOptions = LayoutOptions.Start };
+        backButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.OnBackButtonPressedCommand));
+
+        var rideSerialNumberLabel = CreateLabel(nameof(PreviousRideDetailViewModel.RideSerialNumber));
+        rideSerialNumberLabel.FontAttributes = FontAttributes.Bold;
+
+        var fromAddressLabel = CreateLabel(nameof(PreviousRideDetailViewModel.FromAddressString));
+        var fromArrivalDateLabel = CreateLabel(nameof(PreviousRideDetailViewModel.FromAddressArrivalDate), "{0:g}");
+        var toAddressLabel = CreateLabel(nameof(PreviousRideDetailViewModel.ToAddressString));
+        var toArrivalDateLabel = CreateLabel(nameof(PreviousRideDetailViewModel.ToAddressArrivalDate), "{0:g}");
+
+        var travelTimeLabel = CreateLabel(nameof(PreviousRideDetailViewModel.TravelTimeInMinutesString));
+        var travelDistanceLabel = CreateLabel(nameof(PreviousRideDetailViewModel.TravelDistanceInKilometersString));
+        var fullFareLabel = CreateLabel(nameof(PreviousRideDetailViewModel.FullFare));
+
+        var voucherLabel = CreateLabel(nameof(PreviousRideDetailViewModel.UsedVoucherValue));
+        var voucherLayout = new HorizontalStackLayout
+        {
+            Spacing = 6,
+            Children = { new Label { Text = "Voucher:" }, voucherLabel }
+        };
+        var voucherTrigger = new DataTrigger(typeof(HorizontalStackLayout))
+        {
+            Binding = new Binding(nameof(PreviousRideDetailViewModel.UsedVoucherValue)),
+            Value = null
+        };
+        voucherTrigger.Setters.Add(new Setter { Property = VisualElement.IsVisibleProperty, Value = false });
+        voucherLayout.Triggers.Add(voucherTrigger);
+
+        var rideFeeSharedLabel = new Label { Text = "The ride fee is shared" };
+        rideFeeSharedLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(PreviousRideDetailViewModel.IsRideFeeShared));
+
+        var driverImage = new Image { HeightRequest = 64, WidthRequest = 64, Aspect = Aspect.AspectFill };
+        driverImage.SetBinding(Image.SourceProperty, nameof(PreviousRideDetailViewModel.DriverImageSource));
+        var driverFirstNameLabel = CreateLabel(nameof(PreviousRideDetailViewModel.DriverFirstName));
+        var driverPlateNumberLabel = CreateLabel(nameof(PreviousRideDetailViewModel.DriverPlateNumber));
+        var driverCarTypeLabel = CreateLabel(nameof(PreviousRideDetailViewModel.DriverCarType));
+        var driverLayout = new HorizontalStackLayout
+        {
+            Spacing = 10,
+            Children =
+            {
+                driverImage,
+                new VerticalStackLayout { Children = { driverFirstNameLabel, driverPlateNumberLabel, driverCarTypeLabel } }
+            }
+        };
+
+        var invoicesButton = new Button { Text = "Invoices" };
+        invoicesButton.Clicked += InvoicesButton_ShowPreviousRideInvoices_OnClicked;
+
+        var editInvoiceDetailsButton = new Button { Text = "Edit invoice details" };
+        editInvoiceDetailsButton.SetBinding(VisualElement.IsVisibleProperty, nameof(PreviousRideDetailViewModel.IsEditInvoiceDetailsVisible));
+        editInvoiceDetailsButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.EditInvoiceDetailsCommand));
+
+        var modifyFareButton = new Button { Text = "Modify fare" };
+        modifyFareButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.ModifyFareCommand));
+
+        var openLostLuggageCaseButton = new Button { Text = "Report lost luggage", IsVisible = false };
+        var openLostLuggageCaseTrigger = new DataTrigger(typeof(Button))
+        {
+            Binding = new Binding(nameof(PreviousRideDetailViewModel.OpenedLostLuggageCaseId)),
+            Value = null
+        };
+        openLostLuggageCaseTrigger.Setters.Add(new Setter { Property = VisualElement.IsVisibleProperty, Value = true });
+        openLostLuggageCaseButton.Triggers.Add(openLostLuggageCaseTrigger);
+        openLostLuggageCaseButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.OpenLostLuggageCaseCommand));
+
+        var sharePaymentButton = new Button { Text = "Share payment" };
+        sharePaymentButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.SharePaymentCommand));
+        sharePaymentButton.SetBinding(VisualElement.IsVisibleProperty, nameof(PreviousRideDetailViewModel.IsRideFeeShareVisible));
+
+        var lostLuggageChatButton = new Button { Text = "Lost luggage chat", IsVisible = true };
+        var lostLuggageChatTrigger = new DataTrigger(typeof(Button))
+        {
+            Binding = new Binding(nameof(PreviousRideDetailViewModel.OpenedLostLuggageCaseId)),
+            Value = null
+        };
+        lostLuggageChatTrigger.Setters.Add(new Setter { Property = VisualElement.IsVisibleProperty, Value = false });
+        lostLuggageChatButton.Triggers.Add(lostLuggageChatTrigger);
+        lostLuggageChatButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.OpenActiveLostLuggageCaseChatCommand));
+
+        var closeButton = new Button { Text = "Close" };
+        closeButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.OnBackButtonPressedCommand));
+
+        var contentLayout = new VerticalStackLayout
+        {
+            Padding = new Thickness(16),
+            Spacing = 8,
+            Children =
+            {
+                backButton,
+                rideSerialNumberLabel,
+                fromAddressLabel,
+                fromArrivalDateLabel,
+                toAddressLabel,
+                toArrivalDateLabel,
+                travelTimeLabel,
+                travelDistanceLabel,
+                fullFareLabel,
+                voucherLayout,
+                rideFeeSharedLabel,
+                driverLayout,
+                invoicesButton,
+                editInvoiceDetailsButton,
+                modifyFareButton,
+                openLostLuggageCaseButton,
+                sharePaymentButton,
+                lostLuggageChatButton,
+                closeButton
+            }
+        };
+
+        var root = new Grid();
+        root.Children.Add(new ScrollView { Content = contentLayout });
+        root.Children.Add(busyIndicator);
+        Content = root;
+    }
+
+    private static Label CreateLabel(string path, string? stringFormat = null)
+    {
+        var label = new Label();
+        // A null format leaves the bound value's own text unchanged.
+        label.SetBinding(Label.TextProperty, new Binding(path, stringFormat: stringFormat));
+        return label;
+    }
+}

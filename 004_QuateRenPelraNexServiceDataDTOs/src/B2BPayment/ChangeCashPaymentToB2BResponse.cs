@@ -1,0 +1,11 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.B2BPayment
+{
+    /// <summary>
+    /// Carries no data beyond ResponseBase.
+    /// </summary>
+    public class ChangeCashPaymentToB2BResponse : ResponseBase
+    {
+    }
+}

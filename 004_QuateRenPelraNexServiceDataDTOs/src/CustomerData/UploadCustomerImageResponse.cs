@@ -1,0 +1,10 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.CustomerData {
+    /// <summary>
+    /// Carries only the common response fields.
+    /// </summary>
+    public class UploadCustomerImageResponse : ResponseBase {
+
+    }
+}

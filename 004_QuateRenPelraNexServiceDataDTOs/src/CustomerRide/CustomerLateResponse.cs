@@ -1,0 +1,8 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.CustomerRide
+{
+    public class CustomerLateResponse : ResponseBase
+    {
+    }
+}

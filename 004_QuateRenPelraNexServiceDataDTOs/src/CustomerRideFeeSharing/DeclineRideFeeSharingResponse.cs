@@ -1,0 +1,11 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.CustomerRideFeeSharing
+{
+    /// <summary>
+    /// Carries no fields of its own beyond ResponseBase.
+    /// </summary>
+    public class DeclineRideFeeSharingResponse : ResponseBase
+    {
+    }
+}

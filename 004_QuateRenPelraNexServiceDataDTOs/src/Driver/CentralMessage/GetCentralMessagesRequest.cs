@@ -1,0 +1,11 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.Driver.CentralMessage
+{
+    /// <summary>
+    /// Has no fields of its own; the common request fields are enough.
+    /// </summary>
+    public class GetCentralMessagesRequest : RequestBase
+    {
+    }
+}

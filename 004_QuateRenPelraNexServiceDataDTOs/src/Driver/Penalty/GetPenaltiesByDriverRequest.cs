@@ -1,0 +1,31 @@
+using System;
+using QuateRen.PelraNex.Common.CommunicationBase;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.Driver.Penalty
+{
+    /// <summary>
+    /// Pages through the driver's own penalties between the two dates.
+    /// </summary>
+    public class GetPenaltiesByDriverRequest : RequestBase
+    {
+        /// <summary>
+        /// Range First Date of a query.
+        /// </summary>
+        public DateTime FromDate { get; set; }
+
+        /// <summary>
+        /// Range last date of the query.
+        /// </summary>
+        public DateTime ToDate { get; set; }
+
+        /// <summary>
+        /// Size of the page.
+        /// </summary>
+        public int PageSize { get; set; }
+
+        /// <summary>
+        /// Zero base page index.
+        /// </summary>
+        public int PageIndex { get; set; }
+    }
+}

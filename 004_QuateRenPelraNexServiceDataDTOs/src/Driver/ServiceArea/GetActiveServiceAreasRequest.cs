@@ -1,0 +1,12 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.Driver.ServiceArea
+{
+    /// <summary>
+    /// Has no fields of its own; the common request fields are enough.
+    /// </summary>
+    public class GetActiveServiceAreasRequest : RequestBase
+    {
+        
+    }
+}

@@ -1,0 +1,12 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.DriverOrder
+{
+    /// <summary>
+    /// True when the fare falls outside the estimate.
+    /// </summary>
+    public class RefusePaymentResponse : ResponseBase
+    {
+        public bool IsFareDifferentThanEstimated { get; set; }
+    }
+}

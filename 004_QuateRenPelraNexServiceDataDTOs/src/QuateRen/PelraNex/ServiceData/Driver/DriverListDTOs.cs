@@ -1,0 +1,6 @@
+using System.Data.Common;
+
+
+namespace QuateRen.PelraNex.ServiceData.Driver
+{
+}

@@ -1,0 +1,5 @@
+using QuateRen.PelraNex.CodeBackBone;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs
+{
+}

@@ -1,0 +1,12 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+using QuateRen.PelraNex.Common.Utilities;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.Ride.Complaint
+{
+    /// <summary>
+    /// Result of an invoice modification complaint; base response fields only.
+    /// </summary>
+    public class ComplainRideInvoiceModificationResponse : ResponseBase
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using QuateRen.PelraNex.Common.Utilities;
+using QuateRen.PelraNex.ServiceData.DTOs.Common;
+using QuateRen.PelraNex.ServiceData.Enums;
+using QuateRen.PelraNex.Common.CommunicationBase;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.Ride.Complaint
+{
+    /// <summary>
+    /// Result of a payment complaint; base response fields only.
+    /// </summary>
+    public class ComplainRidePaymentResponse : ResponseBase
+    {
+    }
+}

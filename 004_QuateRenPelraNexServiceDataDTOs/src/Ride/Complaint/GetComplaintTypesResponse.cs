@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using QuateRen.PelraNex.Common.CommunicationBase;
+using QuateRen.PelraNex.Common.Utilities;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.Ride.Complaint
+{
+    /// <summary>
+    /// Complaint causes available for the requested ride.
+    /// </summary>
+    public class GetComplaintTypesResponse : ResponseBase
+    {
+        public List<ComplaintInfo> Complaints { get; set; }
+    }
+}

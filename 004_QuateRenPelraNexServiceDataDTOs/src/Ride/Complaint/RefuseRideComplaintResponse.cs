@@ -1,0 +1,13 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+using QuateRen.PelraNex.Common.Utilities;
+
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.Ride.Complaint
+{
+    /// <summary>
+    /// Result of refusing a complaint; base response fields only.
+    /// </summary>
+    public class RefuseRideComplaintResponse : ResponseBase
+    {
+    }
+}

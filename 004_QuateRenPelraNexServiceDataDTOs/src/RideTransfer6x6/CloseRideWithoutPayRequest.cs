@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.RideTransfer6x6
+{
+    /// <summary>
+    /// Closes a ride with the given amount but no payment collected.
+    /// </summary>
+    [DataContract]
+    public class CloseRideWithoutPayRequest
+    {
+        [DataMember]
+        public long RideId { get; set; }
+        [DataMember]
+        public double Amount { get; set; }
+        [DataMember]
+        public double? GpsLatitude { get; set; }
+        [DataMember]
+        public double? GpsLongitude { get; set; }
+    }
+}

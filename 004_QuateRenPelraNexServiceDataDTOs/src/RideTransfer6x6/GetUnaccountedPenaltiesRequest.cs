@@ -1,0 +1,16 @@
+using System.Runtime.Serialization;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.RideTransfer6x6
+{
+    /// <summary>
+    /// Asks for penalties not yet settled for a driver.
+    /// </summary>
+    [DataContract]
+    public class GetUnaccountedPenaltiesRequest
+    {
+        /// <summary>
+        /// Carries no DataMember, so the data contract serializer does not send it.
+        /// </summary>
+        public int? Legacy6x6DriverId { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+using QuateRen.PelraNex.Data.Common.TaxisLive;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.TaxisLiveService
+{
+    /// <summary>
+    /// Live record of the driver found by email.
+    /// </summary>
+    [DataContract]
+    public class GetDriverByEmailResponse
+    {
+        [DataMember]
+        public TaxisLive Driver { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+using System;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.TermsAndConditions.Customer
+{
+    /// <summary>
+    /// AcceptTime is sent by the client, so it records when the customer accepted, not when the
+    /// server received it.
+    /// </summary>
+    public class AcceptTermAndConditionRequest : RequestBase
+    {
+        public long TermAndConditionId { get; set; }
+        public DateTime AcceptTime { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.TermsAndConditions.Driver
+{
+    /// <summary>
+    /// The area is given either by ServiceAreaId or by coordinates; all three are nullable.
+    /// </summary>
+    public class GetUnacceptedTermAndConditionRequest : RequestBase
+    {
+        public long? ServiceAreaId { get; set; }
+        public double? Latitude { get; set; }
+        public double? Longitude { get; set; }
+    }
+}

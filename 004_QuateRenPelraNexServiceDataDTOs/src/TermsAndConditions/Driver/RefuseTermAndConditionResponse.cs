@@ -1,0 +1,11 @@
+using QuateRen.PelraNex.Common.CommunicationBase;
+
+namespace QuateRen.PelraNex.ServiceData.DTOs.TermsAndConditions.Driver
+{
+    /// <summary>
+    /// No payload; the outcome is reported only through Success and Message.
+    /// </summary>
+    public class RefuseTermAndConditionResponse : ResponseBase
+    {
+    }
+}
