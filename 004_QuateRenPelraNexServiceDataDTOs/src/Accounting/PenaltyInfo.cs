@@ -1,4 +1,3 @@
-using QuateRen.PelraNex.Data.Common.InvoiceSection;
 
 namespace QuateRen.PelraNex.ServiceData.DTOs.Accounting
 {

@@ -1,5 +1,4 @@
 using QuateRen.PelraNex.Data.Common.DriverLiveState;
-using QuateRen.PelraNex.Data.Common.DriverOrder;
 using QuateRen.PelraNex.ServiceData.DTOs.DriverOrder;
 using System;
 using System.Collections.Generic;

@@ -50,7 +50,7 @@ namespace QuateRen.PelraNex.ServiceData.DTOs.CustomerAfterLoginStartData {
 
         public List<FavouriteLocationInfo> FavouriteLocationInfos { get; set; }
 
-        public Tariff Tariff { get; set; }
+        public CustomerRide.Tariff Tariff { get; set; }
 
         public string InvitationCode { get; set; }
 

@@ -10,6 +10,6 @@ namespace QuateRen.PelraNex.ServiceData.DTOs.CustomerRideOrderQuotations
     public class CustomerRideOrderOfferResponse : ResponseBase
     {
         public List<Offer> Offers { get; set; }
-        public Tariff Tariff { get; set; }
+        public CustomerRide.Tariff Tariff { get; set; }
     }
 }

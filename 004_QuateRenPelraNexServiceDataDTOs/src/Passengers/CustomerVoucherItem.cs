@@ -1,4 +1,3 @@
-using QuateRen.PelraNex.ServiceData.DTOs.Passenger.PersonalVoucherManager;
 using System;
 
 namespace QuateRen.PelraNex.ServiceData.DTOs.Passengers

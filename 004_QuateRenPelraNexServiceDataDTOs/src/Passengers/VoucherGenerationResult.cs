@@ -1,4 +1,3 @@
-using QuateRen.PelraNex.Data.Common.Messages;
 using System.Collections.Generic;
 
 

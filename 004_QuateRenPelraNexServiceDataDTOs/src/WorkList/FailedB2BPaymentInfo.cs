@@ -1,5 +1,4 @@
 using System;
-using QuateRen.PelraNex.Data.Common.KPI;
 
 namespace QuateRen.PelraNex.ServiceData.DTOs.WorkList
 {

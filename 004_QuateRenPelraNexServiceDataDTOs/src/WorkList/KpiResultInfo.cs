@@ -1,4 +1,3 @@
-using QuateRen.PelraNex.Data.Common.KPI;
 using System;
 
 namespace QuateRen.PelraNex.ServiceData.DTOs.WorkList

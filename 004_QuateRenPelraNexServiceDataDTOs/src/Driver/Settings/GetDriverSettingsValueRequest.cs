@@ -1,5 +1,4 @@
 using QuateRen.PelraNex.Common.CommunicationBase;
-using QuateRen.PelraNex.ServiceData.DTOs.AreaData;
 
 
 namespace QuateRen.PelraNex.ServiceData.DTOs.Driver.Settings

@@ -1,4 +1,3 @@
-using QuateRen.PelraNex.Data.Common.Enums.Penalty;
 
 namespace QuateRen.PelraNex.ServiceData.DTOs.PenaltyReview.Notification
 {

@@ -1,5 +1,4 @@
 using QuateRen.PelraNex.Common.CommunicationBase;
-using QuateRen.PelraNex.Common.Utilities;
 
 namespace QuateRen.PelraNex.ServiceData.DTOs.Ride.Complaint
 {

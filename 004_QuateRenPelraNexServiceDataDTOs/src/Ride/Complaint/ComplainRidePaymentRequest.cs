@@ -1,8 +1,6 @@
 using QuateRen.PelraNex.Common.CommunicationBase;
-using QuateRen.PelraNex.Common.Utilities;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
 using QuateRen.PelraNex.ServiceData.DTOs.Customer;
-using QuateRen.PelraNex.ServiceData.Enums;
 
 namespace QuateRen.PelraNex.ServiceData.DTOs.Ride.Complaint
 {

@@ -1,6 +1,4 @@
-using QuateRen.PelraNex.Common.Utilities;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
-using QuateRen.PelraNex.ServiceData.Enums;
 using QuateRen.PelraNex.Common.CommunicationBase;
 
 namespace QuateRen.PelraNex.ServiceData.DTOs.Ride.Complaint

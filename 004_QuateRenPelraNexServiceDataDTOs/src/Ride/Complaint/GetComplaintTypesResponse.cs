@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using QuateRen.PelraNex.Common.CommunicationBase;
-using QuateRen.PelraNex.Common.Utilities;
 
 namespace QuateRen.PelraNex.ServiceData.DTOs.Ride.Complaint
 {
