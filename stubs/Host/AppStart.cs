@@ -6,12 +6,12 @@ static class AppStart
 {
     /// <summary>
     /// Android's start: creates MainApplication (whose CreateMauiApp calls MauiProgram.CreateMauiApp) and
-    /// MainActivity, and returns the built MauiApp; the host then lets MAUI build App and its window.
-    /// TO WIRE once 003 builds: reference 003, create MainApplication and MainActivity through the
-    /// stubs/Android MauiApplication/MauiAppCompatActivity API, subscribe to its notification/toast
-    /// records with session.Report, and return the MauiApp.
+    /// MainActivity, and returns the app's services; the host then lets MAUI build App and its window.
+    /// TO WIRE once 003 builds: reference 003, report stubs/Android's posted notifications and shown
+    /// toasts with session.Report, run MainApplication's OnCreate and MainActivity's PerformCreate,
+    /// and return MainApplication's Services.
     /// </summary>
-    public static MauiApp StartApp(HostSession session) =>
+    public static IServiceProvider StartApp(HostSession session) =>
         throw new InvalidOperationException("the passenger app is not wired into the host yet (AppStart.StartApp)");
 
     /// <summary>

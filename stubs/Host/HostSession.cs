@@ -34,11 +34,11 @@ public sealed class HostSession
         _output?.Invoke(line);
     }
 
-    internal void OpenWindow(MauiApp mauiApp)
+    internal void OpenWindow(IServiceProvider services)
     {
-        var app = mauiApp.Services.GetRequiredService<IApplication>();
+        var app = services.GetRequiredService<IApplication>();
         if (Application.Current == null) Application.Current = (Application)app;
-        Window = (Window)app.CreateWindow(new ActivationState(new MauiContext(mauiApp.Services)));
+        Window = (Window)app.CreateWindow(new ActivationState(new MauiContext(services)));
         ((IWindow)Window).Created();
         ((IWindow)Window).Activated();
     }

@@ -82,8 +82,7 @@ public static class HostStart
 
         await ui.Invoke(() =>
         {
-            var mauiApp = options.CreateMauiApp?.Invoke() ?? AppStart.StartApp(session);
-            session.OpenWindow(mauiApp);
+            session.OpenWindow(options.CreateMauiApp?.Invoke().Services ?? AppStart.StartApp(session));
             return 0;
         });
         await session.Settle();
