@@ -26,7 +26,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Resources {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("QuateRen.DigiTaxi.Mobile.Common.Resources.CommonTranslationResources", typeof(CommonTranslationResources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("QuateRen.PelraNex.Mobile.Common.Resources.CommonTranslationResources", typeof(CommonTranslationResources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
