@@ -29,14 +29,14 @@ namespace QuateRen.PelraNex.Mobile.Common.Auditor
         /// </summary>
         private ApiServiceAuditor() { }
 
-        /// <param name="serviceName">Szerviz neve</param>
-        public ApiServiceAuditor(string serviceName, string actionName, string details, string request = null, AuditLogIdentifiers identifiers = null)
+        /// <param name="callerName">Szerviz neve</param>
+        public ApiServiceAuditor(string callerName, string methodName, string actionName, string requestDescription = null, AuditLogIdentifiers auditLogIdentifiers = null)
         {
-            _serviceName = serviceName;
-            _actionName = actionName;
-            _details = details;
-            _request = request;
-            _identifiers = identifiers;
+            _serviceName = callerName;
+            _actionName = methodName;
+            _details = actionName;
+            _request = requestDescription;
+            _identifiers = auditLogIdentifiers;
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Constans
         public static readonly TimeSpan MaximumLogKeepInterval = TimeSpan.FromDays(14);
         public static readonly TimeSpan LoggingLastExceptionDateIncreaseForSend = TimeSpan.FromHours(1);
 
-        public const string CommonMobileSharedAssemblyName = "QuateRen.DigiTaxi.Mobile.Common";
+        public const string CommonMobileSharedAssemblyName = "QuateRen.PelraNex.Mobile.Common";
 
         public static string GetUnhandledExceptionFilePath()
         {

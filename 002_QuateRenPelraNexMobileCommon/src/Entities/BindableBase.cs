@@ -15,12 +15,12 @@ namespace QuateRen.PelraNex.Mobile.Common.Entities
     /// Returns false and raises nothing when the values are equal by Equals. Otherwise it stores
     /// the value first, so handlers read the new value.
     /// </summary>
-    protected bool SetProperty<T>(ref T storage, T value, [CallerMemberName] String? propertyName = null)
+    protected bool SetProperty<T>(ref T backingStore, T value, [CallerMemberName] String? propertyName = null)
     {
-      bool valuesAreEqual = Equals(storage, value);
+      bool valuesAreEqual = Equals(backingStore, value);
       if (valuesAreEqual) return false;
 
-      storage = value;
+      backingStore = value;
       OnPropertyChanged(propertyName);
       return true;
     }

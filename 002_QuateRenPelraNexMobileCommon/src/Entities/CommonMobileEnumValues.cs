@@ -422,5 +422,11 @@ namespace QuateRen.PelraNex.Mobile.Common.Entities
       //     Permission for accessing calendar.
       CalendarPermission = 1
     }
+
+    public enum RatingEnumName
+    {
+      CarRating,
+      DriverRating
+    }
   }
 }

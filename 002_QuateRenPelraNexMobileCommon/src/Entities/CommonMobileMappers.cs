@@ -10,7 +10,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Entities
     /// Enum.Parse matches member names case-sensitively and throws on a null or unknown name. A
     /// numeric string such as "99" parses even when no member has that value.
     /// </summary>
-    public static PushNotificationType MapPushNotificationTypeStringToPushNotificationType(string typeString)
+    public static PushNotificationType MapPushNotificationTypeStringToPushNotificationType(this string typeString)
     {
       var convertedValue = (PushNotificationType)Enum.Parse(typeof(PushNotificationType), typeString);
       return convertedValue;
@@ -25,20 +25,20 @@ namespace QuateRen.PelraNex.Mobile.Common.Entities
       switch (paymentOptionType)
       {
         case B2BPaymentOptionType.Card:
-          return CustomerAssetType.CreditCards;
+          return CustomerAssetType.Card;
         case B2BPaymentOptionType.CustomerCode:
-          return CustomerAssetType.CustomerData;
+          return CustomerAssetType.CustomerCode;
         default:
           throw new Exception($"Unknown {nameof(B2BPaymentOptionType)}: {paymentOptionType}");
       }
     }
 
-    public static PaymentAssetType MapToPaymentAssetType(B2BPaymentOptionType assetType)
+    public static PaymentAssetType MapToPaymentAssetType(this B2BPaymentOptionType assetType)
     {
       switch (assetType)
       {
         case B2BPaymentOptionType.Card:
-          return PaymentAssetType.PaymentCard;
+          return PaymentAssetType.Card;
         case B2BPaymentOptionType.CustomerCode:
           return PaymentAssetType.CustomerCode;
         default: throw new InvalidCastException($"Unable to case type {typeof(B2BPaymentOptionType)} to type {typeof(PaymentAssetType)}");
@@ -52,7 +52,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Entities
     {
       switch (input)
       {
-        case PaymentAssetType.PaymentCard:
+        case PaymentAssetType.Card:
           return B2BPaymentOptionType.Card;
         case PaymentAssetType.CustomerCode:
           return B2BPaymentOptionType.CustomerCode;

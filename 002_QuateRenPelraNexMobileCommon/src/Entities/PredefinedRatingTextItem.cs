@@ -1,4 +1,3 @@
-using QuateRen.PelraNex.ServiceData.DTOs.Rating;
 
 namespace QuateRen.PelraNex.Mobile.Common.Entities
 {

@@ -45,7 +45,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Extensions
 		/// </summary>
 		/// <param name="obj">Object to be check.</param>
 		/// <param name="objectName">Object variable name to be used in the exception message.</param>
-		public static void ThrowIfNull(this object obj, string objectName)
+		public static void ThrowIfNull(this object obj, [CallerArgumentExpression(nameof(obj))] string objectName = null)
 		{
 			if(obj == null)
 			{

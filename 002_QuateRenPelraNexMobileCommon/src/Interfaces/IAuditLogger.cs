@@ -34,6 +34,6 @@ namespace QuateRen.PelraNex.Mobile.Common.Interfaces
         /// <summary>
         /// Process audit létrehozására szolgáló overload, biztosítja a hívó paraméterek fogadását
         /// </summary>
-        void LogAudit(string action, string location, string comment, AuditLogIdentifiers identifiers = null);
+        void LogAudit(string action, string location, string comment = null, AuditLogIdentifiers identifiers = null);
     }
 }

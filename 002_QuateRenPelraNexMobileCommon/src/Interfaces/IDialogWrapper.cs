@@ -37,16 +37,6 @@ namespace QuateRen.PelraNex.Mobile.Common.Interfaces
         Task DisplayAlertDialog(string title, string body, string acceptButton, Guid identifier, string methodCallPosition);
 
         /// <summary>
-        /// Felugró lista megjelenítését elvégző metódus
-        /// </summary>
-        /// <param name="title">Felugró lista címéhez felhasználandó szöveg</param>
-        /// <param name="body">Fődialog területéhez felhasználandó szöveg</param>
-        /// <param name="options">A felugró listát megjelenítő gombok feliratai</param>
-        /// <param name="cancelbutton">A megjelenési módtól függően a "cancel" vagy "back" feliratú gomb szövege</param>
-        /// <param name="identifier">Egyedi azonosító biztosítása a dialog kezelője számára</param>
-        Task<T> DisplayActionSheet<T>(string title, string body, IEnumerable<T> options, string cancelbutton, Guid identifier);
-
-        /// <summary>
         /// Értékelés kérő dialog megjelenítése vonalon keresztül
         /// </summary>
         /// <param name="identifier">Dialog azonosító</param>

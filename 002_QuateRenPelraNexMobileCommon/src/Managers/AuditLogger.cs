@@ -1,5 +1,5 @@
 using QuateRen.PelraNex.Mobile.Common.Entities;
-using QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.ServiceData.DTOs.ProcessAudit;

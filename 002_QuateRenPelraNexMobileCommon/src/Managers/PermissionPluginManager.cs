@@ -16,7 +16,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Managers
         /// <param name="deniedPermissionInformationTranslationKey">Translation word to use for the message what happens, if the permission is denied.</param>
         /// <param name="showDeniedDialogOnFirstLaunch">Optional: whether to show alert or not when this is the first app run.</param>
         /// <returns>Status of the permission.</returns>
-        public async Task<bool> RequestPermissionIfNeeded<TPermission>(string deniedPermissionInformationTranslationKey, bool showDeniedDialogOnFirstLaunch = false) where TPermission : Permissions.BasePermission, new()
+        public async Task<bool> RequestPermissionIfNeeded<TPermission>(string deniedPermissionInformationTranslationKey = null, bool showDeniedDialogOnFirstLaunch = false) where TPermission : Permissions.BasePermission, new()
         {
             // bug is present in Android too and not just with IOS!
             // https://github.com/xamarin/Xamarin.Forms/issues/14242

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 using QuateRen.PelraNex.Mobile.Common.Entities.LocalDatabase;
 using SQLite;
 using QuateRen.PelraNex.Mobile.Common.IOC;

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using QuateRen.PelraNex.Data.Common.Models;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using Plugin.FirebasePushNotifications;
 

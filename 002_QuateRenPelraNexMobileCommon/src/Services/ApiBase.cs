@@ -1,15 +1,9 @@
 using System;
 using QuateRen.PelraNex.Common.CommunicationBase;
-using QuateRen.PelraNex.Common.DataContainers.Converters;
 using QuateRen.PelraNex.Mobile.Common.Cache;
-using QuateRen.PelraNex.Mobile.Common.Constants;
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
 using QuateRen.PelraNex.Mobile.Common.Exceptions;
-using QuateRen.PelraNex.Mobile.Common.Localizations.Interfaces;
-using QuateRen.PelraNex.CommonSettings;
-using QuateRen.PelraNex.Data.Common.Converters;
 using QuateRen.PelraNex.Mobile.Common.Logging;
-using QuateRen.PelraNex.Mobile.Common.Security;
 using QuateRen.PelraNex.Mobile.Common.Managers;
 
 namespace QuateRen.PelraNex.Mobile.Common.Services;
@@ -28,12 +22,12 @@ public abstract class ApiBase
         _preferenceCacheInstance = preferenceCacheInstance;
     }
 
-    protected void HandleApiException(ApiResponseBase response, Exception ex, string displayErrorMessage)
+    protected void HandleApiException<T>(T response, Exception ex, string errorMessage = null) where T : ApiResponseBase
     {
         MobileLogger.Instance.LogException(ex, $"API Call Exception occured: {ex}");
 
         response.Success = false;
-        response.ErrorMessage = displayErrorMessage;
+        response.ErrorMessage = errorMessage ?? TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("ErrorMessageCommunicationErrorBody");
 
         // Only token refresh failures raise the event. Other exceptions just mark the response
         // failed.

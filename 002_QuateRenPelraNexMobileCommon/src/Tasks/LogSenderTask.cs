@@ -4,18 +4,14 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using QuateRen.PelraNex.Common.CommunicationBase;
-using QuateRen.PelraNex.Common.Entities.Settings;
-using QuateRen.PelraNex.CommonSettings;
 using QuateRen.PelraNex.Mobile.Common.Cache;
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
 using QuateRen.PelraNex.Mobile.Common.Entities.LocalDatabase;
-using QuateRen.PelraNex.Mobile.Common.Entities.Settings;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
 using QuateRen.PelraNex.Mobile.Common.Services;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
-using QuateRen.PelraNex.ServiceData.Constants;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
 using LogRecord = QuateRen.PelraNex.Mobile.Common.Entities.LocalDatabase.LogRecord;
 

@@ -79,7 +79,7 @@ namespace QuateRen.PelraNex.Mobile.Common.UIHelpers
         /// </summary>
         /// <param name="response"></param>
         /// <returns>Returns TRUE if system managed successful response</returns>
-        public static bool HandleApiResponseWithoutUserDialog(ApiResponseBase response)
+        public static bool HandleApiResponseWithoutUserDialog(this ApiResponseBase response)
         {
             //Common communication error
             if (response == null)

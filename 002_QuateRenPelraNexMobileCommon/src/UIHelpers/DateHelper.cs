@@ -1,6 +1,4 @@
 using QuateRen.PelraNex.Mobile.Common.Constans;
-using QuateRen.PelraNex.Mobile.Common.Entities.Drop;
-using QuateRen.PelraNex.Mobile.Common.Entities.Reports;
 using QuateRen.PelraNex.Mobile.Common.Entities;
 using QuateRen.PelraNex.Mobile.Common.Managers;
 using QuateRen.PelraNex.Mobile.Common.Logging;

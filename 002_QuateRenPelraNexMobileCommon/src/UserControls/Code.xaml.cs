@@ -33,7 +33,7 @@ public partial class Code : ContentView
     public static BindableProperty CodeStringProperty = BindableProperty.Create(
     propertyName: "CodeString",
     returnType: typeof(string),
-    declaringType: typeof(Header),
+    declaringType: typeof(Code),
     defaultValue: default(string),
     defaultBindingMode: BindingMode.TwoWay,
     propertyChanged: OnCodePropertyChanged);
@@ -47,7 +47,7 @@ public partial class Code : ContentView
     public static BindableProperty OnCompletedCommandProperty = BindableProperty.Create(
     propertyName: "OnCompletedCommand",
     returnType: typeof(Command),
-    declaringType: typeof(Banner),
+    declaringType: typeof(Code),
     defaultValue: default(Command),
     defaultBindingMode: BindingMode.OneWay);
 

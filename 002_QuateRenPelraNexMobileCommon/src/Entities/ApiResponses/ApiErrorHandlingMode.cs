@@ -9,6 +9,8 @@ namespace QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses
     {
         UnhandleError = 1,
         RetryOnError = 2,
-        SuppressError = 3
+        SuppressError = 3,
+        ThrowOnUnsuccessfulResponse = 4,
+        ReturnUnsuccessfulResponse = 5
     }
 }

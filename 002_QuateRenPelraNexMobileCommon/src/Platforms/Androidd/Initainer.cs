@@ -1,10 +1,8 @@
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
-using QuateRen.PelraNex.Mobile.Common.PopupDialogHelper.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.Proxy;
 using QuateRen.PelraNex.Mobile.Common.Providers;
-using QuateRen.PelraNex.Mobile.Common.UserInterface.Abstract;
 using AndroidApp = Android.App.Application;
 using AndroidSecure = Android.Provider.Settings.Secure;
 
@@ -17,7 +15,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Platforms.Androidd
         /// </summary>
         public static void Initalize()
         {
-            MobileLogger.Instance.LogDebug(nameof(AndroidCommon), "Initainer initalize on Android");
+            MobileLogger.Instance.LogDebug(nameof(Initainer), "Initainer initalize on Android");
         }
     }
 }

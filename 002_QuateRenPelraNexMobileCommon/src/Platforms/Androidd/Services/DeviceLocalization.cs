@@ -9,7 +9,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Platforms.Androidd.Services
         {
             // Returns the two- or three-letter language code of the JVM default locale, without
             // region.
-            return Locale.Default.Language;
+            return Java.Util.Locale.Default.Language;
         }
     }
 }

@@ -1,5 +1,4 @@
 using QuateRen.PelraNex.Mobile.Common.Cache;
-using QuateRen.PelraNex.Mobile.Common.Entities.LocalizationEntities;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;

@@ -8,7 +8,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Views.InputMethods;
 using AndroidX.Core.Content;
-using QuateRen.PelraNex.Data.Common.Models;
 using QuateRen.PelraNex.Mobile.Common.Cache;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.IOC;

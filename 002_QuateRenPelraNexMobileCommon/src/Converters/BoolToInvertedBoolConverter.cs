@@ -1,0 +1,6 @@
+namespace QuateRen.PelraNex.Mobile.Common.Converters
+{
+    public class BoolToInvertedBoolConverter : InverseBoolConverter
+    {
+    }
+}

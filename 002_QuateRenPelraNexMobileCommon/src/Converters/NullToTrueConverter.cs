@@ -1,0 +1,23 @@
+namespace QuateRen.PelraNex.Mobile.Common.Converters
+{
+    /// <summary>
+    /// True when the bound value is null.
+    /// </summary>
+    public class NullToTrueConverter : IValueConverter, IMarkupExtension
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value == null;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return null;
+        }
+
+        public object ProvideValue(IServiceProvider serviceProvider)
+        {
+            return this;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace QuateRen.PelraNex.Mobile.Common.Entities
+{
+  public class RegistrationData
+  {
+  }
+}

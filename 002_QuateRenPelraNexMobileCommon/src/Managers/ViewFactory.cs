@@ -1,0 +1,37 @@
+using QuateRen.PelraNex.Mobile.Common.ViewModels;
+
+namespace QuateRen.PelraNex.Mobile.Common.Managers
+{
+    /// <summary>
+    /// Knows which view shows which view model and builds the pair.
+    /// </summary>
+    public static class ViewFactory
+    {
+        private static readonly Dictionary<Type, Type> _viewTypesByViewModel = new();
+
+        public static void Register<TView, TViewModel>() where TView : Page where TViewModel : ViewModel
+        {
+            _viewTypesByViewModel[typeof(TViewModel)] = typeof(TView);
+        }
+
+        /// <summary>
+        /// The arguments go to the view model's constructor. The view gets the view model as its
+        /// binding context before activate runs, so the view model's Navigation is set by then.
+        /// </summary>
+        public static TView CreatePage<TViewModel, TView>(bool isModal, Action<TViewModel, TView> activate, params object[] args)
+            where TViewModel : ViewModel where TView : Page
+        {
+            if (!_viewTypesByViewModel.TryGetValue(typeof(TViewModel), out Type viewType))
+            {
+                throw new InvalidOperationException($"No view is registered for {typeof(TViewModel).FullName}.");
+            }
+
+            var viewModel = (TViewModel)Activator.CreateInstance(typeof(TViewModel), args is { Length: > 0 } ? args : null);
+            var view = (TView)Activator.CreateInstance(viewType);
+            view.BindingContext = viewModel;
+            viewModel.Navigation ??= new ViewModelNavigation(view.Navigation);
+            activate?.Invoke(viewModel, view);
+            return view;
+        }
+    }
+}
