@@ -2,16 +2,8 @@ using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using QuateRen.PelraNex.Mobile.Common.Converters;
 using QuateRen.PelraNex.Mobile.Common.Entities;
-using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.Extensions.MarkupExtensions;
-using QuateRen.PelraNex.Mobile.Common.Helper;
-using QuateRen.PelraNex.Mobile.Common.Services;
-using QuateRen.PelraNex.Mobile.Common.Services.BookingAcutonService;
-using QuateRen.PelraNex.Mobile.Common.Services.CardENDService;
-using QuateRen.PelraNex.Mobile.Common.View;
 using QuateRen.PelraNex.Mobile.Common.Views;
-using QuateRen.PelraNex.Mobile.PassengerApp.Adapters;
-using QuateRen.PelraNex.Mobile.PassengerApp.PageModel;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 
@@ -20,13 +12,6 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 /// </summary>
 public partial class FinancesView : ViewBase
 {
-    /// <summary>
-    /// Birdie V2: Cosutructor
-    /// </summary>
-    /// <param name="V">Related viewmodel/pagemodel</param>
-    public FinancesView(ViewModelBase V)
-        : base(V) => InitializeComponent();
-
     /// <summary>
     /// Template of one saved payment mode
     /// </summary>

@@ -15,12 +15,15 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 
 public partial class FinancesView : ViewBase
 {
+	public FinancesView()
+	{
+		InitializeComponent();
+	}
+
 	/// <summary>
 	/// Builds the finances page in code; the whole page is disabled while IsBusy is true, and the
 	/// back button is routed to OnBackButtonPressedCommand.
 	/// </summary>
-	[System.Diagnostics.CodeAnalysis.MemberNotNull("this")]
-	[System.Diagnostics.CodeAnalysis.MemberNotNull("PaymentModesListView")]
 	private void InitializeComponent()
 	{
 		var paymentModesListView = new VerticalStackLayout();
@@ -31,8 +34,6 @@ public partial class FinancesView : ViewBase
 		if (StyleId == null) StyleId = "this";
 		((INameScope)nameScope).RegisterName("PaymentModesListView", paymentModesListView);
 		if (paymentModesListView.StyleId == null) paymentModesListView.StyleId = "PaymentModesListView";
-		this.@this = this;
-		PaymentModesListView = paymentModesListView;
 
 		XamlServiceProvider CreateServiceProvider(object targetProperty, object[] targetAndParents)
 		{
@@ -166,119 +167,7 @@ public partial class FinancesView : ViewBase
 		var paymentModesStack = new VerticalStackLayout();
 		paymentModesStack.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("PaymentModes"));
 
-		var paymentModeTemplate = new DataTemplate();
-		var paymentModeTemplateLoader = new PaymentModeItemTemplate();
-		paymentModeTemplateLoader._scope0 = nameScope;
-		paymentModeTemplateLoader._scope1 = nameScope;
-		paymentModeTemplateLoader._scope2 = nameScope;
-		paymentModeTemplateLoader._scope3 = nameScope;
-		paymentModeTemplateLoader._scope4 = nameScope;
-		paymentModeTemplateLoader._scope5 = nameScope;
-		paymentModeTemplateLoader._scope6 = nameScope;
-		paymentModeTemplateLoader._scope7 = nameScope;
-		paymentModeTemplateLoader._scope8 = nameScope;
-		paymentModeTemplateLoader._scope9 = nameScope;
-		paymentModeTemplateLoader._scope10 = nameScope;
-		paymentModeTemplateLoader._scope11 = nameScope;
-		paymentModeTemplateLoader._scope12 = nameScope;
-		paymentModeTemplateLoader._scope13 = nameScope;
-		paymentModeTemplateLoader._scope14 = nameScope;
-		paymentModeTemplateLoader._scope15 = nameScope;
-		paymentModeTemplateLoader._scope16 = nameScope;
-		paymentModeTemplateLoader._scope17 = nameScope;
-		paymentModeTemplateLoader._scope18 = nameScope;
-		paymentModeTemplateLoader._scope19 = nameScope;
-		paymentModeTemplateLoader._scope20 = nameScope;
-		paymentModeTemplateLoader._scope21 = nameScope;
-		paymentModeTemplateLoader._scope22 = nameScope;
-		paymentModeTemplateLoader._scope23 = nameScope;
-		paymentModeTemplateLoader._scope24 = nameScope;
-		paymentModeTemplateLoader._scope25 = nameScope;
-		paymentModeTemplateLoader._scope26 = nameScope;
-		paymentModeTemplateLoader._scope27 = nameScope;
-		paymentModeTemplateLoader._scope28 = nameScope;
-		paymentModeTemplateLoader._scope29 = nameScope;
-		paymentModeTemplateLoader._scope30 = nameScope;
-		paymentModeTemplateLoader._scope31 = nameScope;
-		paymentModeTemplateLoader._scope32 = nameScope;
-		paymentModeTemplateLoader._scope33 = nameScope;
-		paymentModeTemplateLoader._scope34 = nameScope;
-		paymentModeTemplateLoader._scope35 = nameScope;
-		paymentModeTemplateLoader._scope36 = nameScope;
-		paymentModeTemplateLoader._scope37 = nameScope;
-		paymentModeTemplateLoader._scope38 = nameScope;
-		paymentModeTemplateLoader._scope39 = nameScope;
-		paymentModeTemplateLoader._scope40 = nameScope;
-		paymentModeTemplateLoader._scope41 = nameScope;
-		paymentModeTemplateLoader._scope42 = nameScope;
-		paymentModeTemplateLoader._scope43 = nameScope;
-		paymentModeTemplateLoader._scope44 = nameScope;
-		paymentModeTemplateLoader._scope45 = nameScope;
-		paymentModeTemplateLoader._scope46 = nameScope;
-		paymentModeTemplateLoader._scope47 = nameScope;
-		paymentModeTemplateLoader._scope48 = nameScope;
-		paymentModeTemplateLoader._scope49 = nameScope;
-		paymentModeTemplateLoader._scope50 = nameScope;
-		paymentModeTemplateLoader._scope51 = nameScope;
-		paymentModeTemplateLoader._scope52 = nameScope;
-		paymentModeTemplateLoader._scope53 = nameScope;
-		paymentModeTemplateLoader._scope54 = nameScope;
-		paymentModeTemplateLoader._scope55 = nameScope;
-		paymentModeTemplateLoader._scope56 = nameScope;
-		paymentModeTemplateLoader._scope57 = nameScope;
-		paymentModeTemplateLoader._scope58 = nameScope;
-		paymentModeTemplateLoader._scope59 = nameScope;
-		paymentModeTemplateLoader._scope60 = nameScope;
-		paymentModeTemplateLoader._scope61 = nameScope;
-		paymentModeTemplateLoader._scope62 = nameScope;
-		paymentModeTemplateLoader._scope63 = nameScope;
-		paymentModeTemplateLoader._scope64 = nameScope;
-		paymentModeTemplateLoader._scope65 = nameScope;
-		paymentModeTemplateLoader._scope66 = nameScope;
-		paymentModeTemplateLoader._scope67 = nameScope;
-		paymentModeTemplateLoader._scope68 = nameScope;
-		paymentModeTemplateLoader._scope69 = nameScope;
-		paymentModeTemplateLoader._scope70 = nameScope;
-		paymentModeTemplateLoader._scope71 = nameScope;
-		paymentModeTemplateLoader._scope72 = nameScope;
-		paymentModeTemplateLoader._scope73 = nameScope;
-		paymentModeTemplateLoader._scope74 = nameScope;
-		paymentModeTemplateLoader._scope75 = nameScope;
-		paymentModeTemplateLoader._scope76 = nameScope;
-		paymentModeTemplateLoader._scope77 = nameScope;
-		paymentModeTemplateLoader._scope78 = nameScope;
-		paymentModeTemplateLoader._scope79 = nameScope;
-		paymentModeTemplateLoader._scope80 = nameScope;
-		paymentModeTemplateLoader._scope81 = nameScope;
-		paymentModeTemplateLoader._scope82 = nameScope;
-		paymentModeTemplateLoader._scope83 = nameScope;
-		paymentModeTemplateLoader._scope84 = nameScope;
-		paymentModeTemplateLoader._scope85 = nameScope;
-		paymentModeTemplateLoader._scope86 = nameScope;
-		paymentModeTemplateLoader._scope87 = nameScope;
-		paymentModeTemplateLoader._scope88 = nameScope;
-		paymentModeTemplateLoader._scope89 = nameScope;
-		paymentModeTemplateLoader._scope90 = nameScope;
-		paymentModeTemplateLoader._scope91 = nameScope;
-		paymentModeTemplateLoader._scope92 = nameScope;
-		paymentModeTemplateLoader._scope93 = nameScope;
-		paymentModeTemplateLoader._scope94 = nameScope;
-		paymentModeTemplateLoader._scope95 = nameScope;
-		paymentModeTemplateLoader._scope96 = nameScope;
-		paymentModeTemplateLoader.parentValues = new object[]
-		{
-			paymentModeTemplate,
-			paymentModesStack,
-			paymentModesListView,
-			paymentModesBorder,
-			contentGrid,
-			scrollView,
-			mainGrid,
-			this
-		};
-		paymentModeTemplateLoader.root = this;
-		paymentModeTemplate.LoadTemplate = paymentModeTemplateLoader.LoadDataTemplate;
-		BindableLayout.SetItemTemplate(paymentModesStack, paymentModeTemplate);
+		BindableLayout.SetItemTemplate(paymentModesStack, PaymentModeItemTemplate);
 		paymentModesListView.Children.Add(paymentModesStack);
 
 		var addNewCardButton = new Button();

@@ -1,6 +1,4 @@
 using QuateRen.PelraNex.Mobile.Common.Views;
-using QuateRen.PelraNex.Mobile.PassengerApp.CommonViews;
-using QuateRen.PelraNex.Mobile.PassengerApp.Views.Elements;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 

@@ -1,13 +1,6 @@
-using CommunityToolkit.Maui.Views;
-using QuateRen.PelraNex.Mobile.PassengerApp.Converters;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase;
-using QuateRen.PelraNex.Mobile.PassengerApp.ViewModel;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Shapes;
-using Microsoft.Maui.Converters;
-using Mopups.Services;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Views
 {

@@ -7,13 +7,6 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class PendingPaymentsView : ViewBase
 {
-    public PendingPaymentsView()
-    {
-        this.InitializeComponent();
-        // The view fails at construction rather than running without a view model.
-        this.BindingContext = this.And<PendingRidesVM>() ?? throw new ArgumentNullException(nameof(PendingRidesVM));
-    }
-
     private DataTemplate CreateNoPendingPaymentsTemplate()
     {
         // The factory runs for each instantiation, so every use gets its own label.

@@ -5,6 +5,7 @@ using QuateRen.PelraNex.Mobile.Common.Views;
 using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Controls.Xaml;
+using QuateRen.PelraNex.ServiceData.DTOs.CustomerRide.PendingRide;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 public partial class PendingPaymentsView : ViewBase
@@ -33,17 +34,17 @@ public partial class PendingPaymentsView : ViewBase
         var resources = new ResourceDictionary();
         Resources = resources;
 
-        var unpaidRideTemplate = new DataTemplate(LoadUnpaidRideTemplate);
+        var unpaidRideTemplate = new DataTemplate(CreateUnpaidRideView);
         resources.Add("UnpaidRideTemplate", unpaidRideTemplate);
-        var rideShareInvitationTemplate = new DataTemplate(LoadRideShareInvitationTemplate);
+        var rideShareInvitationTemplate = new DataTemplate(CreateRideShareInvitationView);
         resources.Add("RideShareInvitationTemplate", rideShareInvitationTemplate);
-        var driverFareModificationTemplate = new DataTemplate(LoadDriverFareModificationTemplate);
+        var driverFareModificationTemplate = CreateDriverFareModificationTemplate();
         resources.Add("DriverFareModificationTemplate", driverFareModificationTemplate);
-        var deletedRideFareModificationTemplate = new DataTemplate(LoadDeletedRideFareModificationTemplate);
+        var deletedRideFareModificationTemplate = CreateDeletedRideFareModificationTemplate();
         resources.Add("DeletedRideFareModificationTemplate", deletedRideFareModificationTemplate);
-        var awaitedRideShareTemplate = new DataTemplate(LoadAwaitedRideShareTemplate);
+        var awaitedRideShareTemplate = new DataTemplate(CreateAwaitedRideShareView);
         resources.Add("AwaitedRideShareTemplate", awaitedRideShareTemplate);
-        var awaitedFareModificationTemplate = new DataTemplate(LoadAwaitedFareModificationTemplate);
+        var awaitedFareModificationTemplate = new DataTemplate(CreateAwaitedFareModificationView);
         resources.Add("AwaitedFareModificationTemplate", awaitedFareModificationTemplate);
 
         var templateSelector = new PendingPaymentDataTemplateSelector
@@ -97,7 +98,7 @@ public partial class PendingPaymentsView : ViewBase
         var ridesLayout = new VerticalStackLayout();
         ridesLayout.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("Rides"));
         BindableLayout.SetItemTemplateSelector(ridesLayout, templateSelector);
-        BindableLayout.SetEmptyViewTemplate(ridesLayout, new DataTemplate(LoadEmptyViewTemplate));
+        BindableLayout.SetEmptyViewTemplate(ridesLayout, CreateNoPendingPaymentsTemplate());
 
         var borderContent = new VerticalStackLayout();
         borderContent.Children.Add(ridesLayout);
@@ -107,5 +108,47 @@ public partial class PendingPaymentsView : ViewBase
         rootGrid.Children.Add(scrollView);
 
         Content = rootGrid;
+    }
+
+    private View CreateUnpaidRideView()
+    {
+        var layout = new VerticalStackLayout { Spacing = 5, Padding = new Thickness(10, 5) };
+        layout.Children.Add(CreateTranslatedLabel("PendingPayments_UnpaidRide", "StrongBlack"));
+        layout.Children.Add(CreateAddressRow("fromaddress_dot.png", "FromAddress"));
+        layout.Children.Add(CreateAddressRow("toaddress_dot.png", "ToAddress"));
+        var debitStack = new HorizontalStackLayout { Spacing = 5 };
+        debitStack.Children.Add(CreateBoundLabel("Debit", "BigBlack"));
+        debitStack.Children.Add(CreateBoundLabel("Currency", "BigBlack"));
+        layout.Children.Add(debitStack);
+        var payButton = new Button();
+        payButton.SetBinding(Button.TextProperty, Translate("PendingPayments_Pay"));
+        payButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.PayUnpaidRideCommand", source: this));
+        payButton.SetBinding(Button.CommandParameterProperty, new Binding("."));
+        layout.Children.Add(payButton);
+        return layout;
+    }
+
+    private View CreateAwaitedFareModificationView()
+    {
+        var layout = new VerticalStackLayout { Spacing = 5, Padding = new Thickness(10, 5) };
+        layout.Children.Add(CreateTranslatedLabel("PendingPayments_AwaitedFareModification", "StrongBlack"));
+        layout.Children.Add(CreateTranslatedLabel("PendingPayments_AwaitedFareModificationText", "SmallGray"));
+        var stateStack = new HorizontalStackLayout { Spacing = 5 };
+        stateStack.Children.Add(CreateTranslatedLabel("PendingPayments_State", "SmallGray"));
+        foreach (var (state, key) in new[] { (AwaitedFareModificationState.Awaiting, "PendingPayments_Pending"), (AwaitedFareModificationState.Accepted, "PendingPayments_Accepted"), (AwaitedFareModificationState.Refused, "PendingPayments_Refused") })
+        {
+            var stateLabel = CreateTranslatedLabel(key, "SmallGray");
+            stateLabel.SetBinding(IsVisibleProperty, new Binding("FareModificationState", converter: new ObjectEqualityToTrueConverter(), converterParameter: state));
+            stateStack.Children.Add(stateLabel);
+        }
+        layout.Children.Add(stateStack);
+        layout.Children.Add(CreateAddressRow("fromaddress_dot.png", "FromAddress"));
+        layout.Children.Add(CreateAddressRow("toaddress_dot.png", "ToAddress"));
+        var fareStack = new HorizontalStackLayout { Spacing = 5 };
+        fareStack.Children.Add(CreateTranslatedLabel("PendingPayments_NewFare", "BigBlack"));
+        fareStack.Children.Add(CreateBoundLabel("NewFare", "BigBlack"));
+        fareStack.Children.Add(CreateBoundLabel("Currency", "BigBlack"));
+        layout.Children.Add(fareStack);
+        return layout;
     }
 }

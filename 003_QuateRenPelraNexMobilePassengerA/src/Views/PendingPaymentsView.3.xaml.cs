@@ -9,11 +9,6 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 
 public partial class PendingPaymentsView : ViewBase
 {
-    public PendingPaymentsView()
-	{
-		InitializeComponent();
-	}
-
 	/// <summary>
 	/// Builds one invitation row in code. Its bindings are relative to the invitation object set as
 	/// the row's BindingContext, e.g. InviterFullName, FromAddress, SplittedFare and

@@ -9,11 +9,6 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 
 public partial class PendingPaymentsView : ViewBase
 {
-	public PendingPaymentsView()
-	{
-		InitializeComponent();
-	}
-
 	private DataTemplate CreateDriverFareModificationTemplate()
 	{
 		// The template calls the factory once per realised item, so every row gets its own control
@@ -188,16 +183,6 @@ public partial class PendingPaymentsView : ViewBase
 		label.SetBinding(Label.TextProperty, new Binding(path, converter: converter));
 		label.Style = GetStyle(styleKey);
 		return label;
-	}
-
-	/// <summary>
-	/// The markup extension is run directly with no service provider, so it must not depend on one
-	/// to build its binding.
-	/// </summary>
-	private static BindingBase Translate(string translationKey)
-	{
-		var extension = new TranslateMarkupExtension { TranslationKey = translationKey };
-		return ((IMarkupExtension<BindingBase>)extension).ProvideValue(null);
 	}
 
 	/// <summary>

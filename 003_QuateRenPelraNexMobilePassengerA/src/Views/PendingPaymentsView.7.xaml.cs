@@ -10,13 +10,6 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 
 public partial class PendingPaymentsView : ViewBase
 {
-    public PendingPaymentsView(PendingPaymentsViewModel viewModel)
-    {
-        InitializeComponent();
-
-        BindingContext = viewModel;
-    }
-
     /// <summary>
     /// Builds the card shown for each fare change on a deleted ride; the factory runs once per
     /// displayed item, so each card gets its own controls and converters.
@@ -154,63 +147,5 @@ public partial class PendingPaymentsView : ViewBase
 
             return root;
         });
-    }
-
-    /// <summary>
-    /// Makes a row with a 14 by 14 dot icon in a fixed column and the address text filling the
-    /// rest; addressPath is the binding path on the ride item.
-    /// </summary>
-    private Grid CreateAddressRow(string dotImage, string addressPath)
-    {
-        var grid = new Grid
-        {
-            ColumnDefinitions = new ColumnDefinitionCollection(
-                new ColumnDefinition(GridLength.Auto),
-                new ColumnDefinition(GridLength.Star)),
-            ColumnSpacing = 10
-        };
-
-        grid.Children.Add(new Image
-        {
-            Source = ImageSource.FromFile(dotImage),
-            HeightRequest = 14,
-            WidthRequest = 14,
-            HorizontalOptions = LayoutOptions.Center,
-            VerticalOptions = LayoutOptions.Center
-        });
-
-        var addressLabel = new Label
-        {
-            Style = GetStyle("SmallBlack"),
-            VerticalOptions = LayoutOptions.Center
-        };
-        addressLabel.SetBinding(Label.TextProperty, addressPath, converter: new AddressToStringConverter());
-        Grid.SetColumn(addressLabel, 1);
-        grid.Children.Add(addressLabel);
-
-        return grid;
-    }
-
-    private static BindingBase Translate(string key)
-    {
-        // The markup extension is called directly with a null service provider, so it must not
-        // depend on XAML context; the returned binding keeps the text following the current
-        // language.
-        return ((IMarkupExtension<BindingBase>)new TranslateMarkupExtension { TranslationKey = key }).ProvideValue(null);
-    }
-
-    private Style GetStyle(string key)
-    {
-        // The page's own resources are searched first, so a page-level style with the same key
-        // overrides the application-wide one.
-        if (Resources.TryGetValue(key, out var value)
-            || Application.Current?.Resources.TryGetValue(key, out value) == true)
-        {
-            // A resource found under the key but not of type Style yields null, the same as a
-            // missing key, and the control keeps its default look.
-            return value as Style;
-        }
-
-        return null;
     }
 }

@@ -9,25 +9,6 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views
 {
     public partial class PendingPaymentsView : ViewBase
     {
-        public PendingPaymentsView()
-        {
-            InitializeComponent();
-            // Taps fire SelectionChanged; the handler clears the selection so a row never stays
-            // highlighted and the same row can be tapped again.
-            _collectionView.SelectionChanged += OnSelectionChanged;
-        }
-
-        private void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            // Unsubscribing before clearing matters: setting SelectedItem to null raises
-            // SelectionChanged again, and without this the handler would re-enter itself.
-            _collectionView.SelectionChanged -= OnSelectionChanged;
-            _collectionView.SelectedItem = null;
-            // Resubscribe last so the next real tap is still caught; skipping this would leave the
-            // list dead after the first selection.
-            _collectionView.SelectionChanged += OnSelectionChanged;
-        }
-
         /// <summary>
         /// Builds one pending ride-share entry: an eight-row content grid over a separator. Each
         /// row index below must stay unique, or two children share a row and overlap.
@@ -76,7 +57,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views
             // Partners repeats one templated view per item in a horizontal strip; an empty list
             // leaves the row with no children.
             partnersLayout.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("Partners"));
-            BindableLayout.SetItemTemplate(partnersLayout, CreateRideSharePartnerTemplate());
+            BindableLayout.SetItemTemplate(partnersLayout, new DataTemplate(new cr.cs().LoadDataTemplate));
             contentGrid.Children.Add(partnersLayout);
 
             var fromAddressGrid = CreateAddressRow("fromaddress_dot.png", "FromAddress");
@@ -130,52 +111,6 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views
             rootGrid.Children.Add(separator);
 
             return rootGrid;
-        }
-
-        /// <summary>
-        /// Builds a dot icon in an auto-width column with the address filling the rest; addressPath
-        /// is the binding path on the item, such as "FromAddress".
-        /// </summary>
-        private Grid CreateAddressRow(string dotImage, string addressPath)
-        {
-            var addressGrid = new Grid
-            {
-                ColumnDefinitions =
-                {
-                    new ColumnDefinition(GridLength.Auto),
-                    new ColumnDefinition(GridLength.Star)
-                },
-                ColumnSpacing = 10
-            };
-
-            var dot = new Image
-            {
-                Source = ImageSource.FromFile(dotImage),
-                HeightRequest = 14,
-                WidthRequest = 14,
-                HorizontalOptions = LayoutOptions.Center,
-                VerticalOptions = LayoutOptions.Center
-            };
-            addressGrid.Children.Add(dot);
-
-            var addressLabel = new Label
-            {
-                Style = (Style)FindResource("SmallBlack"),
-                VerticalOptions = LayoutOptions.Center
-            };
-            addressLabel.SetBinding(Label.TextProperty, new Binding(addressPath, converter: new AddressToStringConverter()));
-            Grid.SetColumn(addressLabel, 1);
-            addressGrid.Children.Add(addressLabel);
-
-            return addressGrid;
-        }
-
-        private static BindingBase Translate(string translationKey)
-        {
-            var extension = new TranslateMarkupExtension { TranslationKey = translationKey };
-            // ProvideValue is called with a null service provider, so the extension must not
-            // depend on one; the returned binding is applied with SetBinding like any other.
-            return ((IMarkupExtension<BindingBase>)extension).ProvideValue(null);
         }
 
         private object FindResource(string key)

@@ -24,7 +24,7 @@ public partial class PreorderEditorView : Common.Views.ViewBase
     {
         SetBinding(IsEnabledProperty, new Binding("IsBusy") { Converter = new InverseBoolConverter() });
         SetValue(OverrideBackButtonPressProperty, true);
-        SetBinding(BackButtonPressedCommandProperty, "OnBackButtonPressedCommand");
+        this.SetBinding(BackButtonPressedCommandProperty, "OnBackButtonPressedCommand");
         Title = "PreorderEditorView";
 
         var rootGrid = new Grid
@@ -231,8 +231,7 @@ public partial class PreorderEditorView : Common.Views.ViewBase
 
         var abilitiesLayout = new VerticalStackLayout();
         abilitiesLayout.SetBinding(BindableLayout.ItemsSourceProperty, "Abilities");
-        var abilityTemplate = new cv { root = this };
-        BindableLayout.SetItemTemplate(abilitiesLayout, new DataTemplate(abilityTemplate.LoadDataTemplate));
+        BindableLayout.SetItemTemplate(abilitiesLayout, LoadDataTemplate());
         contentStack.Children.Add(abilitiesLayout);
 
         var noteLabel = new Label { Style = (Style)FindResource("SmallGray") };

@@ -1,57 +1,12 @@
 using System;
 using Microsoft.Maui.Controls;
 using QuateRen.PelraNex.Mobile.Common.Views;
-using QuateRen.PelraNex.Mobile.PassengerApp.Extensions;
 using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 
 public partial class PreviousRideDetailView : ViewBase
 {
-    protected override void RegisterEvents()
-    {
-        base.RegisterEvents();
-        // The cast gives null when the context is another type, and reassigning that null clears
-        // BindingContext.
-        PreviousRideDetailViewModel viewModel = BindingContext as PreviousRideDetailViewModel;
-        BindingContext = viewModel;
-        if (viewModel != null)
-        {
-            // Starts the overlay spinner, which stays on until the view model clears IsBusy.
-            viewModel.IsBusy = true;
-            viewModel.OnBackButtonPressedCommand = base.OnBackButtonPressedCommand;
-        }
-    }
-
-    protected override void UnRegisterEvents()
-    {
-        base.UnRegisterEvents();
-        (BindingContext as PreviousRideDetailViewModel)?.Unsubscribe();
-        // Unsubscribe runs before IsBusy is cleared and before BindingContext is nulled, because
-        // once BindingContext is null the cast yields null and neither step would reach the view
-        // model.
-        PreviousRideDetailViewModel? obj = BindingContext as PreviousRideDetailViewModel;
-        if (obj != null)
-        {
-            obj.IsBusy = false;
-        }
-        BindingContext = null;
-    }
-
-    protected override object? GetBindingContext()
-    {
-        return BindingContext;
-    }
-
-    private void InvoicesButton_ShowPreviousRideInvoices_OnClicked(object sender, EventArgs e)
-    {
-        var bindingContext = BindingContext as PreviousRideDetailViewModel;
-        if (bindingContext != null)
-        {
-            bindingContext.ShowInvoicesCommand.Execute(null);
-        }
-    }
-
     private PreviousRideDetailViewModel ViewModel
     {
         get
@@ -117,7 +72,7 @@ public partial class PreviousRideDetailView : ViewBase
         };
 
         var invoicesButton = new Button { Text = "Invoices" };
-        invoicesButton.Clicked += InvoicesButton_ShowPreviousRideInvoices_OnClicked;
+        invoicesButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.EditInvoiceDetailsCommand));
 
         var editInvoiceDetailsButton = new Button { Text = "Edit invoice details" };
         editInvoiceDetailsButton.SetBinding(VisualElement.IsVisibleProperty, nameof(PreviousRideDetailViewModel.IsEditInvoiceDetailsVisible));

@@ -10,19 +10,11 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class SharePaymentView : ViewBase
 {
-	public SharePaymentView(SharePaymentViewModel _svm)
-	{
-		InitializeComponent();
-		// Set after the tree is built, so the bindings by path resolve against the view model only
-		// from here.
-		BindingContext = _svm;
-	}
-
 	private void InitializeComponent()
 	{
 		SetBinding(IsEnabledProperty, new Binding("IsBusy", converter: new InverseBoolConverter()));
 		SetValue(ViewBase.OverrideBackButtonPressProperty, true);
-		SetBinding(ViewBase.BackButtonPressedCommandProperty, "OnBackButtonPressedCommand");
+		this.SetBinding(ViewBase.BackButtonPressedCommandProperty, "OnBackButtonPressedCommand");
 		Title = "SharePaymentView";
 
 		var grid = new Grid
@@ -94,7 +86,7 @@ public partial class SharePaymentView : ViewBase
 		};
 		var partnersStack = new VerticalStackLayout();
 		partnersStack.SetBinding(BindableLayout.ItemsSourceProperty, "Partners");
-		BindableLayout.SetItemTemplate(partnersStack, new DataTemplate(LoadPartnerItemTemplate));
+		BindableLayout.SetItemTemplate(partnersStack, CreateSharedPaymentPartnerTemplate());
 		partnersBorder.Content = partnersStack;
 		content.Children.Add(partnersBorder);
 

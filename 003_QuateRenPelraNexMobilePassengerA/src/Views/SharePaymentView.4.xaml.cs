@@ -3,7 +3,7 @@ using QuateRen.PelraNex.Mobile.Common.Extensions.MarkupExtensions;
 using QuateRen.PelraNex.Mobile.Common.UserControls;
 using QuateRen.PelraNex.Mobile.Common.Views;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
-using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels.Bookings;
+using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
@@ -12,17 +12,6 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 
 public partial class SharePaymentView : ViewBase
 {
-	/// <summary>
-	/// The view model is assigned before InitializeComponent, so bindings created while the XAML
-	/// loads already see it.
-	/// </summary>
-	public SharePaymentView(SharePaymentViewModel viewModel)
-	{
-		BindingContext = viewModel;
-
-		InitializeComponent();
-	}
-
 	/// <summary>
 	/// Builds one row per partner. Each partner's UIMode picks the empty, editing or added layout.
 	/// </summary>
@@ -129,12 +118,12 @@ public partial class SharePaymentView : ViewBase
 			addedGrid.SetBinding(VisualElement.IsVisibleProperty, CreateUIModeBinding(PassengerAppEnumValues.SharedPaymentPhoneInputUIMode.Added));
 
 			var areaLabel = new Label();
-			areaLabel.SetBinding(Label.TextProperty, new Binding("SelectedPhoneCountry.PhoneNumberArea", source: this));
+			areaLabel.SetBinding(Label.TextProperty, new Binding("SelectedPhoneCountry.PhoneNumberArea"));
 			Grid.SetColumn(areaLabel, 0);
 			addedGrid.Children.Add(areaLabel);
 
 			var phoneNumberLabel = new Label();
-			phoneNumberLabel.SetBinding(Label.TextProperty, new Binding("PhoneNumber", source: this));
+			phoneNumberLabel.SetBinding(Label.TextProperty, new Binding("PhoneNumber"));
 			Grid.SetColumn(phoneNumberLabel, 1);
 			addedGrid.Children.Add(phoneNumberLabel);
 
@@ -175,14 +164,5 @@ public partial class SharePaymentView : ViewBase
 	private static Binding CreateUIModeBinding(PassengerAppEnumValues.SharedPaymentPhoneInputUIMode mode)
 	{
 		return new Binding("UIMode", converter: new ObjectEqualityToTrueConverter(), converterParameter: mode);
-	}
-
-	/// <summary>
-	/// Lets code-built views use the same translation bindings as the XAML markup extension.
-	/// </summary>
-	private static BindingBase Translate(string translationKey)
-	{
-		var extension = new TranslateMarkupExtension { TranslationKey = translationKey };
-		return ((IMarkupExtension<BindingBase>)extension).ProvideValue(null);
 	}
 }
