@@ -1,6 +1,4 @@
 using System.CodeDom.Compiler;
-using QuateRen.PelraNex.Data.Common.Constans;
-using QuateRen.PelraNex.Mobile.Common.Authentication;
 using QuateRen.PelraNex.Mobile.Common.Cache;
 using QuateRen.PelraNex.Mobile.Common.Chat;
 using QuateRen.PelraNex.Mobile.Common.Communication;
@@ -40,7 +38,6 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Helpers;
 using QuateRen.PelraNex.Mobile.PassengerApp.Platforms.Android.Services;
 using QuateRen.PelraNex.Mobile.Common.Platforms.Androidd.Factory;
 using QuateRen.PelraNex.Mobile.Common.Platforms.Androidd.Managers;
-using QuateRen.PelraNex.Mobile.Common.Views.Common;
 using QuateRen.PelraNex.Mobile.Common.Auditor;
 using QuateRen.PelraNex.Mobile.Common.Services;
 using QuateRen.PelraNex.Mobile.Common.Resources.Styles;
@@ -195,7 +192,7 @@ public partial class App : Application
         Resolver.Resolve<TranslationManager>().InitalizeMultilanguage();
 
         // Initalizes the log sender task
-        LogSenderTask.Initalize(ClientApplicationType.PassengerApp);
+        LogSenderTask.Initalize(ClientApplicationType.OrderApp);
         // The sender task is initialised here, but it sends nothing until the flag is set back to
         // true elsewhere.
         LogSenderTask.IsLogSendingEnabled = false;

@@ -16,7 +16,6 @@ using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
 using QuateRen.PelraNex.Mobile.Common.Platforms.Androidd.Entities;
-using QuateRen.PelraNex.Mobile.Common.Platforms.Androidd.Helpers;
 using QuateRen.PelraNex.Mobile.Common.Platforms.Androidd.Managers;
 
 using System.Collections.ObjectModel;

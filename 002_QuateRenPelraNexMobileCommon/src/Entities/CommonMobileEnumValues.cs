@@ -68,7 +68,10 @@ namespace QuateRen.PelraNex.Mobile.Common.Entities
       /// </summary>
       Card = 0,
       Cash = 1,
-      B2B = 2
+      B2B = 2,
+      PrepaidBalance,
+      Paypal,
+      DigiVoucher
     }
 
     /// <summary>
@@ -119,7 +122,8 @@ namespace QuateRen.PelraNex.Mobile.Common.Entities
       RideAcceptanceFailurePenaltyDeleted = 27,
       PenaltyReviewed = 28,
       PushNotificationTester = 29,
-      RideAccepted = 30
+      RideAccepted = 30,
+      DriverCompleted
     }
 
     /// <summary>
@@ -298,7 +302,8 @@ namespace QuateRen.PelraNex.Mobile.Common.Entities
       FromAddress,
       ToAddress,
       User,
-      Bubble
+      Bubble,
+      RideTracking_Vehicle
     }
 
     /// <summary>

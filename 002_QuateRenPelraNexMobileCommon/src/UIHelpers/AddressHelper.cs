@@ -25,7 +25,7 @@ public static class AddressHelper
     /// line. Returns null for a null address, and also when no city, postcode, street or number is
     /// present.
     /// </summary>
-    public static string? GetUnifiedAddressStringFromAddress(Address? address)
+    public static string? GetUnifiedAddressStringFromAddress(this Address? address)
     {
         if (address == null)
             return null;

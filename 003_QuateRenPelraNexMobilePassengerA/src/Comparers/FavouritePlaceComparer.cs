@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Comparers

@@ -34,12 +34,12 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Converters
             {
                 switch (message.Direction)
                 {
-                    case ChatMessageDirection.DriverToPassenger:
+                    case ChatMessageDirection.Incoming:
                         // The "ChatBubbleIn" and "ChatBubbleOut" resources must exist in the
                         // application resources. An indexer lookup of a missing key throws instead
                         // of returning null.
                         return (Style)Application.Current.Resources["ChatBubbleIn"];
-                    case ChatMessageDirection.PassengerToDriver:
+                    case ChatMessageDirection.Outgoing:
                         return (Style)Application.Current.Resources["ChatBubbleOut"];
                     default:
                         // An unexpected direction is logged and no style is returned, instead of

@@ -34,11 +34,11 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Converters
             {
                 switch (message.Direction)
                 {
-                    case ChatMessageDirection.DriverToPassenger:
+                    case ChatMessageDirection.Incoming:
                         // "SmallBlack" and "SmallWhite" must be defined in the application
                         // resources, or the lookup throws.
                         return (Style)Application.Current.Resources["SmallBlack"];
-                    case ChatMessageDirection.PassengerToDriver:
+                    case ChatMessageDirection.Outgoing:
                         return (Style)Application.Current.Resources["SmallWhite"];
                     default:
                         MobileLogger.Instance.LogInfo($"{nameof(ChatBubbleTextStyleConverter)} at {nameof(Convert)}: {message.Direction} is not a valid value of type MessageDirection");

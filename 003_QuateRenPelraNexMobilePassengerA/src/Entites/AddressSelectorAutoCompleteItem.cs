@@ -1,4 +1,4 @@
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
+using static QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites

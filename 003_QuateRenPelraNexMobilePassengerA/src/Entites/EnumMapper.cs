@@ -1,5 +1,5 @@
-using QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
+using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+using static QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
 using QuateRen.PelraNex.ServiceData.DTOs;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
 using Microsoft.Maui.Controls.Maps;
@@ -11,20 +11,20 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
     {
 
         /// <summary>
-        /// Card maps to LocalCard. Any other payment mode throws.
+        /// Card maps to BankCard. Any other payment mode throws.
         /// </summary>
-        public static PaymentType MapPaymentModeToPaymentType(PaymentModeType paymentMode)
+        public static ServiceData.DTOs.Common.PaymentType MapPaymentModeToPaymentType(PaymentModeType paymentMode)
         {
             switch (paymentMode)
             {
                 case PaymentModeType.Card:
-                    return PaymentType.LocalCard;
+                    return ServiceData.DTOs.Common.PaymentType.BankCard;
 
                 case PaymentModeType.Cash:
-                    return PaymentType.Cash;
+                    return ServiceData.DTOs.Common.PaymentType.Cash;
 
                 case PaymentModeType.B2B:
-                    return PaymentType.B2B;
+                    return ServiceData.DTOs.Common.PaymentType.B2BPayment;
 
                 default:
                     throw new NotSupportedException($@"The mapping with {nameof(MapPaymentModeToPaymentType)} failed. Unsupported Value of PaymentMode: {paymentMode}");
@@ -58,12 +58,12 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
         {
             switch (favouriteLocatioType)
             {
-                case FavouriteLocationType.Work:
+                case FavouriteLocationType.Office:
                     return FavouritePlaceType.Work;
-                case FavouriteLocationType.PersonalHome:
+                case FavouriteLocationType.Home:
                     return FavouritePlaceType.Home;
-                case FavouriteLocationType.Custom:
-                    return FavouritePlaceType.Custom;
+                case FavouriteLocationType.General:
+                    return FavouritePlaceType.Other;
                 default:
                     throw new NotSupportedException($@"Could not map {favouriteLocatioType} to {nameof(FavouritePlaceType)}");
             }
@@ -73,11 +73,11 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
             switch (favouritePlaceType)
             {
                 case FavouritePlaceType.Home:
-                    return FavouriteLocationType.PersonalHome;
+                    return FavouriteLocationType.Home;
                 case FavouritePlaceType.Work:
-                    return FavouriteLocationType.Work;
-                case FavouritePlaceType.Custom:
-                    return FavouriteLocationType.Custom;
+                    return FavouriteLocationType.Office;
+                case FavouritePlaceType.Other:
+                    return FavouriteLocationType.General;
                 default:
                     throw new NotSupportedException($@"Could not map {favouritePlaceType} to {nameof(FavouriteLocationType)}");
             }

@@ -114,7 +114,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
         public enum AbilityType
         {
             CarAbility,
-            ExtraAbility
+            ExtraAbility,
+            Common
         }
 
         public enum OrderDeclineMode
@@ -145,7 +146,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
         public enum MainScreenUIMode
         {
             AddressSelecting,
-            Ordering
+            Ordering,
+            Journey
         }
 
         public enum AddressSelectorViewUIMode
@@ -199,7 +201,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
             CarTypeSelector,
             AbilitySelector,
             PaymentSelector,
-            VoucherSelector
+            VoucherSelector,
+            None
         }
 
         public enum OrderTrackerUIMode

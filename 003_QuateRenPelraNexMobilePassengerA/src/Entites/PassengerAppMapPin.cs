@@ -14,7 +14,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
         {
             // Driver pins get a fresh GUID so several can be cached side by side; every other type
             // shares one cache entry per pin type.
-            CacheId = pinType == CommonMobileEnumValues.MapPinType.DriverPosition ? $"{Guid.NewGuid()}" : $"{pinType}";
+            CacheId = pinType == CommonMobileEnumValues.MapPinType.Driver ? $"{Guid.NewGuid()}" : $"{pinType}";
             PinType = pinType;
             // Runs inside the constructor, before DriverId can be set, so ride tracking pins
             // always get the blue taxi image here.
@@ -37,7 +37,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
         {
             switch (type)
             {
-                case CommonMobileEnumValues.MapPinType.DriverPosition:
+                case CommonMobileEnumValues.MapPinType.Driver:
                     // Driver position pins start without an image; it has to be set from outside.
                     ImageSource = null;
                     break;
@@ -47,10 +47,10 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
                 case CommonMobileEnumValues.MapPinType.ToAddress:
                     ImageSource = ImageSource.FromFile("toaddress_dot.png");
                     break;
-                case CommonMobileEnumValues.MapPinType.UserPosition:
+                case CommonMobileEnumValues.MapPinType.User:
                     ImageSource = ImageSource.FromFile("userlocation.png");
                     break;
-                case CommonMobileEnumValues.MapPinType.RideTracking_Driver:
+                case CommonMobileEnumValues.MapPinType.FreeDriver:
                 case CommonMobileEnumValues.MapPinType.RideTracking_Vehicle:
                     // A null DriverId makes the modulo null, which is not equal to 0, so the else
                     // branch is taken.

@@ -44,7 +44,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
             };
         }
 
-        public UIAddress(Address address, long? serviceAreaId)
+        public UIAddress(Address address, long? serviceAreaId = null)
         {
             this.Address = address;
             this.ServiceAreaId = serviceAreaId;

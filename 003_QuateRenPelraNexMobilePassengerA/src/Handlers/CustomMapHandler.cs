@@ -10,6 +10,7 @@ using Microsoft.Maui.Maps;
 using Microsoft.Maui.Maps.Handlers;
 using Microsoft.Maui.Platform;
 using Debug = System.Diagnostics.Debug;
+using IMap = Microsoft.Maui.Maps.IMap;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Handlers;
 
@@ -100,7 +101,7 @@ public class CustomMapHandler : MapHandler
                             // (0.5, 1) puts the tip at the icon's bottom middle on the coordinate.
                             markerOption.Anchor(anchorPoint.AnchorU, anchorPoint.AnchorV);
 
-                            if (passengerAppMapPin.PinType == CommonMobileEnumValues.MapPinType.Taxi)
+                            if (passengerAppMapPin.PinType == CommonMobileEnumValues.MapPinType.FreeDriver)
                             {
                                 // float.MaxValue keeps the taxi drawn above all other pins.
                                 markerOption.InvokeZIndex(float.MaxValue);

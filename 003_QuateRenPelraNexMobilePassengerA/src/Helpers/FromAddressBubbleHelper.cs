@@ -1,6 +1,6 @@
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
+using static QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
 using QuateRen.PelraNex.Mobile.PassengerApp.UserControls;
 using QuateRen.PelraNex.Mobile.PassengerApp.Views;
 using Microsoft.Maui.Controls;

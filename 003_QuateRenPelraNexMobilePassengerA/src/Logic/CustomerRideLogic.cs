@@ -8,13 +8,10 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Cache;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
 using QuateRen.PelraNex.Mobile.PassengerApp.UIHelper;
-using QuateRen.PelraNex.Mobile.PassengerApp.UserSession;
 using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
-using QuateRen.PelraNex.ServiceData.DTOs.CustomerOrder;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiRequests;
-using QuateRen.PelraNex.ServiceData.DTOs.Offer;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Logic
 {

@@ -8,14 +8,10 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase;
-using QuateRen.PelraNex.Mobile.PassengerApp.Factories;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
 using QuateRen.PelraNex.Mobile.PassengerApp.UIHelper;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
 using QuateRen.PelraNex.ServiceData.DTOs.CustomerAfterLoginStartData;
-using QuateRen.PelraNex.ServiceData.DTOs.CustomerOrderData;
-using QuateRen.PelraNex.ServiceData.DTOs.CustomerOrderData.Requests;
-using QuateRen.PelraNex.ServiceData.Enums;
 using QuateRen.PelraNex.Mobile.PassengerApp.Managers;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices.Sensors;
@@ -109,7 +105,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Logic
                 {
                     AutoSelectBankCardAsDefaultPaymentMode(cardsAfterReplacement);
                 }
-                else if (defaultPaymentMode?.PaymentMode == CommonMobileEnumValues.PaymentModeType.BankCard)
+                else if (defaultPaymentMode?.PaymentMode == CommonMobileEnumValues.PaymentModeType.Card)
                 {
                     // Clearing leaves no default at all. Another card is picked only on the next
                     // refresh, when the unset branch above runs.
@@ -213,7 +209,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Logic
 
             var paymentModeItem = new PaymentModeItem
             {
-                PaymentMode = CommonMobileEnumValues.PaymentModeType.BankCard,
+                PaymentMode = CommonMobileEnumValues.PaymentModeType.Card,
                 CardNumber = selected.MaskedCardNumber,
                 Name = selected.CardName,
                 LocalID = selected.LocalID,

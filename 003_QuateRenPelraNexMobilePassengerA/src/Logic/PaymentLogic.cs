@@ -50,7 +50,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Logic
                     {
                         AssetId = z.AssetId,
                         PartnerName = z.PartnerName,
-                        Type = z.AssetType == ServiceData.DTOs.B2BPayment.CustomerAssetType.Vehicle ? ((short)PassengerMobileEnumValues.B2BPaymentOptionType.Vehicle) : ((short)PassengerMobileEnumValues.B2BPaymentOptionType.Account),
+                        Type = z.AssetType == ServiceData.DTOs.B2BPayment.CustomerAssetType.Card ? ((short)Common.Entities.CommonMobileEnumValues.B2BPaymentOptionType.Card) : ((short)Common.Entities.CommonMobileEnumValues.B2BPaymentOptionType.CustomerCode),
                         IsCustom = false,
                         IsPrimary = false
                     })?.ToList();

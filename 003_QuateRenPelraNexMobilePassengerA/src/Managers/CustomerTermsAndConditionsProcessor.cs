@@ -63,7 +63,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Managers
         /// The view models subscribe only after the modal has been pushed, so this returns while
         /// the user is still deciding; answers arrive later through the handlers.
         /// </summary>
-        public async Task StartAsync(long? serviceAreaId)
+        public async Task StartAsync(long? serviceAreaId = null)
         {
             await LoadUnacceptedTermsAndConditionsAsync(serviceAreaId);
             if (_loadTermsAndConditionsSucceeded)

@@ -1,7 +1,6 @@
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
-using QuateRen.PelraNex.Mobile.Common.Models.AppVersionTracking;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Managers

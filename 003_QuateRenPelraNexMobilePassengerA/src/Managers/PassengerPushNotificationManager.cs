@@ -269,7 +269,7 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
                         HandleNotification(this.OnStartRideShareNotificationOpened, e);
                         break;
                     }
-                case PushNotificationType.Test:
+                case PushNotificationType.PushNotificationTester:
                     {
                         HandleNotification(this.OnTestPushNotificationOpened, e);
                         break;
@@ -374,12 +374,12 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
                         HandleNotification(this.OnStartRideShareReceived, e);
                         break;
                     }
-                case PushNotificationType.TaxiPayChange:
+                case PushNotificationType.TaxipayChange:
                     {
                         HandleNotification(this.OnTaxiPayChangeReceived, e);
                         break;
                     }
-                case PushNotificationType.Test:
+                case PushNotificationType.PushNotificationTester:
                     {
                         HandleNotification(this.OnTestPushNotificationReceived, e);
                         break;
@@ -413,10 +413,10 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
         try
         {
             DialogHelper.DisplayAlertDialog(
-                title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("PassengerPushNotificationManagerGeneralErrorTitle"),
-                content: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(dialogContentTranslationKey),
-                closeButtonValue: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("PassengerPushNotificationManagerGeneralErrorConfirm"),
-                keyboard: null
+                TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("PassengerPushNotificationManagerGeneralErrorTitle"),
+                TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(dialogContentTranslationKey),
+                TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("PassengerPushNotificationManagerGeneralErrorConfirm"),
+                null
             );
         }
         catch (Exception ex)
@@ -499,7 +499,7 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
 
             // Arrival handling runs before the chat step. Because the chat step has its own try, a
             // payload without chat fields still shows the arrival and only logs the chat failure.
-            CustomerRideLogic.HandleDriverArrived(driverId: driverId, rideId: rideId, plateNumber: plateNumber, openDialogOptional: true);
+            CustomerRideLogic.HandleDriverArrived(driverId: driverId, rideId: rideId, plateNumber: plateNumber, isPushNotification: true);
 
             // handle incoming message in chat
             try
@@ -623,7 +623,7 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
                 return;
             }
 
-            CustomerRideLogic.HandleRideDelayReceived(driverId: rideId, delayInMinutes: delayInMinutes, openDialogOptional: true);
+            CustomerRideLogic.HandleRideDelayReceived(rideId: rideId, delayInMinutes: delayInMinutes, isPushNotification: true);
 
             // handle incoming message in chat
             try
@@ -671,7 +671,7 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
             currentViewModel?.Navigation?.PushModalAsync<IncomingRideShareDetailViewModel>((vm, v) =>
             {
                 vm.Initalize(rideFeeSharingId);
-            }, isAnimated: true);
+            }, animated: true);
         }
         catch (Exception ex)
         {
@@ -726,7 +726,7 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
                 currentViewModel?.Navigation?.PushModalAsync<PendingPaymentsViewModel>((vm, v) =>
                 {
                     vm.Initalize();
-                }, isAnimated: true);
+                }, animated: true);
             }
         }
         catch (Exception ex)
@@ -830,10 +830,10 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
             // The dialog call's result is not awaited here. This code therefore does not make the
             // wipe wait for the user's confirmation.
             DialogHelper.DisplayAlertDialog(
-                    title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedTitle"),
-                    content: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedContent"),
-                    closeButtonValue: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedConfirm"),
-                    keyboard: null
+                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedTitle"),
+                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedContent"),
+                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedConfirm"),
+                    null
                 );
             // Wiping and restarting is the last step, because the local state the other handlers
             // rely on is gone afterwards.
@@ -851,10 +851,10 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
         {
             MobileLogger.Instance.LogInfo($"{nameof(PassengerPushNotificationManager)} at {nameof(PassengerPushNotificationManager_OnPassengerRegistrationDeletedReceived)}: Method entered.");
             DialogHelper.DisplayAlertDialog(
-                    title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedTitle"), 
-                    content: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedContent"), 
-                    closeButtonValue: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedConfirm"),
-                    keyboard: null
+                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedTitle"), 
+                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedContent"), 
+                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedConfirm"),
+                    null
                 );
             // This follows the same sequence as the suspension handler: show the dialog, then wipe
             // and restart.
@@ -917,7 +917,7 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
             MessageId = long.Parse((string) data["TextMessageId"]),
             RideId = long.Parse((string) data["RideId"]),
             Text = (string) data["Message"],
-            Direction = Common.Chat.ChatMessageDirection.FromDriverToPassenger,
+            Direction = Common.Chat.ChatMessageDirection.Incoming,
             TimeStamp = DateTime.Now
         };
     }

@@ -167,7 +167,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Managers
                 if (messageId.HasValue)
                 {
                     // Let the message be handled by the customer ride logic as a text message to make it show up in the ride chat
-                    CustomerRideLogic.RecieveTextMessage(new ChatMessage { MessageId = messageId.Value, RideId = rideId, Direction = ChatMessageDirection.In, Text = messageText, TimeStamp = DateTime.Now, SenderId = driverId });
+                    CustomerRideLogic.RecieveTextMessage(new ChatMessage { MessageId = messageId.Value, RideId = rideId, Direction = ChatMessageDirection.Incoming, Text = messageText, TimeStamp = DateTime.Now, SenderId = driverId });
                 }
             }
             catch (Exception ex)
@@ -194,7 +194,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Managers
                 if (messageId.HasValue)
                 {
                     // Let the message be handled by the customer ride logic as a text message to make it show up in the ride chat
-                    CustomerRideLogic.RecieveTextMessage(new ChatMessage { MessageId = messageId.Value, RideId = rideId, Text = messageText, Direction = ChatMessageDirection.In, TimeStamp = DateTime.Now });
+                    CustomerRideLogic.RecieveTextMessage(new ChatMessage { MessageId = messageId.Value, RideId = rideId, Text = messageText, Direction = ChatMessageDirection.Incoming, TimeStamp = DateTime.Now });
                 }
             }
             catch (Exception ex)
@@ -214,7 +214,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Managers
                 MobileLogger.Instance.LogInfo($"{nameof(PassengerSingalRManager)} at {nameof(OnTextMessageReceivedFromDriver)}: Text message from driver message received from SingalR. {nameof(driverId)}: {driverId}, {nameof(message)}: {message}.");
 
                 // Let the customer ride logic handle the message
-                CustomerRideLogic.RecieveTextMessage(new ChatMessage { MessageId = messageId, RideId = rideId, Text = message, Direction = ChatMessageDirection.In, TimeStamp = DateTime.Now });
+                CustomerRideLogic.RecieveTextMessage(new ChatMessage { MessageId = messageId, RideId = rideId, Text = message, Direction = ChatMessageDirection.Incoming, TimeStamp = DateTime.Now });
             }
             catch (Exception ex)
             {

@@ -198,7 +198,7 @@ public class PassengerDatabase
         if (customerCodePaymentOption.LocalID == 0)
         {
             //INSERT
-            if (customerCodePaymentOption.Type != B2BPaymentOptionType.CustomerCode)
+            if ((B2BPaymentOptionType)customerCodePaymentOption.Type != B2BPaymentOptionType.CustomerCode)
             {
                 throw new ArgumentException("Only CustomerCode type allowed to insert. To insert another type, user the ReplaceServerAllocatedB2BPaymentOptions method instead");
             }
@@ -220,7 +220,7 @@ public class PassengerDatabase
             // AssetId is copied only for CustomerCode rows. For server-allocated rows it stays as
             // the server set it, so the merge in ReplaceServerAllocatedB2BPaymentOptions can still
             // find them.
-            if ((locallyExisting.Type == B2BPaymentOptionType.CustomerCode) && (locallyExisting.AssetId != customerCodePaymentOption.AssetId))
+            if (((B2BPaymentOptionType)locallyExisting.Type == B2BPaymentOptionType.CustomerCode) && (locallyExisting.AssetId != customerCodePaymentOption.AssetId))
             {
                 locallyExisting.AssetId = customerCodePaymentOption.AssetId;
             }
@@ -241,7 +241,7 @@ public class PassengerDatabase
         {
             throw new Exception($"Could not find {nameof(QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase.B2BPaymentOptionLite)} by id: {id}");
         }
-        if (locallyExisting.Type != B2BPaymentOptionType.CustomerCode)
+        if ((B2BPaymentOptionType)locallyExisting.Type != B2BPaymentOptionType.CustomerCode)
         {
             throw new Exception($"{nameof(QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase.B2BPaymentOptionLite)} marked for delete is not {B2BPaymentOptionType.CustomerCode}: {locallyExisting?.ToDebugString()}");
         }
@@ -343,7 +343,7 @@ public class PassengerDatabase
         var createdRating = new RatingLite(rideId: rideId,
             driverRating: driverRating,
             carRating: carRating,
-            selectedPredefinedTextIds: selectedPredefinedTextIds,
+            predefinedTextIds: selectedPredefinedTextIds,
             commentary: commentary,
             created: DateTime.Now);
 

@@ -9,13 +9,13 @@ public class AuditLogIdentifierProvider : IAuditLogIdentifierProvider
     private readonly PassengerAppPreferenceCache _preferences;
     public AuditLogIdentifierProvider()
     {
-        _preferences = IOC.Resolver.Resolve<PassengerAppPreferenceCache>(); 
+        _preferences = Common.IOC.Resolver.Resolve<PassengerAppPreferenceCache>(); 
     }
 
     public AuditLogIdentifiers GetIndentifiers()
     {
         // Ride id goes first and customer id second; values are read from the preference cache on
         // each call, so they follow later logins and rides.
-        return new AuditLogIdentifiers(_preferences.RideId, _preferences.CustomerID);
+        return new AuditLogIdentifiers(_preferences.RideId, _preferences.CustomerID, null);
     }
 }

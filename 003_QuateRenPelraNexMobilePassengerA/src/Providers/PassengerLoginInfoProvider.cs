@@ -11,7 +11,7 @@ public sealed class PassengerLoginInfoProvider : ILoginInfoProvider
     /// Resolved on every read rather than cached, so the id reflects the current preference cache
     /// value.
     /// </summary>
-    public long? LoggedInUserId => IOC.Resolver.Resolve<PassengerAppPreferenceCache>().CustomerID;
+    public long? LoggedInUserId => Common.IOC.Resolver.Resolve<PassengerAppPreferenceCache>().CustomerID;
 
     /// <summary>
     /// Always reports the passenger app type.

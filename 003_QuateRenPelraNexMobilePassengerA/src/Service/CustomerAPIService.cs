@@ -475,7 +475,7 @@ public class CustomerAPIService : ApiBase
                 // Silent mode is passed because this endpoint is polled repeatedly. Error handling
                 // in the communicator is told not to surface each failed poll.
                 pollLoginStateApiAnswer = await httpCommunicator.Post<PollLoginStateRequest, PollLoginStateResponse>(request, requestUrl,
-                    ApiErrorHandlingMode.Silent);
+                    ApiErrorHandlingMode.SuppressError);
             }
             HandleApiAnswer(pollLoginStateApiAnswer, result);
             if (pollLoginStateApiAnswer.Success)
@@ -870,7 +870,7 @@ public class CustomerAPIService : ApiBase
                 // Silent mode is used for this polled call, the same as in PollLoginState, so
                 // repeated polls do not each raise a visible error.
                 pollCardregistrationProgressAPIAnswer = await httpCommunicator.Post<PollCardRegistrationProgressRequest, PollCardRegistrationProgressResponse>(request, requestUrl,
-                    ApiErrorHandlingMode.Silent);
+                    ApiErrorHandlingMode.SuppressError);
             }
             HandleApiAnswer(pollCardregistrationProgressAPIAnswer, result);
             if (result.Success)

@@ -163,7 +163,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Service
                     // MinuteFare. A missing Tariff leaves result.Tariff null while the Offers are
                     // still returned.
                     result.Tariff = apiResponse.Tariff != null
-                        ? new Tariff()
+                        ? new Entites.Tariff()
                         {
                             BaseFare = apiResponse.Tariff.LocalFee,
                             KilometerFare = apiResponse.Tariff.LocalKmFee,
@@ -1125,7 +1125,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Service
                 {
                     RideSerialNumber = rideSerialNumber,
                     Fare = newFare,
-                    ComplaintCause = RideComplaintCause.UnexpectedFee,
+                    ComplaintCause = RideComplaintCause.CustomerFareModification,
                 });
 
                 // The log entry is named after the request type, ComplainRidePaymentRequest, not
@@ -1397,7 +1397,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Service
             DateTime preorderTimeUtc,
             Address from,
             Address to,
-            PaymentType paymentType,
+            ServiceData.DTOs.Common.PaymentType paymentType,
             string noteToDriver,
             long? simplePayRegId,
             List<long> abilities,

@@ -72,7 +72,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Service
                     listNearTaxiLocationsResponse = await httpCommunicator.Post<ServiceData.DTOs.Map.ListNearTaxiLocationsRequest, ServiceData.DTOs.Map.ListNearTaxiLocationsResponse>(
                         listNearTaxiLocationsRequest,
                         GeneratePostURLForMethod("ListNearTaxiLocations"),
-                        ApiErrorHandlingMode.Silent);
+                        ApiErrorHandlingMode.SuppressError);
                 }
 
                 HandleApiAnswer(listNearTaxiLocationsResponse, getNearTaxiLocationsAPIResponse);

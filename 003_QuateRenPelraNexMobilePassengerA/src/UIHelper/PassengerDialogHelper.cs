@@ -67,7 +67,7 @@ public static class PassengerDialogHelper
             {
                 var paymentModeItem = new PaymentModeItem()
                 {
-                    PaymentMode = CommonMobileEnumValues.PaymentModeType.DebitedBankCard,
+                    PaymentMode = CommonMobileEnumValues.PaymentModeType.Card,
                     Name = card.Name,
                     LocalID = card.Id,
                     Disabled = !card.HasBalanceForDebit
@@ -80,7 +80,7 @@ public static class PassengerDialogHelper
             }
 
             // Cash is always offered last, even when the card list is empty.
-            paymentModeItems.Add(new PaymentModeItem() { PaymentMode = CommonMobileEnumValues.PaymentModeType.CashOnDelegation });
+            paymentModeItems.Add(new PaymentModeItem() { PaymentMode = CommonMobileEnumValues.PaymentModeType.Cash });
 
             // This popup gets its own fresh identifier, not the one that was logged.
             var dialog = new PaymentModeReviewDialogPopup(Guid.NewGuid(), paymentModeItems);

@@ -151,7 +151,7 @@ public partial class PassengerAppMap : ContentView
         }
         // The view is measured against the parent's full size, and the requested width is
         // returned.
-        return view.Measure(parent.Width, parent.Height).Request.Width;
+        return view.Measure(parent.Width, parent.Height).Width;
     }
 
     private static double getHeight(Microsoft.Maui.Controls.Compatibility.RelativeLayout parent, Microsoft.Maui.Controls.View? view)
@@ -160,7 +160,7 @@ public partial class PassengerAppMap : ContentView
         {
             return -1;
         }
-        return view.Measure(parent.Width, parent.Height).Request.Height;
+        return view.Measure(parent.Width, parent.Height).Height;
     }
 
     public Location MapCenterPosition
@@ -475,12 +475,12 @@ public partial class PassengerAppMap : ContentView
 
             if (_customMap == null) return;
 
-            if (e.PropertyName == nameof(Map.VisibleRegion))
+            if (e.PropertyName == nameof(Microsoft.Maui.Controls.Maps.Map.VisibleRegion))
             {
                 // When the user taps the location icon there is a move and therefore a visible region changed
                 // Therefore a check needs to be made if the visible region change was done by us (real GPS-location for example)
                 // Or if it was originated by a user interaction
-                if (UIHelpers.GPSHelper.CalculateDistanceFromCoordinate(_customMap.VisibleRegion.Center.Latitude, _customMap.VisibleRegion.Center.Longitude, _viewModelRequestedPosition.Latitude, _viewModelRequestedPosition.Longitude) < 5)
+                if (Common.UIHelpers.GPSHelper.CalculateDistanceFromCoordinate(_customMap.VisibleRegion.Center.Latitude, _customMap.VisibleRegion.Center.Longitude, _viewModelRequestedPosition.Latitude, _viewModelRequestedPosition.Longitude) < 5)
                 {
                     // A visible region centred within 5 of the last position the view model
                     // requested is treated as a move made by this control, so neither command is

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using QuateRen.PelraNex.Mobile.Common.ApplicationSettings;
-using QuateRen.PelraNex.Mobile.Common.Dialog;
 using QuateRen.PelraNex.Mobile.Common.Exceptions;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
@@ -15,7 +13,7 @@ using QuateRen.PelraNex.Mobile.Common.ViewModels;
 using QuateRen.PelraNex.Mobile.PassengerApp.Cache;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
+using static QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
 using QuateRen.PelraNex.Mobile.PassengerApp.UIHelper;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
@@ -155,7 +153,7 @@ public class AddressSelectorViewModel : ViewModel
     /// This method is async void, so exceptions are not observed by the caller. The finally block
     /// always unlocks the interface, even when a step fails.
     /// </summary>
-    public async void Initalize(Action<UIAddress> callBackAction, UIAddress predefinedAddress, GeocodeMode? direction)
+    public async void Initalize(Action<UIAddress> callBackAction, UIAddress predefinedAddress, GeocodeMode? direction = null)
     {
         try
         {

@@ -88,9 +88,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         /// </summary>
         public async void Initalize(
             Action<AddressServiceArea?>? callBackAction,
-            Address? predefinedAddress, 
-            double? lastKnownUserLocationLatitude, 
-            double? lastKnownUserLocationLongitude)
+            Address? predefinedAddress = null, 
+            double? lastKnownUserLocationLatitude = null, 
+            double? lastKnownUserLocationLongitude = null)
         {
             try
             {

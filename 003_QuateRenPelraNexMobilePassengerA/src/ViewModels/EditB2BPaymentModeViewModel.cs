@@ -3,7 +3,6 @@ using QuateRen.PelraNex.Mobile.Common.Entities;
 using QuateRen.PelraNex.Mobile.Common.ViewModels;
 using Microsoft.Maui.Controls;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
-using QuateRen.PelraNex.Mobile.PassengerApp.Pages;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.Managers;
 using QuateRen.PelraNex.Mobile.Common.Logging;
@@ -84,7 +83,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             else
             {
-                PaymentOptionType = B2BPaymentOptionType.CostCode;
+                PaymentOptionType = B2BPaymentOptionType.CustomerCode;
                 _localDatabaseId = 0;
                 IsCustom = true;
             }

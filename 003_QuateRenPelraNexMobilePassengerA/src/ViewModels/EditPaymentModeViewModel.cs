@@ -1,4 +1,3 @@
-using QuateRen.PelraNex.Data.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.Constans;
 using QuateRen.PelraNex.Mobile.Common.Entities;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
@@ -8,7 +7,6 @@ using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
 using QuateRen.PelraNex.Mobile.Common.ViewModels;
-using QuateRen.PelraNex.Mobile.PassengerApp.Dialogs;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiRequests;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase;
@@ -369,7 +367,7 @@ public class EditPaymentModeViewModel : ViewModel
                     {
                         IsBankCard = PaymentMode!.PaymentMode == CommonMobileEnumValues.PaymentModeType.Card,
                         SimplePayRegistrationId = PaymentMode!.PaymentMode != CommonMobileEnumValues.PaymentModeType.Card ? null : PaymentMode.ServerID,
-                        BillingInformation = new CreateBillingInformation()
+                        BillingInformation = new ServiceData.DTOs.CustomerBillingData.BillingInformation()
                         {
                             AddressCountryCode = SelectedCountry!.CountryCode,
                             AddressCity = BillingAddressCity,

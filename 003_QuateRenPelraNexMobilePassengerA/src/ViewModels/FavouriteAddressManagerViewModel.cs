@@ -215,7 +215,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
                 // Regular favourite list
                 System.Collections.Generic.List<UIFavouriteAddress> favouritePlacesOfTypeRegular = new System.Collections.Generic.List<UIFavouriteAddress>();
-                favouritePlacesOfTypeRegular.AddRange(favouritePlacesToDisplay.Where(fp => fp.Type == CommonMobileEnumValues.FavouritePlaceType.Regular).OrderBy(fp => fp.DisplayName));
+                favouritePlacesOfTypeRegular.AddRange(favouritePlacesToDisplay.Where(fp => fp.Type == CommonMobileEnumValues.FavouritePlaceType.Other).OrderBy(fp => fp.DisplayName));
 
                 // Add the default ones if none exists
                 if (!favouritePlacesOfTypeHome.Any())
@@ -256,7 +256,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (System.Exception e)
             {
-                e.HandleRuntimeException(userMessage: $"{nameof(FavouriteAddressManagerViewModel)} at {nameof(GetFavouritePlacesFromServerAsync)}: Could not get favourite places, exception occured", errorContext: "FavouritePlaceSelectorViewModelGetError");
+                CommonRuntimeErrorHandler.HandleRuntimeException(e, $"{nameof(FavouriteAddressManagerViewModel)} at {nameof(GetFavouritePlacesFromServerAsync)}: Could not get favourite places, exception occured", "FavouritePlaceSelectorViewModelGetError");
 
                 // A failed load leaves the list unset, so the manager is closed instead of showing
                 // an empty or stale screen; the callback still runs from the close path.
@@ -297,7 +297,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (System.Exception e)
             {
-                e.HandleRuntimeException(userMessage: $"{nameof(FavouriteAddressManagerViewModel)} at {nameof(CloseFavouritePlaceManagerModal)}: Exception occured at closing {nameof(FavouriteAddressManagerViewModel)} modal.", errorContext: "FavouritePlaceSelectorViewModelCloseError");
+                CommonRuntimeErrorHandler.HandleRuntimeException(e, $"{nameof(FavouriteAddressManagerViewModel)} at {nameof(CloseFavouritePlaceManagerModal)}: Exception occured at closing {nameof(FavouriteAddressManagerViewModel)} modal.", "FavouritePlaceSelectorViewModelCloseError");
             }
             finally
             {
@@ -326,7 +326,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (System.Exception e)
             {
-                e.HandleRuntimeException(userMessage: $"{nameof(FavouriteAddressManagerViewModel)} at {nameof(AddNewFavouritePlace)}: Could not add new favourite place, exception occured.", errorContext: "FavouritePlaceManagerViewModelCouldNotAddNewFavouriteAddress");
+                CommonRuntimeErrorHandler.HandleRuntimeException(e, $"{nameof(FavouriteAddressManagerViewModel)} at {nameof(AddNewFavouritePlace)}: Could not add new favourite place, exception occured.", "FavouritePlaceManagerViewModelCouldNotAddNewFavouriteAddress");
             }
             finally
             {
@@ -363,7 +363,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (System.Exception e)
             {
-                e.HandleRuntimeException(userMessage: $"{nameof(FavouriteAddressManagerViewModel)} at {nameof(EditFavouritePlace)}: Could not edit favourite place ({favouritePlaceToEdit?.ToDebugString()}), exception occured.", errorContext: "FavouritePlaceManagerViewModelCouldNotEditFavouritePlace");
+                CommonRuntimeErrorHandler.HandleRuntimeException(e, $"{nameof(FavouriteAddressManagerViewModel)} at {nameof(EditFavouritePlace)}: Could not edit favourite place ({favouritePlaceToEdit?.ToDebugString()}), exception occured.", "FavouritePlaceManagerViewModelCouldNotEditFavouritePlace");
             }
             finally
             {
@@ -385,7 +385,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (System.Exception e)
             {
-                e.HandleRuntimeException(userMessage: $"{nameof(FavouriteAddressManagerViewModel)} at {nameof(OnFavouriteAddressEditorExited)}: Could not handle {nameof(FavouritePlaceEditorViewModel)} exit, exception occured.", errorContext: "FavouritePlaceManagerViewModelCouldNotHandleEditorExit");
+                CommonRuntimeErrorHandler.HandleRuntimeException(e, $"{nameof(FavouriteAddressManagerViewModel)} at {nameof(OnFavouriteAddressEditorExited)}: Could not handle {nameof(FavouritePlaceEditorViewModel)} exit, exception occured.", "FavouritePlaceManagerViewModelCouldNotHandleEditorExit");
             }
         }
 

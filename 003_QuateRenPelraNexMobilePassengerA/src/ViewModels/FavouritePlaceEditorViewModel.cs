@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Alerts;
 using QuateRen.PelraNex.Mobile.Common.Entities;
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
@@ -151,7 +150,7 @@ public class FavouritePlaceEditorViewModel : ViewModel
                 CustomName = addressToEdit.DisplayCustomName;
 
                 // Not able to change home name or call center names
-                if (_underEditingAddress.Type == Common.Entities.CommonMobileEnumValues.FavouritePlaceType.Bookmark)
+                if (_underEditingAddress.Type == Common.Entities.CommonMobileEnumValues.FavouritePlaceType.Other)
                 {
                     CanEditCustomName = true;
                 }
@@ -262,7 +261,7 @@ public class FavouritePlaceEditorViewModel : ViewModel
 
             UIFavouriteAddress toSave = _underEditingAddress ?? new UIFavouriteAddress()
             {
-                Type = Common.Entities.CommonMobileEnumValues.FavouritePlaceType.Bookmark
+                Type = Common.Entities.CommonMobileEnumValues.FavouritePlaceType.Other
             };
 
             toSave.ClientCustomName = CustomName;

@@ -1,6 +1,5 @@
 using QuateRen.PelraNex.Mobile.Common.Entities;
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
-using QuateRen.PelraNex.Mobile.Common.Enums;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
@@ -67,7 +66,7 @@ public class FinancesViewModel : ViewModel
         _paymentAPIService = Resolver.Resolve<PaymentAPIService>();
     }
 
-    public void Initalize(Action callBackAction)
+    public void Initalize(Action callBackAction = null)
     {
         _callbackAction = callBackAction;
 
@@ -99,7 +98,7 @@ public class FinancesViewModel : ViewModel
 
             // Cash is always present and needs no stored record. This same instance is the
             // fallback default below.
-            PaymentModeItem cashPaymentMode = new() { PaymentMode = CommonMobileEnumValues.PaymentModeType.CASH };
+            PaymentModeItem cashPaymentMode = new() { PaymentMode = CommonMobileEnumValues.PaymentModeType.Cash };
             newPaymentModes.Add(cashPaymentMode);
 
             MobileLogger.Instance.LogInfo($"FinancesViewModel at {nameof(GetAvailablePaymentModesFromLocalDatabaseAsync)}: Getting bank card payment modes");
@@ -113,7 +112,7 @@ public class FinancesViewModel : ViewModel
                 {
                     var paymentModeItem = new PaymentModeItem()
                     {
-                        PaymentMode = CommonMobileEnumValues.PaymentModeType.BANKCARD,
+                        PaymentMode = CommonMobileEnumValues.PaymentModeType.Card,
                         CardNumber = item.MaskedCardNumber,
                         Name = item.CardName,
                         LocalID = item.LocalID,
@@ -214,7 +213,7 @@ public class FinancesViewModel : ViewModel
 
             switch (paymentMode.PaymentMode)
             {
-                case CommonMobileEnumValues.PaymentModeType.BANKCARD:
+                case CommonMobileEnumValues.PaymentModeType.Card:
                     {
                         MobileLogger.Instance.LogInfo($"{nameof(FinancesViewModel)} at {nameof(DeletePaymentModeAsync)}: Deleting bank card payment mode on server: {paymentMode.ServerID}.");
                         // ServerID.Value throws if a card has no server ID. That exception ends up
@@ -227,7 +226,7 @@ public class FinancesViewModel : ViewModel
                             PaymentModes.Remove(paymentMode);
                             // The default is replaced only when the deleted card is the current
                             // default, matched by ServerID. The new choice is also persisted.
-                            if(DefaultPaymentMode !=null && DefaultPaymentMode.PaymentMode == CommonMobileEnumValues.PaymentModeType.BANKCARD)
+                            if(DefaultPaymentMode !=null && DefaultPaymentMode.PaymentMode == CommonMobileEnumValues.PaymentModeType.Card)
                             {
                                 if(DefaultPaymentMode.ServerID == paymentMode.ServerID)
                                 {
@@ -244,7 +243,7 @@ public class FinancesViewModel : ViewModel
                     {
                         // Only custom-code B2B options can be deleted from this screen. Other B2B
                         // types throw.
-                        if(paymentMode.B2BPaymentData.Type == CommonMobileEnumValues.B2BPaymentOptionType.B2B_CUSTOM_CODE)
+                        if(paymentMode.B2BPaymentData.Type == CommonMobileEnumValues.B2BPaymentOptionType.CustomerCode)
                         {
                             MobileLogger.Instance.LogInfo($"{nameof(FinancesViewModel)} at {nameof(DeletePaymentModeAsync)}: Deleting customer code B2B payment option from local database.");
                             await PassengerLocalDatabaseManager.PassengerLocalDatabase.RemoveCustomerCodeB2BPaymentOption((int)paymentMode.LocalID.Value);
@@ -262,11 +261,11 @@ public class FinancesViewModel : ViewModel
                         }
                         else
                         {
-                            throw new Exception($"{nameof(FinancesViewModel)} at {nameof(DeletePaymentModeAsync)}: Could not delete B2B payment option, it is not {CommonMobileEnumValues.B2BPaymentOptionType.B2B_CUSTOM_CODE}.");
+                            throw new Exception($"{nameof(FinancesViewModel)} at {nameof(DeletePaymentModeAsync)}: Could not delete B2B payment option, it is not {CommonMobileEnumValues.B2BPaymentOptionType.CustomerCode}.");
                         }
                         break;
                     }
-                case CommonMobileEnumValues.PaymentModeType.CASH:
+                case CommonMobileEnumValues.PaymentModeType.Cash:
                 default:
                     throw new Exception($"{nameof(FinancesViewModel)} at {nameof(DeletePaymentModeAsync)}: Could not delete payment option, it's cash, or unknown type: {paymentMode.PaymentMode}.");
             }
@@ -292,21 +291,21 @@ public class FinancesViewModel : ViewModel
     {
         if (PaymentModes == null || PaymentModes.Any() == false)
         {
-            return new() { PaymentMode = CommonMobileEnumValues.PaymentModeType.CASH };
+            return new() { PaymentMode = CommonMobileEnumValues.PaymentModeType.Cash };
         }
 
-        if (PaymentModes.Any(x => x.PaymentMode == CommonMobileEnumValues.PaymentModeType.BANKCARD) == false)
+        if (PaymentModes.Any(x => x.PaymentMode == CommonMobileEnumValues.PaymentModeType.Card) == false)
         {
-            return PaymentModes.Single(x => x.PaymentMode == CommonMobileEnumValues.PaymentModeType.CASH);
+            return PaymentModes.Single(x => x.PaymentMode == CommonMobileEnumValues.PaymentModeType.Cash);
         }
 
-        var selectedBankCard = PaymentModes.Where(x => x.PaymentMode == CommonMobileEnumValues.PaymentModeType.BANKCARD && x.IsSelected).OrderBy(x => x.LocalID).FirstOrDefault();
+        var selectedBankCard = PaymentModes.Where(x => x.PaymentMode == CommonMobileEnumValues.PaymentModeType.Card && x.IsSelected).OrderBy(x => x.LocalID).FirstOrDefault();
         if (selectedBankCard != null)
         {
             return selectedBankCard;
         }
 
-        return PaymentModes.Where(x => x.PaymentMode == CommonMobileEnumValues.PaymentModeType.BANKCARD).OrderBy(x => x.LocalID).First();
+        return PaymentModes.Where(x => x.PaymentMode == CommonMobileEnumValues.PaymentModeType.Card).OrderBy(x => x.LocalID).First();
     }
 
     /// <summary>
@@ -321,10 +320,10 @@ public class FinancesViewModel : ViewModel
             MobileLogger.Instance.LogInfo($"{nameof(FinancesViewModel)} at {nameof(EditPaymentMode)}: Editing payment mode: {paymentMode.ToDebugString()}");
             switch(paymentMode.PaymentMode)
             {
-                case CommonMobileEnumValues.PaymentModeType.BANKCARD:
+                case CommonMobileEnumValues.PaymentModeType.Card:
                 // Cash and bank cards share the same editor. Only B2B options get a save callback
                 // that reloads this list.
-                case CommonMobileEnumValues.PaymentModeType.CASH:
+                case CommonMobileEnumValues.PaymentModeType.Cash:
                     {
                         await Navigation.PushModalAsync<EditPaymentModeViewModel>((vm, v) => vm.Initalize(paymentMode));
                         break;
@@ -374,7 +373,7 @@ public class FinancesViewModel : ViewModel
         // The label array is built in the same order as PaymentModes, so each label lines up with
         // its item. A card shows as "Name (CardNumber)", for example "Work (**** 1234)". Other
         // types use HeaderString. PaymentModes must already be loaded, or Select throws.
-        var selectedPaymentMode = await DisplayDynamicPopup<PaymentModeItem>(InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("BirdieV2_FinancesViewModel_DefaultPaymentMode_Title"), InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("BirdieV2_FinancesViewModel_DefaultPaymentMode_Description"), PaymentModes, PaymentModes.Select(z => (z.PaymentMode == CommonMobileEnumValues.PaymentModeType.BANKCARD ? z.Name + " (" + z.CardNumber + ")" : z.HeaderString)).ToArray());
+        var selectedPaymentMode = await DisplayDynamicPopup<PaymentModeItem>(InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("BirdieV2_FinancesViewModel_DefaultPaymentMode_Title"), InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("BirdieV2_FinancesViewModel_DefaultPaymentMode_Description"), PaymentModes, PaymentModes.Select(z => (z.PaymentMode == CommonMobileEnumValues.PaymentModeType.Card ? z.Name + " (" + z.CardNumber + ")" : z.HeaderString)).ToArray());
         OnDefaultPaymentModeSelected(selectedPaymentMode);
     }
 
@@ -395,15 +394,15 @@ public class FinancesViewModel : ViewModel
                 return;
             }
 
-            if (selectedPaymentMode.PaymentMode == CommonMobileEnumValues.PaymentModeType.CASH)
+            if (selectedPaymentMode.PaymentMode == CommonMobileEnumValues.PaymentModeType.Cash)
             {
                 // A fresh cash item is stored instead of the list item. The list has one cash
                 // entry and it carries no identity.
-                DefaultPaymentMode = new() { PaymentMode = CommonMobileEnumValues.PaymentModeType.CASH };
+                DefaultPaymentMode = new() { PaymentMode = CommonMobileEnumValues.PaymentModeType.Cash };
                 FinancialLogic.SetDefaultPaymentMode(DefaultPaymentMode);
                 MobileLogger.Instance.LogInfo($"FinancesViewModel at {nameof(OnDefaultPaymentModeSelected)}: Default PaymentMode set to: Cash.");
             }
-            else if (selectedPaymentMode.PaymentMode == CommonMobileEnumValues.PaymentModeType.BANKCARD)
+            else if (selectedPaymentMode.PaymentMode == CommonMobileEnumValues.PaymentModeType.Card)
             {
                 // A card without a server ID cannot be sent to the server, so the selection is
                 // ignored without any message.

@@ -97,9 +97,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                         x.Result.Success == false)
                     {
                         DialogHelper.DisplayAlertDialog(
-                        title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.CustomerGeneralCommunicationErrorTitle),
-                        message: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.OrderProcessTrackerViewModelCouldNotGetPreviousChatMessages),
-                        buttonCaption: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.OK));
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.CustomerGeneralCommunicationErrorTitle),
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.OrderProcessTrackerViewModelCouldNotGetPreviousChatMessages),
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.OK));
                     }
                 });
         }
@@ -159,9 +159,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 if (string.IsNullOrWhiteSpace(ChatComposerMessage))
                 {
                     DialogHelper.DisplayAlertDialog(
-                        title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.ErrorMessageTitleUnableToSendChatMessage),
-                        message: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.ErrorMessageOnEmptyChatMessage),
-                        buttonCaption: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.OK));
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.ErrorMessageTitleUnableToSendChatMessage),
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.ErrorMessageOnEmptyChatMessage),
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.OK));
                     return;
                 }
 
@@ -185,9 +185,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 MobileLogger.Instance.LogException(exc, $"{nameof(OrderProcessTrackerViewModel)} at {nameof(SendComposedChatMessageToDriver)}: Could not send Chat message to the driver: Message: {ChatComposerMessage}, DriverID: {_driverId}");
 
                 DialogHelper.DisplayAlertDialog(
-                        title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.ErrorMessageTitleUnableToSendChatMessage),
-                        message: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.ErrorMessageOnSendChatMessage),
-                        buttonCaption: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.OK));
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.ErrorMessageTitleUnableToSendChatMessage),
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.ErrorMessageOnSendChatMessage),
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(TranslationConstants.OK));
             }
         }
 
@@ -228,8 +228,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             catch (Exception exc)
             {
                 CommonRuntimeErrorHandler.HandleRuntimeException(exc,
-                    logMessage: $"{nameof(OrderProcessTrackerViewModel)} at {nameof(AddChatMessageToDisplayedChatMessages)}: Could not add chat message to the displayed messages, exception occured",
-                    errorMessageLocalizationKey: TranslationConstants.LostLuggageViewModelCouldNotAddChatMessage);
+                    $"{nameof(OrderProcessTrackerViewModel)} at {nameof(AddChatMessageToDisplayedChatMessages)}: Could not add chat message to the displayed messages, exception occured",
+                    TranslationConstants.LostLuggageViewModelCouldNotAddChatMessage);
             }
         }
 
@@ -322,8 +322,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             catch (Exception exc)
             {
                 CommonRuntimeErrorHandler.HandleRuntimeException(exc,
-                    logMessage: $"{nameof(InRideChatViewModel)} at {nameof(CloseModal)}: " + "Exception occured at closing InRideChatViewModel modal.",
-                    errorMessageLocalizationKey: TranslationConstants.ErrorClose);
+                    $"{nameof(InRideChatViewModel)} at {nameof(CloseModal)}: " + "Exception occured at closing InRideChatViewModel modal.",
+                    TranslationConstants.ErrorClose);
             }
         }
     }

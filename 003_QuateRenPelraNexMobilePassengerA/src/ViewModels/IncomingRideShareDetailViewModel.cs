@@ -1,7 +1,6 @@
 using CommunityToolkit.Maui.Views;
 using QuateRen.PelraNex.Data.Common;
-using QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
-using QuateRen.PelraNex.Mobile.Common.Entities.ViewModels;
+using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
@@ -227,8 +226,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         }
 
 
-        private PaymentType _paymentMode;
-        public PaymentType PaymentMode
+        private ServiceData.DTOs.Common.PaymentType _paymentMode;
+        public ServiceData.DTOs.Common.PaymentType PaymentMode
         {
             get { return _paymentMode; }
             set { SetProperty(ref _paymentMode, value); }
@@ -501,7 +500,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 await this.LockUserInterfaceAsync();
                 MobileLogger.Instance.LogInfo("IncomingRideShareDetailViewModel at DeclineRideShareInvitation: Declining ride share invitation started");
 
-                BaseNetworkResponse apiResponse =
+                Common.Entities.ApiResponses.ApiResponseBase apiResponse =
                     await _customerOrderAPIService.DeclineRideFeeSharing(_rideShareId);
 
                 if (await APIResponseHandler.HandleApiResponse(apiResponse))
@@ -538,7 +537,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 await this.LockUserInterfaceAsync();
                 MobileLogger.Instance.LogInfo("IncomingRideShareDetailViewModel at AcceptRideShareInvitation: Accepting ride share invitation started");
 
-                BaseNetworkResponse apiResponse =
+                Common.Entities.ApiResponses.ApiResponseBase apiResponse =
                     await _customerOrderAPIService.AcceptRideFeeSharing(_rideShareId);
 
                 if (await APIResponseHandler.HandleApiResponse(apiResponse))
@@ -597,14 +596,14 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 List<DisplayableMapElement> displayableMapElements = new List<DisplayableMapElement>();
 
                 //From pin
-                displayablePins.Add(new PassengerAppMapPin(MapPinType.FromPin)
+                displayablePins.Add(new PassengerAppMapPin(MapPinType.FromAddress)
                 {
                     Label = string.Empty,
                     Location = new Microsoft.Maui.Devices.Sensors.Location(this.FromAddress.Coordinates.Latitude, this.FromAddress.Coordinates.Longitude)
                 });
 
                 //To pin
-                displayablePins.Add(new PassengerAppMapPin(MapPinType.ToPin)
+                displayablePins.Add(new PassengerAppMapPin(MapPinType.ToAddress)
                 {
                     Label = string.Empty,
                     Location = new Microsoft.Maui.Devices.Sensors.Location(this.ToAddress.Coordinates.Latitude, this.ToAddress.Coordinates.Longitude)

@@ -56,8 +56,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
         public InvoiceDetailEditorViewModel()
         {
-            _paymentApiService = IOC.Resolver.Resolve<PaymentAPIService>();
-            _customerAPIService = IOC.Resolver.Resolve<CustomerAPIService>();
+            _paymentApiService = Common.IOC.Resolver.Resolve<PaymentAPIService>();
+            _customerAPIService = Common.IOC.Resolver.Resolve<CustomerAPIService>();
 
             // The country list is copied into a new collection, so changes to it do not touch
             // AddressHelper.Countries.
@@ -73,7 +73,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         /// </summary>
         public void Initalize(long rideId, string? billingName, string? taxNumber, string? countryCode, string? billingZipCode, string? billingCity, string? billingStreet)
         {
-            Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(Initalize)}: Initializing ViewModel."); 
+            Common.Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(Initalize)}: Initializing ViewModel."); 
 
             RideId = rideId;
             BillingName = billingName;
@@ -99,7 +99,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             {
                 await LockUserInterfaceAsync();
 
-                Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(CloseModal)}: Closing modal");
+                Common.Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(CloseModal)}: Closing modal");
 
                 // Popping the modal is dispatched to the UI thread because navigation must run
                 // there; the dispatched pop is not awaited, so the finally block may unlock before
@@ -113,7 +113,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (Exception ex)
             {
-                UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, $"{nameof(InvoiceDetailEditorViewModel)} at {nameof(CloseModal)}: Exception occured at closing {nameof(InvoiceDetailEditorViewModel)} modal.", "ErrorClose");
+                Common.UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, $"{nameof(InvoiceDetailEditorViewModel)} at {nameof(CloseModal)}: Exception occured at closing {nameof(InvoiceDetailEditorViewModel)} modal.", "ErrorClose");
             }
             finally
             {
@@ -126,7 +126,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             {
                 await LockUserInterfaceAsync();
 
-                Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(SaveInvoiceDetails)}: Updating invoice details.");
+                Common.Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(SaveInvoiceDetails)}: Updating invoice details.");
 
                 // The update is sent only after every required field passes; a failed check
                 // returns without calling the service, leaving the modal open.
@@ -136,16 +136,16 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                         rideId: RideId,
                         billingName: BillingName,
                         taxNumber: TaxNumber,
-                        billingCountryCode: SelectedCountry?.CountryCode,
-                        billingZipCode: BillingAddressZipCode,
-                        billingCity: BillingAddressCity,
-                        billingStreet: BillingAddressStreet);
+                        countryCode: SelectedCountry?.CountryCode,
+                        zipCode: BillingAddressZipCode,
+                        city: BillingAddressCity,
+                        street: BillingAddressStreet);
                     
                     // The modal closes only when the response handler reports success; otherwise
                     // the user stays on the form to correct the data.
-                    if(await UIHelpers.APIResponseHandler.HandleApiResponse(apiResponse))
+                    if(await Common.UIHelpers.APIResponseHandler.HandleApiResponse(apiResponse))
                     { 
-                        Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(SaveInvoiceDetails)}: Updating invoice details was successful.");
+                        Common.Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(SaveInvoiceDetails)}: Updating invoice details was successful.");
                         // CloseModal locks the interface again while this method still holds the
                         // lock; the finally block below unlocks without being awaited.
                         CloseModal();
@@ -154,7 +154,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (Exception ex)
             {
-                UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, $"{nameof(InvoiceDetailEditorViewModel)} at {nameof(SaveInvoiceDetails)}: Error on updating invoice details, exception occured.", "InvoiceDetailEditorViewModelErrorOnSave");
+                Common.UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, $"{nameof(InvoiceDetailEditorViewModel)} at {nameof(SaveInvoiceDetails)}: Error on updating invoice details, exception occured.", "InvoiceDetailEditorViewModelErrorOnSave");
             }
             finally
             {
@@ -197,7 +197,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (Exception ex)
             {
-                UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, "Validating billing information failed, exception occured", "InvoiceDetailEditorViewModelErrorValidate");
+                Common.UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, "Validating billing information failed, exception occured", "InvoiceDetailEditorViewModelErrorValidate");
                 return false;
             }
         }
@@ -205,7 +205,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         {
             try
             {
-                Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(OpenAddressAutoCompletePage)}: Opening address autocomplete page");
+                Common.Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(OpenAddressAutoCompletePage)}: Opening address autocomplete page");
 
                 // The callback given to the autocomplete view model writes the chosen address back
                 // into this form's fields.
@@ -217,7 +217,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (Exception ex)
             {
-                UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, "InvoiceDetailEditorViewModel at OpenAddressAutoCompletePage: Could not open Address Autocomplete page, exception occured", "EditPaymentModeViewCouldNotOpenAddressAutocompletePage");
+                Common.UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, "InvoiceDetailEditorViewModel at OpenAddressAutoCompletePage: Could not open Address Autocomplete page, exception occured", "EditPaymentModeViewCouldNotOpenAddressAutocompletePage");
             }
         }
 
@@ -225,13 +225,13 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         {
             try
             {
-                Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(OnAddressSelectedFromAutoCompletePage)}: Selected Address from autocomplete page is: {selectedAddress?.ToDebugString()}");
+                Common.Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(OnAddressSelectedFromAutoCompletePage)}: Selected Address from autocomplete page is: {selectedAddress?.ToDebugString()}");
 
                 // The autocomplete page can call back with no address; in that case the current
                 // billing fields are kept.
                 if (selectedAddress is null)
                 {
-                    Logging.MobileLogger.Instance.LogWarning($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(OnAddressSelectedFromAutoCompletePage)}: The selected address was null!");
+                    Common.Logging.MobileLogger.Instance.LogWarning($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(OnAddressSelectedFromAutoCompletePage)}: The selected address was null!");
                     return;
                 }
 
@@ -241,7 +241,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (Exception ex)
             {
-                UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, "InvoiceDetailEditorViewModel at OnAddressSelectedFromAutoCompletePage: Could not set selected address from autocomplete page, exception occured", "EditPaymentModeViewCouldNotSetAddress");
+                Common.UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, "InvoiceDetailEditorViewModel at OnAddressSelectedFromAutoCompletePage: Could not set selected address from autocomplete page, exception occured", "EditPaymentModeViewCouldNotSetAddress");
             }
         }
 
@@ -255,7 +255,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 {
                     await LockUserInterfaceAsync();
 
-                    Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(GetBillingAddressByTaxNumber)}: Getting billing details and validating tax number for: {TaxNumber}");
+                    Common.Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(GetBillingAddressByTaxNumber)}: Getting billing details and validating tax number for: {TaxNumber}");
 
                     var billingAddressByTaxNumberResponse = await _customerAPIService.GetBillingAddressByTaxNumber(TaxNumber);
 
@@ -264,7 +264,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                     // typed, and no dialog is shown because this runs on focus loss.
                     if (APIResponseHandler.HandleApiResponseWithoutUserDialog(billingAddressByTaxNumberResponse) && billingAddressByTaxNumberResponse.Address is not null)
                     {
-                        Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(GetBillingAddressByTaxNumber)}: Returned address by tax number: {billingAddressByTaxNumberResponse.Address?.ToDebugString()}");
+                        Common.Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(GetBillingAddressByTaxNumber)}: Returned address by tax number: {billingAddressByTaxNumberResponse.Address?.ToDebugString()}");
                         // The house number is passed as null here, so the street from the tax
                         // number lookup is stored as it came, without anything appended.
                         SetBillingAddress(billingAddressByTaxNumberResponse.Address.ZipCode, billingAddressByTaxNumberResponse.Address.City, billingAddressByTaxNumberResponse.Address.Street, null);
@@ -272,7 +272,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, $"{nameof(InvoiceDetailEditorViewModel)} at {nameof(GetBillingAddressByTaxNumber)}: Could not validate Tax number, neither get billing details by tax number, exception occured", "InvoiceDetailEditorViewModelCouldNotGetBillingDetailsByTaxNumber");
+                    Common.UIHelpers.CommonRuntimeErrorHandler.HandleRuntimeException(ex, $"{nameof(InvoiceDetailEditorViewModel)} at {nameof(GetBillingAddressByTaxNumber)}: Could not validate Tax number, neither get billing details by tax number, exception occured", "InvoiceDetailEditorViewModelCouldNotGetBillingDetailsByTaxNumber");
                 }
                 finally
                 {
@@ -282,7 +282,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             else
             {
-                Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(GetBillingAddressByTaxNumber)}: No need to validate Tax number, because the Tax number is not hungarian. SelectedCountry: {SelectedCountry?.ToDebugString()}");
+                Common.Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(GetBillingAddressByTaxNumber)}: No need to validate Tax number, because the Tax number is not hungarian. SelectedCountry: {SelectedCountry?.ToDebugString()}");
             }
         }
 
@@ -294,7 +294,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         {
             try
             {
-                Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(SetBillingAddress)}: Setting billing address to: {nameof(zipCode)}: {zipCode} {nameof(street)}: {street} {nameof(city)}: {city} {nameof(number)}: {number}");
+                Common.Logging.MobileLogger.Instance.LogInfo($"{nameof(InvoiceDetailEditorViewModel)} at {nameof(SetBillingAddress)}: Setting billing address to: {nameof(zipCode)}: {zipCode} {nameof(street)}: {street} {nameof(city)}: {city} {nameof(number)}: {number}");
 
                 // Each of the three fields is replaced, including with null, so a source lacking a
                 // zip or city clears the value previously shown.
@@ -307,7 +307,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (Exception ex) 
             {
-                Logging.MobileLogger.Instance.LogException(ex, $"{nameof(InvoiceDetailEditorViewModel)} at {nameof(SetBillingAddress)}: Could not set billing address, exception occured.");
+                Common.Logging.MobileLogger.Instance.LogException(ex, $"{nameof(InvoiceDetailEditorViewModel)} at {nameof(SetBillingAddress)}: Could not set billing address, exception occured.");
             }
         }
     }

@@ -5,7 +5,6 @@ using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Logic;
 using QuateRen.PelraNex.Mobile.Common.Managers;
-using QuateRen.PelraNex.Mobile.Common.PermissionHelpers;
 using QuateRen.PelraNex.Mobile.Common.Tasks;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
 using QuateRen.PelraNex.Mobile.Common.ViewModels;
@@ -27,7 +26,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CommunityToolkit.Maui;
-using CommunityToolkit.Maui.Alerts;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
 using Microsoft.Extensions.Logging;
@@ -187,7 +185,7 @@ public class LoadingScreenViewModel : ViewModel
                 // The notification permission must be requested before
                 // RegisterForPushNotificationsAsync, as the existing note above the region states,
                 // so these two awaits must keep this order.
-                await DependencyService.Get<IPermissionManager>().RequestPermissionIfNeeded(CommonMobileEnumValues.RuntimePermissionType.AndroidPostNotification);
+                await DependencyService.Get<IPermissionManager>().RequestPermissionIfNeeded(CommonMobileEnumValues.RuntimePermissionType.NotificationPermission);
                 await CrossFirebasePushNotification.Current.RegisterForPushNotificationsAsync();
 
                 MobileLogger.Instance.LogInfo($"{nameof(LoadingScreenViewModel)} at {nameof(InitalizeApplication)}: Registering for push notifications finished.");
@@ -479,7 +477,7 @@ public class LoadingScreenViewModel : ViewModel
             CurrentStatus = TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("ProgressSplashScreenGettingRideInfo");
 
 
-            GetRideInfoAPIResponse currentRideResponses = await _customerOrderApiService.GetRideInfos();
+            GetRideInfoAPIResponse currentRideResponses = await _customerOrderApiService.GetRideInfos(null);
            
             if (await APIResponseHandler.HandleApiResponse(currentRideResponses))
             {

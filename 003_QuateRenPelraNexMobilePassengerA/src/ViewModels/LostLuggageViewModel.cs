@@ -306,7 +306,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 // by MessageId applies to it.
                 var localMessage = new ChatMessage
                 {
-                    Direction = ChatMessageDirection.Inbound,
+                    Direction = ChatMessageDirection.Incoming,
                     MessageId = chatMessage.MessageId,
                     TimeStamp = chatMessage.TimeStamp,
                     Text = chatMessage.Text,
@@ -335,7 +335,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 // displayed, the MessageId check skips it.
                 var localMessage = new ChatMessage
                 {
-                    Direction = ChatMessageDirection.Inbound,
+                    Direction = ChatMessageDirection.Incoming,
                     MessageId = chatMessage.MessageId,
                     TimeStamp = chatMessage.TimeStamp,
                     Text = chatMessage.Text,
@@ -374,7 +374,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 {
                     await LockUserInterfaceAsync();
 
-                    var closeResponse = await _customerOrderAPIService.CloseLostLuggage(LostLuggageId, LostLuggageCaseStateDTO.Resolved_PassengerClosed);
+                    var closeResponse = await _customerOrderAPIService.CloseLostLuggage(LostLuggageId, LostLuggageCaseStateDTO.ClosedSuccessfullyByCustomer);
                     var closeCaseSuccessful = await APIResponseHandler.HandleApiResponse(closeResponse);
 
                     // The callback and closing of the modal happen only on success. On failure the
@@ -391,8 +391,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             catch (Exception ex)
             {
                 CommonRuntimeErrorHandler.HandleRuntimeException(ex,
-                        errorMessageForLogging: $"{nameof(LostLuggageViewModel)} at {nameof(CloseCase)}: Exception occured at closing lost luggage case with id: {LostLuggageId}.",
-                        translationKeyForUser: "LostLuggageViewModelCouldNotCloseCase");
+                        $"{nameof(LostLuggageViewModel)} at {nameof(CloseCase)}: Exception occured at closing lost luggage case with id: {LostLuggageId}.",
+                        "LostLuggageViewModelCouldNotCloseCase");
             }
             finally
             {
@@ -415,9 +415,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             catch (Exception ex)
             {
                 CommonRuntimeErrorHandler.HandleRuntimeException(
-                    exceptionToLog: ex,
-                    errorMessageForLogging: $"{nameof(LostLuggageViewModel)} at {nameof(CloseModal)}: Exception occured at closing {nameof(LostLuggageViewModel)} modal.",
-                    translationKeyForUser: "ErrorClose");
+                    ex,
+                    $"{nameof(LostLuggageViewModel)} at {nameof(CloseModal)}: Exception occured at closing {nameof(LostLuggageViewModel)} modal.",
+                    "ErrorClose");
             }
         }
 
@@ -436,9 +436,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                     if (x == null || x.Result == null || !x.Result.Success)
                     {
                         DialogHelper.DisplayAlertDialog(
-                                title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("CustomerGeneralCommunicationErrorTitle"),
-                                content: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("LostLuggageViewModelCouldNotLoadMessages"),
-                                buttonCancalText: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("OK"));
+                                TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("CustomerGeneralCommunicationErrorTitle"),
+                                TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("LostLuggageViewModelCouldNotLoadMessages"),
+                                TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("OK"));
                     }
                 });
             }
@@ -467,9 +467,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             catch (Exception ex)
             {
                 CommonRuntimeErrorHandler.HandleRuntimeException(
-                    exceptionToLog: ex,
-                    errorMessageForLogging: $"{nameof(LostLuggageViewModel)} at {nameof(ConnectSignalR)}: Exception occured at Connecting to SignalR.",
-                    translationKeyForUser: "LostLuggageViewModelCouldNotInitalizeSignalRCommunication");
+                    ex,
+                    $"{nameof(LostLuggageViewModel)} at {nameof(ConnectSignalR)}: Exception occured at Connecting to SignalR.",
+                    "LostLuggageViewModelCouldNotInitalizeSignalRCommunication");
 
                 CanSendMessage = false;
             }
@@ -511,9 +511,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 if (!DriverId.HasValue)
                 {
                     DialogHelper.DisplayAlertDialog(
-                        title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("LostLuggageViewModelCouldNotSendMessageTitle"),
-                        content: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("LostLuggageViewModelCouldNotSendMessage"),
-                        buttonCancalText: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("LostLuggageViewModelCouldNotSendMessageConfirm"));
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("LostLuggageViewModelCouldNotSendMessageTitle"),
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("LostLuggageViewModelCouldNotSendMessage"),
+                        TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("LostLuggageViewModelCouldNotSendMessageConfirm"));
 
                     MobileLogger.Instance.LogInfo($"{nameof(LostLuggageViewModel)} at {nameof(SendMessage)}: Could not send message, may the signalR service has disconnected, or the DriverId has no value?");
                     return;
@@ -540,9 +540,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             catch (Exception ex)
             {
                 CommonRuntimeErrorHandler.HandleRuntimeException(
-                      exceptionToLog: ex,
-                      errorMessageForLogging: $"{nameof(LostLuggageViewModel)} at {nameof(SendMessage)}: Exception occured when sending message for LuggageCase with id: {LostLuggageId}. Text: '{MessageText}'",
-                      translationKeyForUser: "LostLuggageViewModelCouldNotSendMessageException");
+                      ex,
+                      $"{nameof(LostLuggageViewModel)} at {nameof(SendMessage)}: Exception occured when sending message for LuggageCase with id: {LostLuggageId}. Text: '{MessageText}'",
+                      "LostLuggageViewModelCouldNotSendMessageException");
             }
             finally
             {
@@ -564,7 +564,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                     // A message is skipped when its MessageId is already shown, so history and
                     // live events carrying the same message do not duplicate it. Outbound messages
                     // bypass this check and are always appended.
-                    if (!Messages.Any(dcm => dcm.MessageId == chatMessage.MessageId) || chatMessage.Direction == ChatMessageDirection.Outbound)
+                    if (!Messages.Any(dcm => dcm.MessageId == chatMessage.MessageId) || chatMessage.Direction == ChatMessageDirection.Outgoing)
                     {
                         Messages.Add(chatMessage);
                         // Messages is rebuilt as a new collection after the Add so that
@@ -585,9 +585,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             catch (Exception ex)
             {
                 CommonRuntimeErrorHandler.HandleRuntimeException(
-                    exceptionToLog: ex,
-                    errorMessageForLogging: $"{nameof(LostLuggageViewModel)} at {nameof(AddChatMessageToDisplayedChatMessages)}: Could not add chat message to the displayed messages, exception occured",
-                    translationKeyForUser: "LostLuggageViewModelCouldNotAddChatMessage");
+                    ex,
+                    $"{nameof(LostLuggageViewModel)} at {nameof(AddChatMessageToDisplayedChatMessages)}: Could not add chat message to the displayed messages, exception occured",
+                    "LostLuggageViewModelCouldNotAddChatMessage");
             }
         }
 

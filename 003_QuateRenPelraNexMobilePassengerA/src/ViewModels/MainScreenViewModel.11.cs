@@ -6,13 +6,10 @@ using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
 using QuateRen.PelraNex.Mobile.Common.ViewModels;
-using QuateRen.PelraNex.Mobile.PassengerApp.APIServices;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
 using QuateRen.PelraNex.Mobile.PassengerApp.UIHelper;
 using QuateRen.PelraNex.Mobile.PassengerApp.Views;
-using QuateRen.PelraNex.ServiceData.Entities.Common;
-using QuateRen.PelraNex.ServiceData.Entities.Server.Requests;
 using Microsoft.Maui.Controls;
 using System;
 using System.Linq;
@@ -159,7 +156,7 @@ public partial class MainScreenViewModel : ViewModel
 
                 // This must stay ahead of the AssetId check below, because that check dereferences
                 // B2BPaymentData. For B2BInvoice it is the null guard.
-                if (SelectedPaymentModeItem.PaymentMode == CommonMobileEnumValues.PaymentModeType.B2BInvoice &&
+                if (SelectedPaymentModeItem.PaymentMode == CommonMobileEnumValues.PaymentModeType.B2B &&
                     SelectedPaymentModeItem.B2BPaymentData == null)
                 {
                     MobileLogger.Instance.LogError($"{nameof(MainScreenViewModel)} at {nameof(OrderCar)}: {nameof(SelectedPaymentModeItem)} was {SelectedPaymentModeItem}, but {nameof(SelectedPaymentModeItem.B2BPaymentData)} was null.");
@@ -171,7 +168,7 @@ public partial class MainScreenViewModel : ViewModel
                     return;
                 }
 
-                if (SelectedPaymentModeItem.PaymentMode == CommonMobileEnumValues.PaymentModeType.B2BInvoice &&
+                if (SelectedPaymentModeItem.PaymentMode == CommonMobileEnumValues.PaymentModeType.B2B &&
                     string.IsNullOrWhiteSpace(SelectedPaymentModeItem.B2BPaymentData.AssetId))
                 {
                     MobileLogger.Instance.LogError($"{nameof(MainScreenViewModel)} at {nameof(OrderCar)}: {nameof(SelectedPaymentModeItem)} was {SelectedPaymentModeItem}, and the  {nameof(SelectedPaymentModeItem.B2BPaymentData)}'s {nameof(SelectedPaymentModeItem.B2BPaymentData.AssetId)} was null or whitespace.");
@@ -208,7 +205,7 @@ public partial class MainScreenViewModel : ViewModel
                 {
                     var cc = await PassengerDialogHelper.DisplayPaymentModeReviewDialog(apiResponse.CustomerCards);
                     apiResponse = await _customerOrderApiService.RequestRide(FromAddress.Address, ToAddress.Address,
-                        cc.PaymentMode == CommonMobileEnumValues.PaymentModeType.Cash ? CommonMobileEnumValues.PaymentModeType.Cash : CommonMobileEnumValues.PaymentModeType.SimplePay,
+                        cc.PaymentMode == CommonMobileEnumValues.PaymentModeType.Cash ? CommonMobileEnumValues.PaymentModeType.Cash : CommonMobileEnumValues.PaymentModeType.Card,
                         NoteToDriver, SelectedOffer.LowestOfferedFare,
                         SelectedOffer.OfferedTimeInSec, SelectedOffer.DistanceInMeter, SelectedOffer.OfferTime, cc.LocalID, SelectedAllAbilityIDs, SelectedVoucher?.ServerID,
                         FromAddress.PointOfInterestId, ToAddress.PointOfInterestId, SelectedPaymentModeItem.B2BPaymentData?.AssetId, SelectedPaymentModeItem.B2BPaymentData?.Type, SelectedPaymentModeItem.B2BPaymentData?.CostCenterId);

@@ -1,36 +1,26 @@
-using CommunityToolkit.Maui.Alerts;
 using QuateRen.PelraNex.Mobile.Common.Cache;
 using QuateRen.PelraNex.Mobile.Common.Entities;
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.Factory;
-using QuateRen.PelraNex.Mobile.Common.Handlers;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
-using QuateRen.PelraNex.Mobile.Common.Translation;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
 using QuateRen.PelraNex.Mobile.Common.ViewModels;
 using QuateRen.PelraNex.Mobile.PassengerApp.Cache;
 using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
-using QuateRen.PelraNex.Mobile.PassengerApp.DTOs;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase;
-using QuateRen.PelraNex.Mobile.PassengerApp.Enums;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
 using QuateRen.PelraNex.Mobile.PassengerApp.Managers;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
 
 using QuateRen.PelraNex.ServiceData.DTOs;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
-using QuateRen.PelraNex.ServiceData.DTOs.Common.Enums;
 using QuateRen.PelraNex.ServiceData.DTOs.CustomerRideOrderQuotations.GetOfferUpdates;
-using QuateRen.PelraNex.ServiceData.DTOs.CustomPoliticalElements;
-using QuateRen.PelraNex.ServiceData.DTOs.Map.GetRoute.OLD;
-using QuateRen.PelraNex.ServiceData.DTOs.Payment.GetPaymentMethods;
-using QuateRen.PelraNex.ServiceData.DTOs.PaymentOrder.Enums;
 
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
@@ -434,7 +424,7 @@ public partial class MainScreenViewModel : ViewModel
 
                 // Read synchronously inside the lock; an awaited position request could not run
                 // here because the callback has to return a bool at once.
-                var currentPosition = _locationManager.GetCurrentPosition();
+                var currentPosition = _locationManager.GetLastStoredPosition();
 
                 MobileLogger.Instance.LogInfo($"{methodLogPrefix}: position {currentPosition}");
 
@@ -443,7 +433,7 @@ public partial class MainScreenViewModel : ViewModel
                 {
                     // Reverse geocoding is skipped on each correction tick, so the address shown
                     // is not re-resolved every 500 ms while the GPS fix moves the map.
-                    MoveMapCenterTo(currentPosition, shouldReverseGeocode: false);
+                    MoveMapCenterTo(currentPosition);
                 }
 
                 // If GetCurrentPosition or MoveMapCenterTo throws, this line is skipped and
@@ -460,6 +450,14 @@ public partial class MainScreenViewModel : ViewModel
     }
 
 
+    /// <summary>
+    /// Tick of the slower GPS correction timer: moves the map to the last stored position.
+    /// </summary>
+    private void GpsCorrectionTick(object? sender, EventArgs e)
+    {
+        MoveMapCenterTo(_locationManager.GetLastStoredPosition());
+    }
+
     private void StartOfferUpdatePolling()
     {
         try
@@ -474,7 +472,7 @@ public partial class MainScreenViewModel : ViewModel
                 // Preference seconds are turned into milliseconds, e.g. 5 s gives a 5000 ms poll
                 // interval.
                 var task = PollFactory.CreatePollFactoryTask(
-                    pollFrequencyInMiliseconds: _passengerAppPreferenceCache.LightWeightOfferRefreshTimeInSec * 1000,
+                    pollingThresholdInMilisec: _passengerAppPreferenceCache.LightWeightOfferRefreshTimeInSec * 1000,
                     OnOfferUpdatePolling,
                     OnPollOfferUpdatesFinished,
                     OnPollOfferUpdatesException,
@@ -684,9 +682,9 @@ public partial class MainScreenViewModel : ViewModel
         catch (Exception ex)
         {
             CommonRuntimeErrorHandler.HandleRuntimeException(
-               exception: ex,
-               exceptionLogMessage: $"{nameof(MainScreenViewModel)} at {nameof(OnBackButtonPressed)}: Exception occured at handling backbutton press",
-               messageKeyToShow: PassengerAppExceptionKeys.MainScreenViewModelCouldNotNavigateBackwards
+               ex,
+               $"{nameof(MainScreenViewModel)} at {nameof(OnBackButtonPressed)}: Exception occured at handling backbutton press",
+               PassengerAppExceptionKeys.MainScreenViewModelCouldNotNavigateBackwards
                );
 
         }
@@ -748,9 +746,9 @@ public partial class MainScreenViewModel : ViewModel
         catch (Exception ex)
         {
             CommonRuntimeErrorHandler.HandleRuntimeException(
-               exception: ex,
-               exceptionLogMessage: $"{nameof(MainScreenViewModel)} at {nameof(SetAvailableBankCardsFromLocalDatabaseAsync)}: Exception occured at getting and setting available bankcards from localdatabase",
-               messageKeyToShow: PassengerAppExceptionKeys.MainScreenViewModelCouldNotSetBankCards
+               ex,
+               $"{nameof(MainScreenViewModel)} at {nameof(SetAvailableBankCardsFromLocalDatabaseAsync)}: Exception occured at getting and setting available bankcards from localdatabase",
+               PassengerAppExceptionKeys.MainScreenViewModelCouldNotSetBankCards
                );
         }
     }
@@ -760,6 +758,64 @@ public partial class MainScreenViewModel : ViewModel
 
 
 
+
+        /// <summary>
+        /// An unpaid ride takes priority: only its dialog is shown and the other pending items are
+        /// left for a later call.
+        /// </summary>
+        private async Task GetUnansweredPendingPaymentsFromServerAsync()
+        {
+            try
+            {
+                MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Getting unanswered pending payments.");
+
+                var unansweredPendingPaymentsResponse = await _customerOrderApiService.GetPendingRides();
+
+                if (await APIResponseHandler.HandleApiResponse(unansweredPendingPaymentsResponse))
+                {
+                    if (unansweredPendingPaymentsResponse.UnpaidRides is not null && unansweredPendingPaymentsResponse.UnpaidRides.Any())
+                    {
+                        // Only the first unpaid ride is shown, even when the server returns
+                        // several.
+                        UIHelper.PassengerDialogHelper.DisplayUnpaidRideDialog(unansweredPendingPaymentsResponse.UnpaidRides.First(), true);
+                        return;
+                    }
+                    else if (unansweredPendingPaymentsResponse.DriverFareModifications?.Any() == true
+                             || unansweredPendingPaymentsResponse.DeletedRideFareModifications?.Any() == true
+                             || unansweredPendingPaymentsResponse.RideShareInvitations?.Count > 1)
+                    {
+                        MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Navigating to PendingPaymentsViewModel");
+                        _ = Navigation?.PushModalAsync<PendingPaymentsViewModel>(static (vm, p) => vm.Initalize());
+                    }
+
+                    // This check runs after the pending payments screen may already have been
+                    // pushed, so with two or more invitations both modals are opened.
+                    if (unansweredPendingPaymentsResponse.RideShareInvitations?.Any() == true)
+                    {
+                        MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Navigating to IncomingRideShareDetailViewModel");
+
+                        _ = Navigation?.PushModalAsync<IncomingRideShareDetailViewModel>((vm, v) =>
+                        {
+                            // Only the last invitation in the list is opened in detail.
+                            vm.Initalize(unansweredPendingPaymentsResponse.RideShareInvitations.Last().RideShareInvitationId);
+                        });
+                    }
+                }
+                else
+                {
+                    MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Could not get unanswered pending payments.");
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonRuntimeErrorHandler.HandleRuntimeException(
+                    ex,
+                    $"MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Exception occured at getting unanswered pending payments.",
+                    "ErrorMessageOnGetUnansweredPendingPayments");
+            }
+
+            MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Method finished.");
+        }
 
     #endregion HTTP APIs
 }

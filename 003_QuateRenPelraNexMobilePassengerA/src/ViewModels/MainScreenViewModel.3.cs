@@ -1,9 +1,5 @@
-using CommunityToolkit.Maui.Core.Primitives;
-using QuateRen.PelraNex.Mobile.Common.Contracts.Logging;
-using QuateRen.PelraNex.Mobile.Common.DataHelpers;
 using QuateRen.PelraNex.Mobile.Common.Entities;
 using QuateRen.PelraNex.Mobile.Common.Entities.LocalDatabase;
-using QuateRen.PelraNex.Mobile.Common.Enums;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.Logging;
@@ -14,7 +10,6 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
 using QuateRen.PelraNex.Mobile.PassengerApp.Managers;
-using QuateRen.PelraNex.Mobile.PassengerApp.Services;
 using QuateRen.PelraNex.Mobile.PassengerApp.UIHelper;
 using QuateRen.PelraNex.Mobile.PassengerApp.Views;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;

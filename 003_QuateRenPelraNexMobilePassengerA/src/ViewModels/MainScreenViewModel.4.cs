@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using QuateRen.PelraNex.Mobile.Common.Entities;
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
-using QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.Logging;
@@ -242,7 +242,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
                 // Address lookup follows the map only in the OrderTaxi step. In the later order
                 // steps the pickup address stays fixed.
-                if (this.UIMode != PassengerAppEnumValues.MainScreenViewUIMode.OrderTaxi)
+                if (this.UIMode != PassengerAppEnumValues.MainScreenViewUIMode.AddressSelecting)
                 {
                     MobileLogger.Instance.LogDebug(nameof(MainScreenViewModel),
                         $"{nameof(MainScreenViewModel)} at {nameof(OnMapMoved)}: The {nameof(UIMode)} was {UIMode}, cancelling map moved handling");
@@ -484,7 +484,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
                 // Going back to OrderTaxi clears offers, payment, voucher and note, so a new order
                 // does not carry over choices from an earlier one.
-                if (uiModeToSet == PassengerAppEnumValues.MainScreenViewUIMode.OrderTaxi)
+                if (uiModeToSet == PassengerAppEnumValues.MainScreenViewUIMode.AddressSelecting)
                 {
                     this.AvailableOffers = null;
                     this._selectedOffer = null;
@@ -496,7 +496,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 // Every step except OrderTaxi stops GPS correction so the chosen pickup stays
                 // fixed, and starts offer polling. The CarTypeSelector branch below starts polling
                 // again.
-                if (uiModeToSet != PassengerAppEnumValues.MainScreenViewUIMode.OrderTaxi)
+                if (uiModeToSet != PassengerAppEnumValues.MainScreenViewUIMode.AddressSelecting)
                 {
                     this.StopGpsCorrection();
                     this.StartOfferUpdatePolling();

@@ -8,7 +8,6 @@ using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Maps;
 using QuateRen.PelraNex.Data.Common.TaxisLive;
-using QuateRen.PelraNex.Mobile.Common.Delegates;
 using QuateRen.PelraNex.Mobile.Common.Entities;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
@@ -17,8 +16,6 @@ using QuateRen.PelraNex.Mobile.Common.Managers;
 using QuateRen.PelraNex.Mobile.Common.ViewModels;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses.Internal;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites.Requests;
 using QuateRen.PelraNex.Mobile.PassengerApp.Helpers;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
@@ -72,7 +69,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 					FromAddressString = TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(MainScreenViewModelGeocodingFromAddressKey);
 						
 
-					var geocodeAPIResponse = await _customerOrderApiService.GeocodeReverseGeocode(address: null, latitude: toReverseGeocode.Latitude, longitude: toReverseGeocode.Longitude, withPointOfInterests: true);
+					var geocodeAPIResponse = await _customerOrderApiService.GeocodeReverseGeocode(searchString: null, latitude: toReverseGeocode.Latitude, longitude: toReverseGeocode.Longitude, poiCheckNeeded: true);
 					
 					if (UIHelpers.APIResponseHandler.HandleApiResponseWithoutUserDialog(geocodeAPIResponse))
 					{
@@ -255,7 +252,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 						Rotation = 0,
 						ClickCommand = ToAddressPinBubbleTappedCommand
 					});
-					var bubbleMapPin = new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.FromAddressBubble)
+					var bubbleMapPin = new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.Bubble)
 					{
 						Location = new Microsoft.Maui.Devices.Sensors.Location(FromAddress.Address.Coordinates.Latitude, FromAddress.Address.Coordinates.Longitude),
 						Label = fromAddressShortDisplayName,
@@ -273,7 +270,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 						new Microsoft.Maui.Devices.Sensors.Location(FromAddress.Address.Coordinates.Latitude, FromAddress.Address.Coordinates.Longitude),
 						new Microsoft.Maui.Devices.Sensors.Location(ToAddress.Address.Coordinates.Latitude, ToAddress.Address.Coordinates.Longitude),
 					},
-					preferredMapWidthInKm: null, tryAddPaddingForMapInKm: null);
+					null, null);
 					
 					newDisplayableMapElements = new ObservableCollection<DisplayableMapElement>(
 						new List<DisplayableMapElement>()
@@ -300,7 +297,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 							{
 								continue;
 							}
-							newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.DriverLocation)
+							newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.FreeDriver)
 							{
 								Location = new Microsoft.Maui.Devices.Sensors.Location(driverDetail.Latitude, driverDetail.Longitude),
 								Label = "",
@@ -381,7 +378,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 				MobileLogger.Instance.LogInfo($"{nameof(MainScreenViewModel)} at {nameof(OpenRoutePlanner)}: Opening route planner modal. Focusing to: {focusToEntry}");
 
 				// The planner reports its result through OnRoutePlannerAddressesChanged.
-				await Navigation.PushModalAsync<RoutePlannerViewModel>((vm, v) => vm.Initalize(FromAddress, ToAddress, OnRoutePlannerAddressesChanged, focusToEntry, _lastKnownUserLocation?.Latitude, _lastKnownUserLocation?.Longitude), setAppThemeManually: true);
+				await Navigation.PushModalAsync<RoutePlannerViewModel>((vm, v) => vm.Initalize(FromAddress, ToAddress, OnRoutePlannerAddressesChanged, focusToEntry, _lastKnownUserLocation?.Latitude, _lastKnownUserLocation?.Longitude), animated: true);
 			}
 			catch (Exception ex)
 			{

@@ -1,30 +1,22 @@
-using CommunityToolkit.Maui.Core;
-using QuateRen.PelraNex.Mobile.Common.DTO;
 using QuateRen.PelraNex.Mobile.Common.Entities;
-using QuateRen.PelraNex.Mobile.Common.ErrorMessages;
 using QuateRen.PelraNex.Mobile.Common.Exceptions;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
-using QuateRen.PelraNex.Mobile.Common.PermissionsHandling;
-using QuateRen.PelraNex.Mobile.Common.SendDataContract;
 using QuateRen.PelraNex.Mobile.Common.Tasks;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
 using QuateRen.PelraNex.Mobile.Common.ViewModels;
 using QuateRen.PelraNex.Mobile.PassengerApp.Cache;
-using QuateRen.PelraNex.Mobile.PassengerApp.Components.ViewModels;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
+using static QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
 using QuateRen.PelraNex.Mobile.PassengerApp.Extensions;
-using QuateRen.PelraNex.Mobile.PassengerApp.Interfaces;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
 using QuateRen.PelraNex.Mobile.PassengerApp.Managers;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
 using QuateRen.PelraNex.Mobile.PassengerApp.Views;
 using QuateRen.PelraNex.Data.Common;
 using QuateRen.PelraNex.ServiceData.DTOs.CustomerRideOrderQuotations;
-using QuateRen.PelraNex.ServiceData.Models;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Maps;
@@ -39,8 +31,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
 using Location = Microsoft.Maui.Devices.Sensors.Location;
-using QuateRen.PelraNex.Mobile.Common.UIContracts;
-using QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
 
@@ -411,7 +402,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             // When no default payment mode exists, a Cache placeholder is used, so the method
             // returns false rather than throwing.
             var defaultPaymentModeItem = FinancialLogic.GetDefaultPaymentMode() ??
-                new PaymentModeItem() { PaymentMode = PaymentModeType.Cache };
+                new PaymentModeItem() { PaymentMode = PaymentModeType.Cash };
 
             // Two B2B modes count as the same when their B2BPaymentData AssetId values match.
             // B2BPaymentData must be non-null on both items whenever their mode is B2B.

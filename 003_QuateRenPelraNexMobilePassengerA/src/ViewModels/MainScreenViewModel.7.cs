@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using QuateRen.PelraNex.Mobile.Common;
-using QuateRen.PelraNex.Mobile.Common.DI;
 using QuateRen.PelraNex.Mobile.Common.Entities;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
@@ -11,7 +10,6 @@ using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
 using QuateRen.PelraNex.Mobile.Common.ViewModels;
-using QuateRen.PelraNex.Mobile.PassengerApp.DI;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase;
@@ -123,7 +121,7 @@ public partial class MainScreenViewModel : ViewModel
                         _ = await DialogHelper.DisplayAlertDialog(TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("MainScreenViewModelVoucherAlertTitle"), TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("MainScreenViewModelVoucherAlertBody"), TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("MainScreenViewModelVoucherAlertConfirm"));
                     }
                 }
-                else if (SelectedPaymentModeItem.PaymentMode == CommonMobileEnumValues.PaymentModeType.Bankcard)
+                else if (SelectedPaymentModeItem.PaymentMode == CommonMobileEnumValues.PaymentModeType.Card)
                 {
                     if (AvailableBankCards != null)
                     {
@@ -173,7 +171,7 @@ public partial class MainScreenViewModel : ViewModel
             }
 
             //Check if actually available voucher exists.
-            if (SelectedVoucher != null && SelectedPaymentModeItem.PaymentMode == CommonMobileEnumValues.PaymentModeType.Bankcard)
+            if (SelectedVoucher != null && SelectedPaymentModeItem.PaymentMode == CommonMobileEnumValues.PaymentModeType.Card)
             {
                 if (AvailableVouchers != null)
                 {

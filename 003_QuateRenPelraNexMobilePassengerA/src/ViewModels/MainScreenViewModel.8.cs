@@ -1,16 +1,10 @@
-using CommunityToolkit.Maui.Alerts;
-using QuateRen.PelraNex.Data.Common.Utility;
 using QuateRen.PelraNex.Mobile.Common.Entities;
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
-using QuateRen.PelraNex.Mobile.Common.Entities.GeocodeResponseModels;
-using QuateRen.PelraNex.Mobile.Common.Entities.ModalNavigationResults;
 using QuateRen.PelraNex.Mobile.Common.Exceptions;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
-using QuateRen.PelraNex.Mobile.Common.Helpers;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
-using QuateRen.PelraNex.Mobile.Common.ModalPages;
 using QuateRen.PelraNex.Mobile.Common.Tasks;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
 using QuateRen.PelraNex.Mobile.Common.ViewModels;
@@ -22,8 +16,6 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase;
 using QuateRen.PelraNex.Mobile.PassengerApp.Helpers;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
-using QuateRen.PelraNex.Services.Advert.API.Models;
-using QuateRen.PelraNex.Services.DriverTracking.API.Models;
 using Java.Sql;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
@@ -213,7 +205,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
                 // A server-offered voucher applies only to bank card payment. For any other mode,
                 // the current voucher selection is left as it is.
-                if (SelectedPaymentModeItem.PaymentMode != CommonMobileEnumValues.PaymentModeType.BankCard)
+                if (SelectedPaymentModeItem.PaymentMode != CommonMobileEnumValues.PaymentModeType.Card)
                 {
                     MobileLogger.Instance.LogWarning($"MainScreenViewModel at SelectOfferedVoucherById: The server sent back a voucher id for the offer, but the payment mode is not bank card.");
                     return;

@@ -4,9 +4,7 @@ using QuateRen.PelraNex.Mobile.Common.Entities.LocalDatabase;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
-using QuateRen.PelraNex.Mobile.Common.ViewCommands;
 using QuateRen.PelraNex.Mobile.Common.ViewModels;
-using QuateRen.PelraNex.Mobile.PassengerApp.Controls;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase;
 using QuateRen.PelraNex.Mobile.PassengerApp.Managers;
@@ -346,11 +344,11 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                         // Bank cards match by ServerID and B2B options match by AssetId. A null or
                         // any other mode falls back to marking the cash item, so exactly the cash
                         // items end up selected.
-                        if (value != null && value.PaymentMode == CommonPaymentModeType.BankCard)
+                        if (value != null && value.PaymentMode == CommonPaymentModeType.Card)
                         {
                             availablePaymentModeItem.IsSelected = value.ServerID == availablePaymentModeItem.ServerID;
                         }
-                        else if (value != null && value.PaymentMode == CommonPaymentModeType.B2BCorporateID)
+                        else if (value != null && value.PaymentMode == CommonPaymentModeType.B2B)
                         {
                             // If both sides have no B2B data, both AssetIds are null and compare
                             // equal, so such items are marked selected too.
@@ -556,7 +554,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             {
                 switch (UIMode)
                 {
-                    case MainScreenViewUIMode.NormalStartUp:
+                    case MainScreenViewUIMode.AddressSelecting:
                     case MainScreenViewUIMode.OutOfServiceArea:
                         return false;
                     default:

@@ -22,12 +22,10 @@ using QuateRen.PelraNex.Mobile.Common.Cache;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Cache;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
-using QuateRen.PelraNex.Mobile.Common.Entities.APIResponseTypes;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
+using static QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
-using QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
-using QuateRen.PelraNex.Mobile.Common.Logic.Extensions;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase;
 namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 {
@@ -351,7 +349,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                     // if there is none the selection becomes null while the screen still moves to
                     // the payment selector.
                     SelectedPaymentModeItem = FinancialLogic.GetDefaultPaymentMode() ??
-                                              AvailablePaymentModes?.FirstOrDefault(z => z.PaymentMode == PaymentModeType.BankCard);
+                                              AvailablePaymentModes?.FirstOrDefault(z => z.PaymentMode == PaymentModeType.Card);
                     ChangeUIMode(MainScreenViewUIMode.PaymentSelector);
                 }
             }));

@@ -90,7 +90,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
                 MobileLogger.Instance.LogInfo($"ModifyFareViewModel at ModifyFare: Fare modification submitted.");
 
-                CommonResponse response = await _customerOrderAPIService.ModifyFare(RideSerialNumber, Fare.Value);
+                Entites.ApiResponses.ComplainRidePaymentAPIResponse response = await _customerOrderAPIService.ModifyFare(RideSerialNumber, Fare.Value);
 
                 // The dialog closes only when the handler reports success; on failure it stays
                 // open so the rider can retry.

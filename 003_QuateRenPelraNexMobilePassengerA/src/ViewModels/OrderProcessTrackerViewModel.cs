@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 
-using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Maui.Views;
 
 using QuateRen.PelraNex.Mobile.Common.Chat;
@@ -19,13 +18,11 @@ using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
-using QuateRen.PelraNex.Mobile.Common.Managers.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.Services;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
 using QuateRen.PelraNex.Mobile.PassengerApp.Cache;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites.OrderProcessTrackerParameters;
 using QuateRen.PelraNex.Mobile.PassengerApp.Helpers;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
 using QuateRen.PelraNex.Mobile.PassengerApp.Managers;
@@ -253,7 +250,7 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
             // one; outgoing messages are skipped.
             foreach (var message in e.OrderByDescending(z => z.TimeStamp))
             {
-                if (message.Direction is ChatMessageDirection.From)
+                if (message.Direction is ChatMessageDirection.Incoming)
                 {
                     LastIncomingChatMessage = message.NotificationDisplayableMessage;
                     break;
@@ -1124,7 +1121,7 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
                     imageText = timeInMinutes.ToString();
                 }
 
-                newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.FromAddressPin)
+                newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.FromAddress)
                 {
                     Location = new Location(FromAddress.Coordinates.Latitude, FromAddress.Coordinates.Longitude),
                     Label = "",
@@ -1134,7 +1131,7 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
                     // The ETA bubble sits on the pickup point; its anchor depends on where the
                     // driver is relative to the pickup, so it is only added when a driver position
                     // is known.
-                    newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.EstimatedTimeOfDriverArrivalPin)
+                    newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.Bubble)
                     {
                         Location = new Location(FromAddress.Coordinates.Latitude, FromAddress.Coordinates.Longitude),
                         Label = "",
@@ -1151,7 +1148,7 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
             if (UIMode is not PassengerAppEnumValues.OrderProcessTrackerViewUIMode.ArrivingToPickupDestination
                 && ToAddress?.Coordinates is not null)
             {
-                newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.ToAddressPin)
+                newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.ToAddress)
                 {
                     Location = new Location(ToAddress.Coordinates.Latitude, ToAddress.Coordinates.Longitude),
                     Label = "",
@@ -1161,7 +1158,7 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
             // Pin for driver location.
             if (LastKnownDriverLocation is not null)
             {
-                newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.VehiclePin)
+                newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.RideTracking_Vehicle)
                 {
                     Location = LastKnownDriverLocation.ToPosition(),
                     Label = "",
@@ -1185,7 +1182,7 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
                 const double MaxDistance = 200;
                 if (distance >= MaxDistance)
                 {
-                    newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.UserPin)
+                    newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.User)
                     {
                         Location = _lastKnownUserLocation,
                         Label = "",
@@ -1196,7 +1193,7 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
                         new Location(_lastKnownUserLocation.Latitude, _lastKnownUserLocation.Longitude),
                     };
                     customMapSpan = MapHelper.CalculateMapSpanToDisplayAllCoordinates(positions,
-                        bearing: null, padding: 25);
+                        null, 25);
 
                     // iOS gets fewer and thinner dashes: 15 at width 6, against 30 at width 15
                     // elsewhere.
@@ -1220,7 +1217,7 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
                     // Calculate map width for newPinsToDisplay, which should contain pins for the driver, the from address (or user position), and the destination address.
                     customMapSpan = MapHelper.CalculateMapSpanToDisplayAllCoordinates(
                         newPinsToDisplay?.Select(z => z.Location).ToList(),
-                        bearing: null, padding: null);
+                        null, null);
                 }
             }
             // Display pins and polylines for driver's destination after picking up the customer.
@@ -1236,13 +1233,13 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
                     new Location(FromAddress.Coordinates.Latitude, FromAddress.Coordinates.Longitude),
                     LastKnownDriverLocation.ToPosition(),
                 };
-                customMapSpan = MapHelper.CalculateMapSpanToDisplayAllCoordinates(positions, bearing: null, padding: 25);
+                customMapSpan = MapHelper.CalculateMapSpanToDisplayAllCoordinates(positions, null, 25);
 
                 newMapElements.Add(new DisplayableMapElement()
                 {
                     MapElement = MapHelper.GetCurveFromPositions(
                                     new Location(FromAddress.Coordinates.Latitude, FromAddress.Coordinates.Longitude),
-                                    LastKnownDriverLocation.ToPosition(), swayOffset: null),
+                                    LastKnownDriverLocation.ToPosition(), null),
                 });
             }
             // Display pins and polylines for driver drop off address.
@@ -1256,14 +1253,14 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
                     new Location (ToAddress.Coordinates.Latitude, ToAddress.Coordinates.Longitude),
                     this.LastKnownDriverLocation.ToPosition(),
                 };
-                customMapSpan = MapHelper.CalculateMapSpanToDisplayAllCoordinates(positions, bearing: null, padding: 25);
+                customMapSpan = MapHelper.CalculateMapSpanToDisplayAllCoordinates(positions, null, 25);
             }
             else
             {
                 // Calculate map width for newPinsToDisplay, which should contain pins for the driver, the from address (or user position), and the destination address.
                 customMapSpan = MapHelper.CalculateMapSpanToDisplayAllCoordinates(
                     newPinsToDisplay?.Select(z => z.Location).ToList(),
-                    bearing: null, padding: null);
+                    null, null);
             }
 
             // With no span, the map keeps its current visible area.
@@ -1294,7 +1291,7 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
                 $"Method entered.");
 
             // If message is incoming, save the latest one.
-            LastIncomingChatMessage = chatMessage.Direction is ChatMessageDirection.From ? chatMessage.Text : null;
+            LastIncomingChatMessage = chatMessage.Direction is ChatMessageDirection.Incoming ? chatMessage.Text : null;
         }
         catch (Exception ex)
         {

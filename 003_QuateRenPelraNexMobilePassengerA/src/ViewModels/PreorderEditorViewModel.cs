@@ -8,7 +8,6 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
     using QuateRen.PelraNex.Mobile.Common.UIHelpers;
     using QuateRen.PelraNex.Mobile.Common.ViewModels;
     using QuateRen.PelraNex.Mobile.Common.Views;
-    using QuateRen.PelraNex.Mobile.Common.Views.Controls.CustomInputs.AutoComplete;
     using QuateRen.PelraNex.Mobile.PassengerApp.Cache;
     using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
     using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
@@ -16,8 +15,6 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
     using QuateRen.PelraNex.Mobile.PassengerApp.Service;
     using QuateRen.PelraNex.ServiceData.DTOs.B2BPayment;
     using QuateRen.PelraNex.ServiceData.DTOs.Common;
-    using QuateRen.PelraNex.ServiceData.DTOs.Orders;
-    using QuateRen.PelraNex.ServiceData.DTOs.PaymentProvider;
     using Microsoft.Maui.ApplicationModel;
     using Microsoft.Maui.Controls;
     using System;
@@ -45,25 +42,25 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         /// locked, and that happens only after validation and cost center selection.
         /// </summary>
         public Command SavePreorderCommand => _savePreorderCommand ??= new Command(
-            executeAction: () => { SavePreorder(); },
-            canExecuteAction: () => { return true; });
+            execute: () => { SavePreorder(); },
+            canExecute: () => { return true; });
 
 
         private Command _onBackButtonPressedCommand;
         public Command OnBackButtonPressedCommand => _onBackButtonPressedCommand ??= new Command(
-            executeAction: () => { CloseModal(); });
+            execute: () => { CloseModal(); });
 
         Command _openAddressSelectorFromAddressComand;
         public Command OpenAddressSelectorFromAddressComand => _openAddressSelectorFromAddressComand ??= new Command(
-            executeAction: () => { OpenAddressSelector(fromAddress: true); });
+            execute: () => { OpenAddressSelector(fromAddress: true); });
 
         Command _openAddressSelectorToAddressComand;
         public Command OpenAddressSelectorToAddressComand => _openAddressSelectorToAddressComand ??= new Command(
-            executeAction: () => { OpenAddressSelector(fromAddress: false); });
+            execute: () => { OpenAddressSelector(fromAddress: false); });
 
         Command _openPaymentModeSelectorComand;
         public Command OpenPaymentModeSelectorComand => _openPaymentModeSelectorComand ??= new Command(
-            executeAction: () => { OpenPaymentModeSelector(); });
+            execute: () => { OpenPaymentModeSelector(); });
         #endregion
 
         #region Members
@@ -154,7 +151,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             // At most one Common ability may be selected. Other ability types have no limit. A
             // null Abilities list skips the check, because the null comparison evaluates to false.
-            if (Abilities?.Where(z => z.AbilityType == AbilityType.Common && z.IsSelected)?.Count() > 1)
+            if (Abilities?.Where(z => (PassengerAppEnumValues.AbilityType)z.AbilityType == PassengerAppEnumValues.AbilityType.Common && z.IsSelected)?.Count() > 1)
             {
                 DialogHelper.DisplayAlertDialog(TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("BirdieV2_PreorderEditor_ValidationError_Title"),
                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("BirdieV2_PreorderEditor_ValidationError_CarAbility"),
@@ -179,7 +176,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
                 // Cost center resolution may open a modal and wait for the user. It runs before
                 // LockUserInterfaceAsync, so the UI is still usable while the chooser is open.
-                if (Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.B2BAccount)
+                if (Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.B2B)
                 {
                     // Try to get all costcenters from server
                     var costCenterName = await GetCostCenterNameForB2bPaymentMode(Preorder.SelectedPaymentModeItem.B2BPaymentData);
@@ -196,21 +193,21 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 // The B2B and prepaid fields are sent only for their own payment mode and are null
                 // for all other modes. This keeps one request shape for every kind of payment.
                 var result = await _customerOrderApiService.CreatePreorder(
-                    orderTimeUtc: Preorder.PreorderTimeUtc,
-                    fromAddress: Preorder.FromAddress.Address,
-                    toAddress: Preorder.ToAddress.Address,
+                    preorderTimeUtc: Preorder.PreorderTimeUtc,
+                    from: Preorder.FromAddress.Address,
+                    to: Preorder.ToAddress.Address,
                     paymentType: EnumMapper.MapPaymentModeToPaymentType(Preorder.SelectedPaymentModeItem.PaymentMode),
                     noteToDriver: Preorder.NoteToDriver,
-                    prepaidServerId: Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.PrepaidBalance
+                    simplePayRegId: Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.PrepaidBalance
                              ? Preorder.SelectedPaymentModeItem.ServerID
                              : null,
-                    wantedAbilities: Preorder.SelectedAbilityIds,
-                    previousOrderId: null,
-                    fromAddressPoiId: Preorder.FromAddress.PointOfInterestId,
-                    toAddressPoiId: Preorder.ToAddress.PointOfInterestId,
-                    b2bPaymentAssetId: Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.B2BAccount ? Preorder.SelectedPaymentModeItem.B2BPaymentData.AssetId : null,
-                    b2bPaymentCostCenterId: Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.B2BAccount ? Preorder.SelectedPaymentModeItem.B2BPaymentData.CostCenterId : null,
-                    customerAssetType: Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.B2BAccount ? CommonMobileMappers.MapB2BPaymentOptionTypeToCustomerAssetType(Preorder.SelectedPaymentModeItem.B2BPaymentData.Type) : null);
+                    abilities: Preorder.SelectedAbilityIds,
+                    voucherId: null,
+                    fromPoiId: Preorder.FromAddress.PointOfInterestId,
+                    toPoiId: Preorder.ToAddress.PointOfInterestId,
+                    b2bAssetId: Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.B2B ? Preorder.SelectedPaymentModeItem.B2BPaymentData.AssetId : null,
+                    b2bCostCenterName: Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.B2B ? Preorder.SelectedPaymentModeItem.B2BPaymentData.CostCenterId : null,
+                    b2bAssetType: Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.B2B ? CommonMobileMappers.MapB2BPaymentOptionTypeToCustomerAssetType(Preorder.SelectedPaymentModeItem.B2BPaymentData.Type) : null);
 
                 if (await APIResponseHandler.HandleApiResponse(result))
                 {
@@ -259,10 +256,10 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             {
                 MobileLogger.Instance.LogInfo($"PreorderEditorViewModel at OpenAddressSelector: Opening address selector");
                 await Navigation.PushModalAsync<AutoCompleteSelectorViewModel>(
-                    initAction: (vm, v) =>
+                    activateAction: (vm, v) =>
                     {
                         vm.Initalize(
-                            selectionChanged: (AddressServiceArea address) =>
+                            callBackAction: (AddressServiceArea address) =>
                             {
                                 try
                                 {
@@ -283,7 +280,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                                         "BirdieV2_PreorderEditor_Error_SetSelectedAddress");
                                 }
                             },
-                            routeAddress: fromAddress ? Preorder?.FromAddress?.Address : Preorder?.ToAddress?.Address);
+                            predefinedAddress: fromAddress ? Preorder?.FromAddress?.Address : Preorder?.ToAddress?.Address);
                     });
             }
             catch (Exception e)
@@ -334,9 +331,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
             MobileLogger.Instance.LogInfo($"PreorderEditorViewModel at GetCostCentersAPIResponse: Getting CostCenters for b2b payment mode.");
             var response = await _paymentAPIService.GetCostCentersByB2BAssetIdAndPhoneNumber(
-                type: CommonMobileMappers.MapToPaymentAssetType(b2BPaymentData.Type),
+                paymentAssetType: CommonMobileMappers.MapToPaymentAssetType(b2BPaymentData.Type),
                 phoneNumber: _passengerAppPreferenceCache.PhoneNumber,
-                assetId: b2BPaymentData.AssetId);
+                b2bPaymentOptionAssetId: b2BPaymentData.AssetId);
             GetCostCentersAPIResponse apiResponse = response;
 
             if (await APIResponseHandler.HandleApiResponse(apiResponse))
@@ -371,7 +368,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                         // Display a CostCenter chooser
                         MobileLogger.Instance.LogInfo($"PreorderEditorViewModel at GetCostCenterNameForB2bPaymentMode: More than one CostCenters are available or dynamic cost center add allowed, displaying a cost center chooser.");
                         await base.Navigation.PushModalAsync<CostCenterChooserViewModel>(
-                            initAction: (vm, v) =>
+                            activateAction: (vm, v) =>
                             {
                                 vm.Initialize(costCenters: apiResponse.CostCenters?.Select(z =>
                                 new UICostCenter()
@@ -401,7 +398,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                     MobileLogger.Instance.LogInfo($"PreorderEditorViewModel at GetCostCenterNameForB2bPaymentMode: No costcenters available for choose, but dynamic costcenter add is allowed.");
                     // No Cost Center available to choose, but Dynamic CC allowed. Display a cost center chooser
                     await base.Navigation.PushModalAsync<CostCenterChooserViewModel>(
-                        initAction: (vm, v) =>
+                        activateAction: (vm, v) =>
                         {
                             vm.Initialize(new List<UICostCenter>(), null, apiResponse.IsCustomCostCenterAllowed, apiResponse.IsCostCenterRequired, (UICostCenter cc) =>
                             {

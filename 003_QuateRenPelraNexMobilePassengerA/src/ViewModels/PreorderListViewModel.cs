@@ -16,7 +16,6 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Service;
 using QuateRen.PelraNex.Mobile.PassengerApp.Managers;
 
 using QuateRen.PelraNex.Mobile.Common.Extensions;
-using QuateRen.PelraNex.Mobile.Common.HelperInterfaces;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
@@ -204,8 +203,8 @@ public class PreorderListViewModel : ViewModel
         switch (preorderServer.PaymentType)
         {
             case ServiceData.DTOs.Common.PaymentType.BankCard:
-                return PaymentModes?.FirstOrDefault(z => z.PaymentMode == CommonMobileEnumValues.PaymentModeType.BankCard && z.ServerID == preorderServer.BankCardId);
-            case ServiceData.DTOs.Common.PaymentType.B2B:
+                return PaymentModes?.FirstOrDefault(z => z.PaymentMode == CommonMobileEnumValues.PaymentModeType.Card && z.ServerID == preorderServer.BankCardId);
+            case ServiceData.DTOs.Common.PaymentType.B2BPayment:
                 return PaymentModes?.FirstOrDefault(z => z.PaymentMode == CommonMobileEnumValues.PaymentModeType.B2B && z.B2BPaymentData?.AssetId == preorderServer.AssetId);
             case ServiceData.DTOs.Common.PaymentType.Cash:
                 return PaymentModes?.FirstOrDefault(z => z.PaymentMode == CommonMobileEnumValues.PaymentModeType.Cash);
@@ -270,7 +269,7 @@ public class PreorderListViewModel : ViewModel
             // itself stays interactive.
             await LockUserInterfaceAsync();
 
-            HTTPResponseBase apiResponse = await _customerOrderAPIService.DeletePreorder(preorderToDelete.DispoId, preorderToDelete.RideId);
+            Common.Entities.ApiResponses.ApiResponseBase apiResponse = await _customerOrderAPIService.DeletePreorder(preorderToDelete.DispoId, preorderToDelete.RideId);
 
             if (await APIResponseHandler.HandleApiResponse(apiResponse))
             {
@@ -337,7 +336,7 @@ public class PreorderListViewModel : ViewModel
                 {
                     PaymentModeItem bankCardPaymentMode = new()
                     {
-                        PaymentMode = CommonMobileEnumValues.PaymentModeType.BankCard,
+                        PaymentMode = CommonMobileEnumValues.PaymentModeType.Card,
                         CardNumber = bankCard.MaskedCardNumber,
                         Name = bankCard.CardName,
                         LocalID = bankCard.LocalID,

@@ -10,11 +10,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
     using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
     using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
     using QuateRen.PelraNex.Mobile.PassengerApp.Service;
-    using QuateRen.PelraNex.Mobile.PassengerApp.State;
     using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
     using QuateRen.PelraNex.ServiceData.DTOs.Common;
     using QuateRen.PelraNex.ServiceData.DTOs.CustomerBillingData;
-    using QuateRen.PelraNex.ServiceData.DTOs.RideOrders;
     using Microsoft.Maui.Controls;
     using Microsoft.Maui.Maps;
     using System;
@@ -339,7 +337,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 CommonMobileEnumValues.PaymentModeType _paymentModeType = apiResponse.PaymentType switch
                 {
                     QuateRen.PelraNex.ServiceData.DTOs.Common.PaymentType.Cash => CommonMobileEnumValues.PaymentModeType.Cash,
-                    QuateRen.PelraNex.ServiceData.DTOs.Common.PaymentType.CardReader => CommonMobileEnumValues.PaymentModeType.Card,
+                    QuateRen.PelraNex.ServiceData.DTOs.Common.PaymentType.BankCard => CommonMobileEnumValues.PaymentModeType.Card,
                     QuateRen.PelraNex.ServiceData.DTOs.Common.PaymentType.DigiVoucher => CommonMobileEnumValues.PaymentModeType.DigiVoucher,
                     _ => throw new InvalidOperationException("Unknown payment mode."),
                 };

@@ -5,8 +5,7 @@ using QuateRen.PelraNex.Mobile.Common.IOC;
 using System.Collections.ObjectModel;
 using Microsoft.Maui.Controls;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
-using QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
-using QuateRen.PelraNex.Mobile.Common.Utilities;
+using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
@@ -110,7 +109,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                                 TravelTime = ride.TimeOfTravelUtc.ToLocalTime(),
                                 RideSerialNumber  = ride.RideSerialNumber,
                                 PaymentMode = ride.PaymentType == ServiceData.DTOs.Common.PaymentType.Cash ? PaymentModeType.Cash :
-                                ride.PaymentType == ServiceData.DTOs.Common.PaymentType.Card ? PaymentModeType.Card :
+                                ride.PaymentType == ServiceData.DTOs.Common.PaymentType.BankCard ? PaymentModeType.Card :
                                 PaymentModeType.Paypal,
                                 HasOpenedLuggageCase = ride.HasOpenLostLuggage,
                                 ToAddress = ride.AddressTo,

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net.Http.Headers;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using QuateRen.PelraNex.Mobile.Common.Enums;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;

@@ -276,7 +276,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 MobileLogger.Instance.LogInfo($"PromotionsViewModel at {nameof(SharePromotionCode)}: Opening promotion code share view");
                 // The callback runs Initalize on the new view model so its referral code is filled
                 // before the modal is shown.
-                await Navigation?.PushModalAsync<PromotionShareCodeViewModel>(vm =>
+                await Navigation?.PushModalAsync<PromotionShareCodeViewModel>((vm, v) =>
                 {
                     vm.Initalize();
                 });

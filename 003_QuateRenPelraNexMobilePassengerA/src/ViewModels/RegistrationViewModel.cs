@@ -434,7 +434,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 Location? location = await QuateRen.PelraNex.Mobile.Common.IOC.Resolver.Resolve<LocationManager>().GetLastKnownLocation();
 
                 // Communication with the server
-                GetTermAndConditionForRegistrationAPIResponse apiResponse = await _customerAPIService.GetTermAndConditionsForRegistrationAsync(latitude: location?.Latitude, longitude: location?.Longitude);
+                GetTermAndConditionForRegistrationAPIResponse apiResponse = await _customerAPIService.GetTermAndConditionsForRegistrationAsync(serviceAreaId: null, latitude: location?.Latitude, longitude: location?.Longitude);
                 APIResponseHandler.HandleApiResponseWithoutUserDialog(apiResponse);
 
                 if (apiResponse.Success)
@@ -877,7 +877,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                                   TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("RegistrationViewModelAlreadyCustomerNotMe"),
                                   _notMeDialogIdentifier);
 
-                        if (dialogResult == CommonMobileEnumValues.MultiPurposeDialogResult.FirstButtonClicked)
+                        if (dialogResult == CommonMobileEnumValues.MultiPurposeDialogResult.Yes)
                         {
                             // This flag pauses the parallel poll while the refusal request runs.
                             // It stays set if the response is a plain failure, so the poll remains
@@ -930,7 +930,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                                 }
                             }
                         }
-                        else if (dialogResult == CommonMobileEnumValues.MultiPurposeDialogResult.DialogDismissed)
+                        else if (dialogResult == CommonMobileEnumValues.MultiPurposeDialogResult.Dismissed)
                         {
                             MobileLogger
                                 .Instance

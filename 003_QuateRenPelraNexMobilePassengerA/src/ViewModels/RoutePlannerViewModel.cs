@@ -6,7 +6,6 @@ using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
-using QuateRen.PelraNex.Mobile.Common.Messages;
 using QuateRen.PelraNex.Mobile.Common.Timers;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
 using QuateRen.PelraNex.Mobile.Common.ViewModels;
@@ -17,7 +16,6 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase;
 using QuateRen.PelraNex.Mobile.PassengerApp.Extensions;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
 using QuateRen.PelraNex.Mobile.PassengerApp.Managers;
-using QuateRen.PelraNex.Mobile.PassengerApp.Messages.Requests;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
 using QuateRen.PelraNex.Mobile.PassengerApp.UIHelper;
 using QuateRen.PelraNex.ServiceData.DTOs.CustomerRideOrderQuotations;
@@ -126,7 +124,7 @@ public class RoutePlannerViewModel : ViewModel
     GeocodeResult? _selectedGeocodeResult;
 
 
-    PassengerAppEnumValues.RoutePlannerFocusMode _focusedEntryMode = PassengerAppEnumValues.RoutePlannerFocusMode.NoFocus;
+    PassengerAppEnumValues.RoutePlannerFocusMode _focusedEntryMode = PassengerAppEnumValues.RoutePlannerFocusMode.None;
 
     #endregion
 
@@ -484,9 +482,9 @@ public class RoutePlannerViewModel : ViewModel
         {
             CommonRuntimeErrorHandler.HandleRuntimeException
             (
-                exception: exception,
-                customMessage: $"{TAG} at {nameof(CloseRoutePlannerModal)}: Could not close modal, exception occured.",
-                customMessageTranslationKey: "RoutePlannerViewModelCouldNotNavigateBackwards"
+                exception,
+                $"{TAG} at {nameof(CloseRoutePlannerModal)}: Could not close modal, exception occured.",
+                "RoutePlannerViewModelCouldNotNavigateBackwards"
             );
         }
         finally
@@ -527,7 +525,7 @@ public class RoutePlannerViewModel : ViewModel
             FavouritePlacesToDisplay = new ObservableCollection<UIFavouriteAddress>
             (
                 favouritePlaces
-                    .Where(z => z.Type == FavouritePlaceType.Home || z.Type == FavouritePlaceType.Work)
+                    .Where(z => (CommonMobileEnumValues.FavouritePlaceType)z.Type == CommonMobileEnumValues.FavouritePlaceType.Home || (CommonMobileEnumValues.FavouritePlaceType)z.Type == CommonMobileEnumValues.FavouritePlaceType.Work)
                     .Select(favouritePlaceModel => favouritePlaceModel.ToUIFavouriteAddress())
             );
         }
@@ -634,10 +632,10 @@ public class RoutePlannerViewModel : ViewModel
                 // Initalize.
                 var autocompleteResponse = await _customerOrderApiService.GetAutoCompletePlaces
                 (
-                    searchText: searchAddress!,
-                    latitude: _lastKnownUserLocationLatitude,
-                    longitude: _lastKnownUserLocationLongitude,
-                    sessionToken: _autoCompleteSessionToken.ToString()
+                    searchAddress!,
+                    _lastKnownUserLocationLatitude,
+                    _lastKnownUserLocationLongitude,
+                    _autoCompleteSessionToken.ToString()
                 );
 
                 if (APIResponseHandler.HandleApiResponseWithoutUserDialog(autocompleteResponse))
@@ -737,7 +735,7 @@ public class RoutePlannerViewModel : ViewModel
                     // Forward navigation
                     await Navigation?.PushModalAsync<AddressSelectorViewModel>
                     (
-                            initalizeViewModelAction: (AddressSelectorViewModel vm, Page v) => vm.Initalize(OnFromAddressSelectedFromMap, FromAddress, PassengerAppEnumValues.GeocodeMode.From),
+                            activateAction: (AddressSelectorViewModel vm, Page v) => vm.Initalize(OnFromAddressSelectedFromMap, FromAddress, PassengerAppEnumValues.GeocodeMode.From),
                             animated: true
                     );
                 }
@@ -747,7 +745,7 @@ public class RoutePlannerViewModel : ViewModel
                 // Forward navigation
                 await Navigation?.PushModalAsync<AddressSelectorViewModel>
                 (
-                        initalizeViewModelAction: (AddressSelectorViewModel vm, Page v) => vm.Initalize(OnToAddressSelectedFromMap, ToAddress, PassengerAppEnumValues.GeocodeMode.To),
+                        activateAction: (AddressSelectorViewModel vm, Page v) => vm.Initalize(OnToAddressSelectedFromMap, ToAddress, PassengerAppEnumValues.GeocodeMode.To),
                         animated: true
                 );
             }
@@ -756,9 +754,9 @@ public class RoutePlannerViewModel : ViewModel
         {
             CommonRuntimeErrorHandler.HandleRuntimeException
             (
-                exception: exception,
-                customMessage: $"{TAG} at {nameof(OpenAddressSelectorMapOrNavigateBack)}: Could not navigate forward or backward, exception occured.",
-                customMessageTranslationKey: "RoutePlannerViewModelCouldNotOpenAddressSelector"
+                exception,
+                $"{TAG} at {nameof(OpenAddressSelectorMapOrNavigateBack)}: Could not navigate forward or backward, exception occured.",
+                "RoutePlannerViewModelCouldNotOpenAddressSelector"
             );
         }
         finally
@@ -786,9 +784,9 @@ public class RoutePlannerViewModel : ViewModel
         {
             CommonRuntimeErrorHandler.HandleRuntimeException
             (
-                exception: exception,
-                customMessage: $"{TAG} at {nameof(OnFromAddressSelectedFromMap)}: Could not navigate forward or backward, exception occured.",
-                customMessageTranslationKey: RoutePlannerViewModelCouldNotSetToAddressKey
+                exception,
+                $"{TAG} at {nameof(OnFromAddressSelectedFromMap)}: Could not navigate forward or backward, exception occured.",
+                RoutePlannerViewModelCouldNotSetToAddressKey
             );
         }
     }
@@ -810,9 +808,9 @@ public class RoutePlannerViewModel : ViewModel
         {
             CommonRuntimeErrorHandler.HandleRuntimeException
             (
-                exception: exception,
-                customMessage: $"{TAG} at {nameof(OnToAddressSelectedFromMap)}: Could not navigate forward or backward, exception occured.",
-                customMessageTranslationKey: RoutePlannerViewModelCouldNotSetToAddressKey
+                exception,
+                $"{TAG} at {nameof(OnToAddressSelectedFromMap)}: Could not navigate forward or backward, exception occured.",
+                RoutePlannerViewModelCouldNotSetToAddressKey
             );
         }
     }
@@ -870,9 +868,9 @@ public class RoutePlannerViewModel : ViewModel
         {
             CommonRuntimeErrorHandler.HandleRuntimeException
             (
-                exception: exception,
-                customMessage: $"{TAG} at {nameof(HandleGeocodeResultSelect)}: Could not set Geocode result as Address, exception occured.",
-                customMessageTranslationKey: "RoutePlannerViewModelCouldNotSetAddressFromGeocode"
+                exception,
+                $"{TAG} at {nameof(HandleGeocodeResultSelect)}: Could not set Geocode result as Address, exception occured.",
+                "RoutePlannerViewModelCouldNotSetAddressFromGeocode"
             );
         }
         finally
@@ -900,8 +898,8 @@ public class RoutePlannerViewModel : ViewModel
 
             var autoCompleteResponse = await _customerOrderApiService.GetPlaceDetails
             (
-                autoCompletePlaceID: autoCompleteResult.AutoCompletePlaceID,
-                autocompleteSessionToken: autoCompleteResult.AutoCompleteSessionToken
+                autoCompleteResult.AutoCompletePlaceID,
+                autoCompleteResult.AutoCompleteSessionToken
             );
 
             if (APIResponseHandler.HandleApiResponseWithoutUserDialog(autoCompleteResponse))
@@ -920,13 +918,13 @@ public class RoutePlannerViewModel : ViewModel
                         case PassengerAppEnumValues.LastFocusedAddressEntry.From:
                             FromAddress = await PassengerAddressHelper.DisplayPointOfInterestChooserIfNeededAndMakeUIAddress
                             (
-                                addressServiceDTO: autoCompleteResponse.Address
+                                selectedAddress: autoCompleteResponse.Address
                             );
                             break;
                         case PassengerAppEnumValues.LastFocusedAddressEntry.To:
                             ToAddress = await PassengerAddressHelper.DisplayPointOfInterestChooserIfNeededAndMakeUIAddress
                             (
-                                addressServiceDTO: autoCompleteResponse.Address
+                                selectedAddress: autoCompleteResponse.Address
                             );
                             break;
                         default:
@@ -1041,9 +1039,9 @@ public class RoutePlannerViewModel : ViewModel
         {
             CommonRuntimeErrorHandler.HandleRuntimeException
             (
-                exception: exception,
-                customMessage: $"{TAG} at {nameof(OnFavouriteAddressSelected)}: Could not handle favourite address selection, exception occured",
-                customMessageTranslationKey: InternetErrorTryAgainKey
+                exception,
+                $"{TAG} at {nameof(OnFavouriteAddressSelected)}: Could not handle favourite address selection, exception occured",
+                InternetErrorTryAgainKey
             );
         }
         finally
@@ -1102,9 +1100,9 @@ public class RoutePlannerViewModel : ViewModel
         {
             CommonRuntimeErrorHandler.HandleRuntimeException
             (
-                exception: exception,
-                customMessage: $"{TAG} at {nameof(OnLastOrderedAddressSelected)}: Could not handle last ordered address selection, exception occured.",
-                customMessageTranslationKey: InternetErrorTryAgainKey
+                exception,
+                $"{TAG} at {nameof(OnLastOrderedAddressSelected)}: Could not handle last ordered address selection, exception occured.",
+                InternetErrorTryAgainKey
             );
         }
         finally

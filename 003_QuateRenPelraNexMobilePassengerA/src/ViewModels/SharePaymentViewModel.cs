@@ -1,4 +1,3 @@
-using QuateRen.PelraNex.Mobile.Common.Entities.EntityHelpers;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.Managers;
@@ -194,7 +193,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
                 MobileLogger.Instance.LogInfo(
                     $"{nameof(SharePaymentViewModel)} at {nameof(GetRideDetailsAsync)}: Getting ride details with RideSerialNumber: {rideSerialNumber}");
-                GetRecentRideDetailsAPIResponse apiResponse = await _customerOrderAPIService.GetRecentRideDetails(rideSerialNumber);
+                Entites.ApiResponses.GetRecentRideDetailsAPIResponse apiResponse = await _customerOrderAPIService.GetRecentRideDetails(rideSerialNumber);
                 if (await APIResponseHandler.HandleApiResponse(apiResponse))
                 {
                     RideId=apiResponse.RideId;

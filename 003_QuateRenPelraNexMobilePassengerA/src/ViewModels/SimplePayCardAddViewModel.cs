@@ -12,7 +12,7 @@ using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.Managers;
 using QuateRen.PelraNex.Mobile.PassengerApp.Cache;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
+using static QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
 using QuateRen.PelraNex.Mobile.PassengerApp.Views;
 using static QuateRen.PelraNex.Mobile.PassengerApp.Entites.PassengerAppEnumValues.SimplePayCardAddViewUIMode;
@@ -166,13 +166,13 @@ public class SimplePayCardAddViewModel : QuateRen.PelraNex.Mobile.Common.ViewMod
             // Polls the server every 3000 ms; the result handler decides when to stop, and errors
             // only show an alert without stopping the poll.
             PollFactoryTask nextPollTask = PollFactory.CreatePollFactoryTask(
-                pollIntervalInMs: 3000,
-                pollDelegate: PaymentLogic.PollSimplePayCardRegistrationProgress,
-                onResult: async (result) =>
+                pollingThresholdInMilisec: 3000,
+                executionAction: PaymentLogic.PollSimplePayCardRegistrationProgress,
+                callBackAction: async (result) =>
                 {
                     await OnCardRegistrationPollResultGot(result);
                 },
-                onError: OnCardRegistrationPollingFailed
+                onExceptionCallbackAction: OnCardRegistrationPollingFailed
             );
 
             // The returned id is both the handle for removal and the flag that polling is active.
@@ -256,7 +256,7 @@ public class SimplePayCardAddViewModel : QuateRen.PelraNex.Mobile.Common.ViewMod
                     MobileLogger.Instance.LogInfo("Card registration successfull: Liveupdate sucessed, IPN received, closing SimplePayCardAddViewModel");
                     BankCardRegistrationStatus = TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("SimplePayCardAddLiveUpdateSucessed"); //"Card registration finished!"
 
-                    _ = await LoginManager.InstanceInIOCContainer.GetAfterLoginStartData();
+                    await LoginManager.InstanceInIOCContainer.GetAfterLoginStartData();
                 }
                 else if (apiResponse.CardRegistrationFinished && !apiResponse.CardRegistrationSucceeded)
                 {

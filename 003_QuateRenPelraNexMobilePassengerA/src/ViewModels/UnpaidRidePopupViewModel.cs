@@ -68,7 +68,7 @@ internal class UnpaidRidePopupViewModel : ViewModel
 
     public UnpaidRidePopupViewModel(UnpaidRide unpaidRide)
     {
-        _customerAPIService = IOC.Resolver.Resolve<CustomerOrderAPIService>();
+        _customerAPIService = Common.IOC.Resolver.Resolve<CustomerOrderAPIService>();
         UnpaidRide = unpaidRide;
         _isUnansweredPendingPaymentsChecked = false;
     }
@@ -102,7 +102,7 @@ internal class UnpaidRidePopupViewModel : ViewModel
         {
             await LockUserInterfaceAsync();
             MobileLogger.Instance.LogInfo("UnpaidRidePopupViewModel at AcceptPendingPayment: Accepting pending payment.");
-            AnswerPendingPaymentAPIResponse answerPendingPaymentAPIResponse = await _customerAPIService.AnswerPendingPayment(rideFinancialTransactionId, acceptPendingPayment: true);
+            AnswerPendingPaymentAPIResponse answerPendingPaymentAPIResponse = await _customerAPIService.AnswerPendingPayment(rideFinancialTransactionId, isAccepted: true);
             // A SimplePay error shows its own alert and skips the generic response handling, so
             // the popup stays open.
             if (answerPendingPaymentAPIResponse != null && answerPendingPaymentAPIResponse.IsSimplePayError)
@@ -144,7 +144,7 @@ internal class UnpaidRidePopupViewModel : ViewModel
         {
             await LockUserInterfaceAsync();
             MobileLogger.Instance.LogInfo("UnpaidRidePopupViewModel at RefusePendingPayment: Refusing pending payment.");
-            AnswerPendingPaymentAPIResponse answerPendingPaymentAPIResponse = await _customerAPIService.AnswerPendingPayment(rideFinancialTransactionId, acceptPendingPayment: false);
+            AnswerPendingPaymentAPIResponse answerPendingPaymentAPIResponse = await _customerAPIService.AnswerPendingPayment(rideFinancialTransactionId, isAccepted: false);
             if (answerPendingPaymentAPIResponse != null && answerPendingPaymentAPIResponse.IsSimplePayError)
             {
                 DialogHelper.DisplayAlertDialog(TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralSimplePayErrorTitle"), TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralSimplePayErrorContent"), TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralSimplePayErrorConfirm"));
@@ -175,7 +175,7 @@ internal class UnpaidRidePopupViewModel : ViewModel
         try
         {
             MobileLogger.Instance.LogInfo("UnpaidRidePopupViewModel at CheckUnansweredPendingPayments: Getting unanswered pending payments.");
-            GetPendingRidesAPIResponse unansweredPendingPaymentsResponse = await IOC.Resolver.Resolve<CustomerOrderAPIService>().GetPendingRides();
+            GetPendingRidesAPIResponse unansweredPendingPaymentsResponse = await Common.IOC.Resolver.Resolve<CustomerOrderAPIService>().GetPendingRides();
             if (await APIResponseHandler.HandleApiResponse(unansweredPendingPaymentsResponse))
             {
                 ViewModel currentRootViewModel = ViewModelNavigation.GetCurrentRootViewModel();

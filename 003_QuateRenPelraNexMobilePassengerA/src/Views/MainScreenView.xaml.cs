@@ -1,7 +1,6 @@
 using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Platform;
-using Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 

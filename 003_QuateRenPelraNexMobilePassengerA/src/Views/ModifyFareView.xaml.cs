@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Alerts;
-using CommunityToolkit.Maui.Core;
 using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
 using QuateRen.PelraNex.Mobile.Common.Views;
 

@@ -17,5 +17,6 @@ namespace QuateRen.PelraNex.ServiceData.DTOs.Common
     Cash = 1,
     BankCard = 2,
     B2BPayment = 3,
+    DigiVoucher
   }
 }

@@ -22,6 +22,22 @@ namespace QuateRen.PelraNex.ServiceData.DTOs.Common
     InPayment = 6,
     Completed = 7,
     Accounted = 8,
-    DeletedByAdmin = 99
+    DeletedByAdmin = 99,
+    Ordering,
+    OnWay,
+    OnSpot,
+    Ordered,
+    Accepted,
+    Unallocated,
+    PassengerOnBoard,
+    WaitingForDriver,
+    WaitingForCustomer,
+    Rejected,
+    ServerCancelled,
+    Aborted,
+    Finished,
+    FinishedByDriver,
+    FinishedByCustomer,
+    DeclinedByCustomer
   }
 }

@@ -62,7 +62,8 @@ namespace QuateRen.PelraNex.ServiceData.DTOs.ProcessAudit
     RideOfferRequested = 25,
     RidePaymentRequested = 26,    
     InternetConnectionTest = 27,
-    
+    GetOffer,
+    RequestRide
   }
   public enum NoPenaltyForRideRefusalType
   {

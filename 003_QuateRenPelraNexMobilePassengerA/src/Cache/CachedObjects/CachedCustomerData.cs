@@ -1,8 +1,6 @@
 using System;
 using QuateRen.PelraNex.Mobile.Common.Interfaces;
-using QuateRen.PelraNex.Mobile.Common.Utils;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
-using QuateRen.PelraNex.ServiceData.DTOs.Customers;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Cache.CachedObjects
 {

@@ -13,7 +13,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiRequests
         /// <summary>
         /// Gets or sets the billing information.
         /// </summary>
-        public CreateBillingInformation? BillingInformation { get; set; }
+        public ServiceData.DTOs.CustomerBillingData.BillingInformation? BillingInformation { get; set; }
 
         /// <summary>
         /// Gets or sets the simple pay registration ID.

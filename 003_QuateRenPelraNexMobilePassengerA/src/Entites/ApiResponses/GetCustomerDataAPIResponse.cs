@@ -12,6 +12,6 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses{
 		/// <summary>
 		/// Customer related personal data
 		///</summary >
-		public CustomerData CustomerData { get; set; }
+		public ServiceData.DTOs.CustomerData.CustomerData CustomerData { get; set; }
 	}
 }

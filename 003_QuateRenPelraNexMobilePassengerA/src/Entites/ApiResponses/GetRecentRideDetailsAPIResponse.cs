@@ -55,7 +55,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses{
 		/// <summary>
 		/// How the ride was paid.
 		/// </summary>
-		public PaymentType PaymentType { get; set; }
+		public ServiceData.DTOs.Common.PaymentType PaymentType { get; set; }
 
 		/// <summary>
 		/// Fare amount, in the currency named by Currency.

@@ -1,11 +1,10 @@
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
 using SQLite;
 using QuateRen.PelraNex.ServiceData.DTOs.CustomerRide;
-using QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 using QuateRen.PelraNex.ServiceData.DTOs.CustomerBillingData;
 using QuateRen.PelraNex.ServiceData.DTOs.CustomerVoucher;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites.DTOs;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase
 {

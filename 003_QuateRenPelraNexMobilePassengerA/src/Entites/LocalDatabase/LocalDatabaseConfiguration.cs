@@ -1,4 +1,3 @@
-using DigiTaxi.Mobile.PassengerApp.Services;
 using SQLite;
 using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 

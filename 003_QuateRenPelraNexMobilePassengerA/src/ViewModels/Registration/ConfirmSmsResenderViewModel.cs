@@ -66,11 +66,11 @@ public class ConfirmSmsResenderViewModel : ViewModel
     {
         _canResendConfirmCodeLock = new();
 
-        _passengerAppPreferenceCache = IOC.Resolver.Resolve<PassengerAppPreferenceCache>();
+        _passengerAppPreferenceCache = Common.IOC.Resolver.Resolve<PassengerAppPreferenceCache>();
 
-        _customerAPIService = IOC.Resolver.Resolve<CustomerAPIService>();
+        _customerAPIService = Common.IOC.Resolver.Resolve<CustomerAPIService>();
 
-        _deviceManager = IOC.Resolver.Resolve<DeviceManager>();
+        _deviceManager = Common.IOC.Resolver.Resolve<DeviceManager>();
 
         // Ticks every second; each tick recomputes from the start time, so a missed tick never
         // drifts the display.

@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Extensions;
-using QuateRen.PelraNex.Mobile.PassengerApp.Resources.Strings.Trip;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Views.Popups;
 
