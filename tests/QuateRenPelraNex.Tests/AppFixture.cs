@@ -1,0 +1,72 @@
+using System.Text.RegularExpressions;
+using Microsoft.AspNetCore.Builder;
+using QuateRenPelraNex.Host;
+
+namespace QuateRenPelraNex.Tests;
+
+/// <summary>
+/// The stand-in server in-process on a free loopback port and the app started the host's way on a
+/// fresh device; the app keeps static state, so all job tests share this one app.
+/// </summary>
+public sealed class AppFixture : IAsyncLifetime
+{
+    public static readonly TimeSpan Patience = TimeSpan.FromSeconds(30);
+    readonly StringWriter _console = new();
+    public WebApplication Server { get; private set; }
+    public string ServerUrl { get; private set; }
+    public string DataFolder { get; } = Path.Combine(Path.GetTempPath(), "qrpn-tests-" + Guid.NewGuid().ToString("N"));
+    public HostSession App { get; private set; }
+    /// <summary>The screen the fresh device showed once the loading screen finished.</summary>
+    public string FirstScreen { get; private set; }
+    public string Phone { get; } = "30" + Random.Shared.Next(1000000, 9999999);
+    bool _registered;
+
+    public async Task InitializeAsync()
+    {
+        Console.SetOut(TextWriter.Synchronized(_console));
+        Server = await QuateRenPelraNex.Server.Program.StartAsync();
+        ServerUrl = Server.Urls.First();
+        App = await HostStart.StartAsync(new HostOptions { DataFolder = DataFolder, ServerUrl = ServerUrl });
+        FirstScreen = await App.WaitFor("RegistrationView", Patience);
+    }
+
+    /// <summary>What the server printed (SMS codes, push messages).</summary>
+    public string ServerOutput => _console.ToString();
+
+    public string SmsCode() => Regex.Matches(ServerOutput, $@"SMS to \+36{Phone}: your registration code is (\d+)").Last().Groups[1].Value;
+
+    /// <summary>Walks the registration wizard once, as a new user does, and ends on the main screen.</summary>
+    public async Task<string> RegisterAsync()
+    {
+        if (!_registered)
+        {
+            await App.Tap("Phone number");
+            await App.Type("Phone number", Phone);
+            await App.Tap("Send SMS code");
+            await App.WaitFor("Validation code", Patience);
+            await App.Type("entry", SmsCode());
+            await App.WaitFor("First name", Patience);
+            await App.Type("First name", "Anna");
+            await App.Type("Last name", "Kovacs");
+            await App.Tap("Next");
+            await App.WaitFor("Email address", Patience);
+            await App.Type("Email address", "anna@example.com");
+            await App.Tap("[check]");
+            await App.Tap("Next");
+            await App.WaitFor("Skip", Patience);
+            await App.Tap("Skip");
+            await App.Tap("Yes");
+            _registered = true;
+        }
+        return await App.WaitFor("MainScreen", Patience);
+    }
+
+    public async Task DisposeAsync()
+    {
+        await Server.StopAsync();
+        try { Directory.Delete(DataFolder, true); } catch (IOException) { }
+    }
+}
+
+[CollectionDefinition("app")]
+public sealed class AppCollection : ICollectionFixture<AppFixture>;
