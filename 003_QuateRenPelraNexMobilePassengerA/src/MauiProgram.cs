@@ -1,3 +1,5 @@
+using CommunityToolkit.Maui;
+
 namespace QuateRen.PelraNex.Mobile.PassengerApp;
 
 public static class MauiProgram
@@ -7,6 +9,7 @@ public static class MauiProgram
         var builder = MauiApp.CreateBuilder();
         builder
             .UseMauiApp<App>()
+            .UseMauiCommunityToolkit()
             .ConfigureMauiHandlers(handlers =>
             {
                 handlers.AddHandler<UserControls.CustomMap, Handlers.CustomMapHandler>();

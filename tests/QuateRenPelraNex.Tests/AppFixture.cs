@@ -44,14 +44,14 @@ public sealed class AppFixture : IAsyncLifetime
             await App.Type("Phone number", Phone);
             await App.Tap("Send SMS code");
             await App.WaitFor("Validation code", Patience);
-            await App.Type("entry", SmsCode());
+            await App.Type(Number(await App.Show(), "[entry]"), SmsCode());
             await App.WaitFor("First name", Patience);
             await App.Type("First name", "Anna");
             await App.Type("Last name", "Kovacs");
             await App.Tap("Next");
             await App.WaitFor("Email address", Patience);
             await App.Type("Email address", "anna@example.com");
-            await App.Tap("[check]");
+            await App.Tap(Number(await App.Show(), "[check]"));
             await App.Tap("Next");
             await App.WaitFor("Skip", Patience);
             await App.Tap("Skip");
@@ -60,6 +60,10 @@ public sealed class AppFixture : IAsyncLifetime
         }
         return await App.WaitFor("MainScreen", Patience);
     }
+
+    /// <summary>The number of the first shown line that contains the text (for elements without a label).</summary>
+    public static string Number(string screen, string text) =>
+        screen.Split('\n').Select(l => l.Trim()).First(l => l.Contains(text)).Split(' ')[0];
 
     public async Task DisposeAsync()
     {

@@ -1,0 +1,14 @@
+namespace QuateRenPelraNex.Tests;
+
+/// <summary>Job 2, the registration wizard: phone, SMS code, names, e-mail and consents, skip the card.</summary>
+[Collection("app")]
+public sealed class RegistrationTests(AppFixture fixture)
+{
+    [Fact]
+    public async Task New_customer_registers_and_reaches_the_main_screen()
+    {
+        var screen = await fixture.RegisterAsync();
+        Assert.Contains("MainScreen", screen);
+        Assert.Contains($"Customer 1001 (+36{fixture.Phone}) registered", fixture.ServerOutput);
+    }
+}
