@@ -61,6 +61,19 @@ public sealed class AppFixture : IAsyncLifetime
         return await App.WaitFor("MainScreen", Patience);
     }
 
+    /// <summary>Registers once, then goes back (popups, modals, pages) until the main screen shows.</summary>
+    public async Task<string> ToMainScreenAsync()
+    {
+        await RegisterAsync();
+        for (var i = 0; i < 10; i++)
+        {
+            var screen = await App.Show();
+            if (screen.Contains("== MainScreen")) return screen;
+            await App.Back();
+        }
+        return await App.WaitFor("== MainScreen", Patience);
+    }
+
     /// <summary>The number of the first shown line that contains the text (for elements without a label).</summary>
     public static string Number(string screen, string text) =>
         screen.Split('\n').Select(l => l.Trim()).First(l => l.Contains(text)).Split(' ')[0];
