@@ -492,6 +492,7 @@ public partial class App : Application
         ViewFactory.Register<ModifyFareView, ModifyFareViewModel>();
         ViewFactory.Register<FinancesView, FinancesViewModel>();
         ViewFactory.Register<EditPaymentModeView, EditPaymentModeViewModel>();
+        ViewFactory.Register<EditB2BPaymentModeView, EditB2BPaymentModeViewModel>();
         ViewFactory.Register<IncomingRideShareDetailView, IncomingRideShareDetailViewModel>();
         ViewFactory.Register<FavouriteAddressManagerView, FavouriteAddressManagerViewModel>();
         ViewFactory.Register<FavouritePlaceEditorView, FavouritePlaceEditorViewModel>();

@@ -18,8 +18,30 @@ static class AppStart
         Java.Lang.JavaSystem.Exiting += code => session.Report($"[the app asked to exit ({code})]");
         var main = new MainApplication(0, Android.Runtime.JniHandleOwnership.DoNotTransfer);
         main.OnCreate();
-        new MainActivity().PerformCreate();
+        var activity = new MainActivity();
+        activity.PerformCreate();
+        Android.Content.Context.ActivityStarted += (intent, requestCode) => PickPicture(session, activity, intent, requestCode);
         return main.Services;
+    }
+
+    static readonly byte[] Picture = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
+
+    /// <summary>The phone's gallery and camera: a picture request is answered with a small picture, as the user's pick.</summary>
+    static void PickPicture(HostSession session, MainActivity activity, Android.Content.Intent intent, int requestCode)
+    {
+        if (intent.Extras?.Get(Android.Content.Intent.ExtraIntent) is Android.Content.Intent chosen) intent = chosen;
+        var data = new Android.Content.Intent();
+        if (intent.Action == Android.Content.Intent.ActionGetContent && intent.Type?.StartsWith("image/") == true)
+        {
+            var file = Path.Combine(activity.FilesDir.AbsolutePath, "gallery.png");
+            File.WriteAllBytes(file, Picture);
+            data.Data = Android.Net.Uri.Parse(new Uri(file).AbsoluteUri);
+        }
+        else if (intent.Action == Android.Provider.MediaStore.ActionImageCapture && intent.Extras?.Get(Android.Provider.MediaStore.ExtraOutput) is Android.Net.Uri output)
+            using (var stream = activity.ContentResolver.OpenOutputStream(output)) stream.Write(Picture);
+        else return;
+        session.Report($"[{(data.Data == null ? "camera" : "gallery")}] a picture was chosen");
+        Application.Current.Dispatcher.Dispatch(() => activity.PerformActivityResult(requestCode, Android.App.Result.Ok, data));
     }
 
     /// <summary>Firebase delivering a data message to the app's messaging service.</summary>

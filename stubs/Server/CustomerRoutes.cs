@@ -168,9 +168,9 @@ static class CustomerRoutes
 
         // Billing data: key 0 is the cash payment mode, other keys are card ids.
         api.Auth("Customer/GetCashBillingInformation", (GetBillingInformationRequest r, Customer c) =>
-            new GetBillingInformationResponse { BillingInformation = c.Billing.GetValueOrDefault(0) });
+            new GetBillingInformationResponse { BillingInformation = c.Billing.GetValueOrDefault(0) ?? new() });
         api.Auth("Customer/GetCardBillingInformation", (GetCardBillingInformationRequest r, Customer c) =>
-            new GetCardBillingInformationResponse { BillingInformation = c.Billing.GetValueOrDefault(r.SimplePayRegistrationId), CardName = CardOf(c, r.SimplePayRegistrationId).Name });
+            new GetCardBillingInformationResponse { BillingInformation = c.Billing.GetValueOrDefault(r.SimplePayRegistrationId) ?? new(), CardName = CardOf(c, r.SimplePayRegistrationId).Name });
         api.Auth("Customer/CreateBillingInformation", (CreateBillingInformationRequest r, Customer c) =>
         {
             var key = r.IsBankCard ? CardOf(c, r.SimplepayRegistrationId ?? 0).Id : 0;

@@ -53,7 +53,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
         /// <summary>
         /// Pass null to create a new option, which starts as a custom cost-code entry with LocalID
-        /// 0. Pass an existing item to edit it. That item must be of type Card, and its
+        /// 0. Pass an existing item to edit it. That item must be of type B2B, and its
         /// B2BPaymentData must be set.
         /// </summary>
         public void Initialize(PaymentModeItem paymentMode, Action savedCallBackAction)
@@ -67,7 +67,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
                 // This check runs after CustomName has already been assigned, so a rejected item
                 // leaves that field changed.
-                if (paymentMode.PaymentMode != PaymentModeType.Card) { throw new Exception($"Could not edit {paymentMode.PaymentMode} type on {nameof(EditB2BPaymentModeViewModel)}"); }
+                if (paymentMode.PaymentMode != PaymentModeType.B2B) { throw new Exception($"Could not edit {paymentMode.PaymentMode} type on {nameof(EditB2BPaymentModeViewModel)}"); }
 
                 PaymentOptionType = paymentMode.B2BPaymentData.Type;
                 PartnerName = paymentMode.B2BPaymentData.PartnerName;

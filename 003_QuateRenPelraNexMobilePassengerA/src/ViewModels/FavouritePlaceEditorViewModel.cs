@@ -123,7 +123,7 @@ public class FavouritePlaceEditorViewModel : ViewModel
     {
         try
         {
-            MobileLogger.Instance.LogInfo($"{nameof(FavouritePlaceEditorViewModel)} at {nameof(Initalize)}: Initalizing {nameof(FavouritePlaceEditorViewModel)}. {nameof(callbackAction)}: {callbackAction?.ToDebugString()}, {nameof(callbackAction)}: {callbackAction != null}, {nameof(addressToEdit)}: {addressToEdit?.ToDebugString()}");
+            MobileLogger.Instance.LogInfo($"{nameof(FavouritePlaceEditorViewModel)} at {nameof(Initalize)}: Initalizing {nameof(FavouritePlaceEditorViewModel)}. {nameof(callbackAction)}: {callbackAction?.Method.Name}, {nameof(callbackAction)}: {callbackAction != null}, {nameof(addressToEdit)}: {addressToEdit?.ToDebugString()}");
             await LockUserInterfaceAsync();
             _callBackAction = callbackAction;
 

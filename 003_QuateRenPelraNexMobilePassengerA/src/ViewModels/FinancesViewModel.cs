@@ -143,6 +143,7 @@ public class FinancesViewModel : ViewModel
                             Type = (CommonMobileEnumValues.B2BPaymentOptionType)paymentOption.Type,
                             LastUsed = paymentOption.LastUsed,
                             PartnerName = paymentOption.PartnerName,
+                            IsCustom = paymentOption.IsCustom,
                         },
                         BillingAddressCity = null,
                         BillingAddressCountry = null,

@@ -176,6 +176,12 @@ public partial class FinancesView : ViewBase
 		addNewCardButton.SetBinding(Button.TextProperty, Translate("FinancesView_AddNewCard", Button.TextProperty, addNewCardButton, paymentModesListView, paymentModesBorder, contentGrid, scrollView, mainGrid, this));
 		paymentModesListView.Children.Add(addNewCardButton);
 
+		var addCompanyCodeButton = new Button();
+		addCompanyCodeButton.SetValue(VisualElement.StyleProperty, StaticResource("ContainerButton", addCompanyCodeButton, paymentModesListView, paymentModesBorder, contentGrid, scrollView, mainGrid, this));
+		addCompanyCodeButton.SetBinding(Button.CommandProperty, new Binding("AddNewB2BPaymentOptionCommand"));
+		addCompanyCodeButton.SetBinding(Button.TextProperty, Translate("FinancesView_AddCompanyCode", Button.TextProperty, addCompanyCodeButton, paymentModesListView, paymentModesBorder, contentGrid, scrollView, mainGrid, this));
+		paymentModesListView.Children.Add(addCompanyCodeButton);
+
 		paymentModesBorder.Content = paymentModesListView;
 		contentGrid.Children.Add(paymentModesBorder);
 		scrollView.Content = contentGrid;
