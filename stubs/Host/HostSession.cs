@@ -92,6 +92,8 @@ public sealed class HostSession
         {
             if (!popup.SendBackButtonPressed()) Popups().GetType().GetMethod("PopAsync")!.Invoke(Popups(), [true]);
         }
+        else if (OpenFlyout(Window?.Page?.Navigation.ModalStack.LastOrDefault() ?? Window?.Page) is FlyoutPage flyout)
+            flyout.IsPresented = false;
         else if (Window != null && !((IWindow)Window).BackButtonClicked())
             Report("[back] not handled: the app would go to the background");
         return "";
@@ -233,6 +235,14 @@ public sealed class HostSession
         var root = Window?.Page ?? Application.Current?.Windows.FirstOrDefault()?.Page;
         return Inner(root?.Navigation.ModalStack.LastOrDefault() ?? root);
     }
+
+    /// <summary>An open drawer (flyout) takes the back key first and closes, as Android's drawer does.</summary>
+    static FlyoutPage OpenFlyout(Page page) => page switch
+    {
+        NavigationPage navigation => OpenFlyout(navigation.CurrentPage),
+        FlyoutPage { IsPresented: true } flyout => flyout,
+        _ => null,
+    };
 
     static Page Inner(Page page) => page switch
     {
