@@ -151,6 +151,7 @@ static class CustomerRoutes
             {
                 if (s.FromToken(ctx) is not { } c) return Results.Unauthorized();
                 c.Image = body.Length > 0 ? body.ToArray() : null;
+                Store.Print($"Customer {c.Id} profile image: {body.Length} bytes");
                 return Results.Ok(new UploadCustomerImageResponse { Success = c.Image != null, Message = c.Image == null ? "Empty image." : null });
             }
         });
