@@ -100,6 +100,9 @@ public sealed class HostSession
     /// <summary>A push message arrives; Firebase delivers it on a worker thread, as on the phone.</summary>
     public Task<string> Push(IDictionary<string, string> data) => Settled(Task.Run(() => { AppStart.Push(this, data); return ""; }));
 
+    /// <summary>The user taps the latest notification in the notification bar.</summary>
+    public Task<string> OpenNotification() => Settled(_ui.Invoke(() => AppStart.OpenNotification() ? "" : "no notification"));
+
     public Task<string> SetOnline(bool online) => Settled(_ui.Invoke(() => { Network.SetOnline(online); return ""; }));
 
     public async Task<string> WaitAsync(TimeSpan time)
@@ -137,6 +140,7 @@ public sealed class HostSession
             "back" => Back(),
             "push" => Push(command.Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(p => p.Split('=', 2))
                 .ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : "")),
+            "open" => OpenNotification(),
             "wait" => WaitAsync(TimeSpan.FromSeconds(double.Parse(Arg(1) is "" ? "1" : Arg(1), CultureInfo.InvariantCulture))),
             "net" => SetOnline(Arg(1) != "off"),
             _ => Task.FromResult("commands: show | tap N|text | type N text | enter N | pick N item | check N | back | push key=value ... | wait SECONDS | net on|off | quit"),
@@ -340,7 +344,7 @@ public sealed class HostSession
                 ((BindableObject)built).BindingContext = items[i];
             }
             var view = content switch { ViewCell cell => cell.View, View v => v, _ => null };
-            var text = content switch { TextCell cell => $"{cell.Text} {cell.Detail}".Trim(), View v => TextsIn(v), _ => items[i]?.ToString() };
+            var text = content switch { TextCell cell => $"{cell.Text} {cell.Detail}".Trim(), ViewCell cell => TextsIn(cell.View), View v => TextsIn(v), _ => items[i]?.ToString() };
             lines.Add(new("item", text, new Item(list, items[i], i, view, view == null ? [] : Taps(view).ToList())));
             if (view != null)
                 foreach (var child in Children(view)) Walk(child, lines, true);

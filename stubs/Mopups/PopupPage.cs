@@ -29,4 +29,7 @@ public class PopupPage : ContentPage
         get => (bool)GetValue(BackgroundInputTransparentProperty);
         set => SetValue(BackgroundInputTransparentProperty, value);
     }
+
+    /// <summary>The back key closes the popup unless a derived page handles it (a popup is no modal page of the window).</summary>
+    protected override bool OnBackButtonPressed() => false;
 }

@@ -22,6 +22,15 @@ static class Control
         Customer CustomerOf(HttpRequest q) => (q.Query.ContainsKey("customer") || q.Query.ContainsKey("phone")
             ? s.Customers.FirstOrDefault(c => c.Id.ToString() == q.Query["customer"] || c.UserName != null && c.UserName == q.Query["phone"])
             : s.Customers.LastOrDefault(c => c.Done && !c.Deleted && c.UserName != null)) ?? throw new Refused("No such customer.");
+        Ride PastRide(Customer c, PaymentType pay)
+        {
+            var (from, to) = (Store.ToAddress(Store.Places[1]), Store.ToAddress(Store.Places[3]));
+            var ride = new Ride { Id = s.NextId(), Customer = c, From = from, To = to, Pay = pay, Stage = Stage.Finished, Distance = Store.RoadMeters(from.Coordinates, to.Coordinates), Driver = s.Drivers[0] };
+            (ride.Created, ride.Accepted, ride.Arrived, ride.PickedUp, ride.Finished) = (DateTime.UtcNow.AddMinutes(-35), DateTime.UtcNow.AddMinutes(-30), DateTime.UtcNow.AddMinutes(-25), DateTime.UtcNow.AddMinutes(-24), DateTime.UtcNow.AddMinutes(-10));
+            ride.Serial = $"R{ride.Finished:yyyyMMdd}-{ride.Id}";
+            ride.Fare = s.Price(ride.Distance, 0, null);
+            return ride;
+        }
         object Show(Ride r) => new { Ride = r.Id, r.Serial, Customer = r.Customer.Id, Stage = r.Stage.ToString(), Driver = r.Driver?.Id, r.Fare };
 
         On("rides", q => s.Rides.Select(Show));
@@ -92,7 +101,7 @@ static class Control
             var u = s.Unpaids.FirstOrDefault(x => x.Ride == r) ?? new Unpaid { Id = s.NextId(), Ride = r };
             if (!s.Unpaids.Contains(u)) s.Unpaids.Add(u);
             _ = s.Signal(r.Customer, "PaymentRefused", u.Id);
-            s.Push(r.Customer, "PaymentRefused", ("RideId", r.Id));
+            s.Push(r.Customer, "PaymentRefused", ("RideId", r.Id), ("Title", "Payment failed"), ("Message", $"The card payment of your ride ({r.Fare} {Store.Currency}) failed."));
             return new { Ride = r.Id, RideFinancialTransactionId = u.Id, r.Fare };
         });
         On("fare-change", q =>
@@ -117,16 +126,17 @@ static class Control
         On("fee-share", q =>
         {
             var c = CustomerOf(q);
-            var from = Store.ToAddress(Store.Places[1]);
-            var to = Store.ToAddress(Store.Places[3]);
-            var ride = new Ride { Id = s.NextId(), From = from, To = to, Pay = PaymentType.BankCard, Stage = Stage.Finished, Distance = Store.RoadMeters(from.Coordinates, to.Coordinates) };
-            (ride.Accepted, ride.Arrived, ride.PickedUp, ride.Finished) = (DateTime.UtcNow.AddMinutes(-30), DateTime.UtcNow.AddMinutes(-25), DateTime.UtcNow.AddMinutes(-24), DateTime.UtcNow.AddMinutes(-10));
-            ride.Serial = $"R{ride.Finished:yyyyMMdd}-{ride.Id}";
-            ride.Fare = s.Price(ride.Distance, 0, null);
+            var ride = PastRide(null, PaymentType.BankCard);
             var share = new FeeShare { Id = s.NextId(), Ride = ride, InviterPhone = "+36305550199", InviterName = "Test Inviter", PartnerPhone = c.UserName, Amount = (int)(ride.Fare / 2) };
             s.FeeShares.Add(share);
             s.Push(c, "StartRideShare", ("RideFeeSharingId", share.Id), ("Title", "Fare sharing"), ("Message", $"{share.InviterName} would share a taxi fare with you."));
             return new { RideFeeSharingId = share.Id, Customer = c.Id, share.Amount };
+        });
+        On("past-ride", q =>
+        {
+            var r = PastRide(CustomerOf(q), q.Query["pay"].ToString() switch { "cash" => PaymentType.Cash, "voucher" => PaymentType.DigiVoucher, _ => PaymentType.BankCard });
+            s.Rides.Add(r);
+            return Show(r);
         });
         On("minimum-client-version", q => s.MinimumClientVersion = int.TryParse(q.Query["value"], out var v) ? v : throw new Refused("value= is required."));
         On("confirm-login", q =>

@@ -272,6 +272,7 @@ static class OrderRoutes
         {
             var u = UnpaidOf(s, c, r.RideFinancialTransactionId);
             u.AnswerNeeded = false;
+            Store.Print($"PAYMENT of ride {u.Ride.Id} {(r.IsAccepted ? "accepted" : "refused")} by the customer");
             if (!r.IsAccepted) return new AnswerPendingPaymentResponse();
             if (s.CardsFail) return new AnswerPendingPaymentResponse { Message = "The bank card could not be charged.", IsSPError = true };
             s.Unpaids.Remove(u);
@@ -360,7 +361,8 @@ static class OrderRoutes
     {
         var f = Invitations(s, c).FirstOrDefault(x => x.Id == id) ?? throw new Refused("Unknown fare sharing.");
         f.Reaction = reaction;
-        s.Push(f.Ride.Customer, reaction == RideShareReaction.Accepted ? "AcceptRideShare" : "DeclineRideShare", ("RideFeeSharingId", f.Id), ("RideId", f.Ride.Id));
+        s.Push(f.Ride.Customer, reaction == RideShareReaction.Accepted ? "AcceptRideShare" : "DeclineRideShare", ("RideFeeSharingId", f.Id), ("RideId", f.Ride.Id),
+            ("Title", "Fare sharing"), ("Message", $"{f.PartnerPhone} {(reaction == RideShareReaction.Accepted ? "accepted" : "declined")} to share the fare."));
     }
 
     static Ride FareChanged(Store s, Customer c, string serial) =>

@@ -27,7 +27,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
             }
         }
 
-        public PhoneCountry SelectedPhoneCountry { get; set; } = null;
+        public PhoneCountry SelectedPhoneCountry { get; set => SetProperty(ref field, value); } = null;
 
         public int Index { get; set; } = 0;
 

@@ -342,6 +342,7 @@ public class LoginManager
         await ImageLogic.GetAndSaveProfilePictureFromServer();
 
         IsCustomerLoggedIn = true;
+        Resolver.Resolve<PassengerPushNotificationManager>().Initalize();
         OnCustomerLoggedIn?.Invoke(this, EventArgs.Empty);
     }
 

@@ -86,7 +86,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             set => SetProperty(ref _shareVariations, value);
         }
 
-        public ObservableCollection<SharedPaymentPartner> Partners { get; set; }
+        public ObservableCollection<SharedPaymentPartner> Partners { get; set => SetProperty(ref field, value); }
 
         /// <summary>
         /// Unlike the other properties this setter always runs side effects, even for the same
@@ -101,6 +101,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 // Partners must already exist when this runs; Initalize creates it before the
                 // first selection.
                 OnShareVariationSelectionChanged(_selectedShareVariation);
+                NotifyPropertyChanged(nameof(SelectedShareVariation));
                 NotifyPropertyChanged(nameof(SharedFare));
             }
         }

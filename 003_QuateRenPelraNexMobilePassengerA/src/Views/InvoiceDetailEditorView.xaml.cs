@@ -15,4 +15,7 @@ public partial class InvoiceDetailEditorView : ViewBase
         // Builds the XAML tree, whose compiled bindings rely on x:DataType.
         this.InitializeComponent();
     }
+
+    /// <summary>Leaving the tax number field looks the company's address up.</summary>
+    private void OnTaxNumberUnfocused(object sender, FocusEventArgs e) => ((InvoiceDetailEditorViewModel)BindingContext).TaxNumberFocuslossCommand.Execute(null);
 }

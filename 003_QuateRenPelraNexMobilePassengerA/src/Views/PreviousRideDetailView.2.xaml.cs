@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Maui.Controls;
+using QuateRen.PelraNex.Mobile.Common.Converters;
 using QuateRen.PelraNex.Mobile.Common.Views;
 using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
 
@@ -45,13 +46,8 @@ public partial class PreviousRideDetailView : ViewBase
             Spacing = 6,
             Children = { new Label { Text = "Voucher:" }, voucherLabel }
         };
-        var voucherTrigger = new DataTrigger(typeof(HorizontalStackLayout))
-        {
-            Binding = new Binding(nameof(PreviousRideDetailViewModel.UsedVoucherValue)),
-            Value = null
-        };
-        voucherTrigger.Setters.Add(new Setter { Property = VisualElement.IsVisibleProperty, Value = false });
-        voucherLayout.Triggers.Add(voucherTrigger);
+        // Visibility by converters: a DataTrigger on a null value does not fire while the value stays null.
+        voucherLayout.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(PreviousRideDetailViewModel.UsedVoucherValue), converter: new NullToFalseConverter()));
 
         var rideFeeSharedLabel = new Label { Text = "The ride fee is shared" };
         rideFeeSharedLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(PreviousRideDetailViewModel.IsRideFeeShared));
@@ -81,28 +77,16 @@ public partial class PreviousRideDetailView : ViewBase
         var modifyFareButton = new Button { Text = "Modify fare" };
         modifyFareButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.ModifyFareCommand));
 
-        var openLostLuggageCaseButton = new Button { Text = "Report lost luggage", IsVisible = false };
-        var openLostLuggageCaseTrigger = new DataTrigger(typeof(Button))
-        {
-            Binding = new Binding(nameof(PreviousRideDetailViewModel.OpenedLostLuggageCaseId)),
-            Value = null
-        };
-        openLostLuggageCaseTrigger.Setters.Add(new Setter { Property = VisualElement.IsVisibleProperty, Value = true });
-        openLostLuggageCaseButton.Triggers.Add(openLostLuggageCaseTrigger);
+        var openLostLuggageCaseButton = new Button { Text = "Report lost luggage" };
+        openLostLuggageCaseButton.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(PreviousRideDetailViewModel.OpenedLostLuggageCaseId), converter: new NullToTrueConverter()));
         openLostLuggageCaseButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.OpenLostLuggageCaseCommand));
 
         var sharePaymentButton = new Button { Text = "Share payment" };
         sharePaymentButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.SharePaymentCommand));
         sharePaymentButton.SetBinding(VisualElement.IsVisibleProperty, nameof(PreviousRideDetailViewModel.IsRideFeeShareVisible));
 
-        var lostLuggageChatButton = new Button { Text = "Lost luggage chat", IsVisible = true };
-        var lostLuggageChatTrigger = new DataTrigger(typeof(Button))
-        {
-            Binding = new Binding(nameof(PreviousRideDetailViewModel.OpenedLostLuggageCaseId)),
-            Value = null
-        };
-        lostLuggageChatTrigger.Setters.Add(new Setter { Property = VisualElement.IsVisibleProperty, Value = false });
-        lostLuggageChatButton.Triggers.Add(lostLuggageChatTrigger);
+        var lostLuggageChatButton = new Button { Text = "Lost luggage chat" };
+        lostLuggageChatButton.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(PreviousRideDetailViewModel.OpenedLostLuggageCaseId), converter: new NullToFalseConverter()));
         lostLuggageChatButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.OpenActiveLostLuggageCaseChatCommand));
 
         var closeButton = new Button { Text = "Close" };
