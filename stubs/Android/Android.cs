@@ -447,10 +447,10 @@ namespace Android.Provider
         {
             public const string AndroidId = "android_id";
 
-            // The device's ANDROID_ID: 16 hex digits, steady for this machine and user.
+            // The device's ANDROID_ID: 16 hex digits, steady for this machine, user and data folder (the host's files folder: one phone each).
             public static Dictionary<string, string> Values { get; } = new()
             {
-                [AndroidId] = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName)), 0, 8).ToLowerInvariant(),
+                [AndroidId] = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName + "/" + Environment.GetEnvironmentVariable("XDG_DATA_HOME"))), 0, 8).ToLowerInvariant(),
             };
 
             public static string GetString(Android.Content.ContentResolver resolver, string name) => Values.GetValueOrDefault(name);

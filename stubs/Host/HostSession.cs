@@ -292,7 +292,7 @@ public sealed class HostSession
                 lines.Add(new(element is Entry ? "entry" : "editor", $"{input.Placeholder}: \"{input.Text}\"", input));
                 return;
             case Picker picker:
-                lines.Add(new("picker", $"{picker.Title}: {picker.SelectedItem ?? "-"} (items: {string.Join(" | ", picker.Items)})", picker));
+                lines.Add(new("picker", $"{picker.Title}: {(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "-")} (items: {string.Join(" | ", picker.Items)})", picker));
                 return;
             case DatePicker date:
                 lines.Add(new("date", $"{date.Date:yyyy-MM-dd}", date));

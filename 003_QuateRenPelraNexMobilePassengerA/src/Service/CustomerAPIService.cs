@@ -85,8 +85,8 @@ public class CustomerAPIService : ApiBase
             {
                 result.AccessToken = loginApiAnswer.AccessToken;
                 result.RefreshToken = loginApiAnswer.RefreshToken;
-                result.IsCustomerInactive = loginApiAnswer.IsCustomerInactive;
             }
+            result.IsCustomerInactive = loginApiAnswer?.IsCustomerInactive == true;
         }
         catch (Exception ex)
         {
