@@ -9,50 +9,12 @@ namespace QuateRenPelraNex.Tests;
 /// administrator. What needs a restart or a fresh device runs the built host in a process of its own.
 /// </summary>
 [Collection("app")]
-public sealed class AccountTests(AppFixture fixture) : IDisposable
+public sealed class AccountTests(AppFixture fixture)
 {
-    readonly List<string> _folders = new();
-
-    internal string Folder()
-    {
-        _folders.Add(Path.Combine(Path.GetTempPath(), "qrpn-phone-" + Guid.NewGuid().ToString("N")));
-        return _folders[^1];
-    }
-
-    internal static string NewPhone() => "30" + Random.Shared.Next(1000000, 9999999);
-
-    internal string Code(string phone) =>
-        Regex.Matches(fixture.ServerOutput, $@"SMS to \+36{phone}: your registration code is (\d+)").Last().Groups[1].Value;
-
-    internal static Task Control(string server, string route) => new HttpClient().GetStringAsync($"{server}/control/{route}");
-
-    /// <summary>Starts a fresh phone and walks the wizard to the main screen.</summary>
-    internal async Task<HostProcess> RegisteredPhone(string server, string phone, string folder)
-    {
-        var host = await HostProcess.Start(server, folder);
-        await host.WaitFor("RegistrationView");
-        await host.Run("tap Phone number");
-        await host.Run($"type Phone {phone}");
-        await host.Run("tap Send SMS code");
-        await host.Run($"type {AppFixture.Number(await host.WaitFor("Validation code"), "[entry]")} {Code(phone)}");
-        await host.WaitFor("First name");
-        await host.Run("type First Anna");
-        await host.Run("type Last Kovacs");
-        await host.Run("tap Next");
-        await host.Run("type Email anna@example.com");
-        await host.Run($"tap {AppFixture.Number(await host.WaitFor("Email address"), "[check]")}");
-        await host.Run("tap Next");
-        await host.WaitFor("Skip");
-        await host.Run("tap Skip");
-        await host.Run("tap Yes");
-        await host.WaitFor("== MainScreen");
-        return host;
-    }
-
     [Fact]
     public async Task Wizard_refuses_bad_input_and_its_checkpoint_survives_a_restart()
     {
-        var (phone, folder) = (NewPhone(), Folder());
+        var (phone, folder) = (HostProcess.NewPhone(), HostProcess.Folder());
         await using (var host = await HostProcess.Start(fixture.ServerUrl, folder))
         {
             await host.WaitFor("RegistrationView");
@@ -61,8 +23,8 @@ public sealed class AccountTests(AppFixture fixture) : IDisposable
             await host.Run("tap Send SMS code");
             var code = AppFixture.Number(await host.WaitFor("00:3"), "[entry]");
             await host.Refused($"type {code} abcd", "does not fit to regex");
-            await host.Refused($"type {code} {(Code(phone) == "0000" ? "1111" : "0000")}", "The registration code is wrong.");
-            await host.Run($"type {code} {Code(phone)}");
+            await host.Refused($"type {code} {(HostProcess.Code(fixture, phone) == "0000" ? "1111" : "0000")}", "The registration code is wrong.");
+            await host.Run($"type {code} {HostProcess.Code(fixture, phone)}");
             await host.WaitFor("First name");
             await host.Refused("tap Next", "'First name' is null or empty");
             await host.Run("type First Anna1");
@@ -108,21 +70,21 @@ public sealed class AccountTests(AppFixture fixture) : IDisposable
     [Fact]
     public async Task Existing_customer_on_a_new_phone_waits_for_confirmation_or_says_not_me()
     {
-        var phone = NewPhone();
-        await (await RegisteredPhone(fixture.ServerUrl, phone, Folder())).DisposeAsync();
-        await using var second = await HostProcess.Start(fixture.ServerUrl, Folder());
-        await using var third = await HostProcess.Start(fixture.ServerUrl, Folder());
+        var phone = HostProcess.NewPhone();
+        await (await HostProcess.Registered(fixture, fixture.ServerUrl, phone, HostProcess.Folder())).DisposeAsync();
+        await using var second = await HostProcess.Start(fixture.ServerUrl, HostProcess.Folder());
+        await using var third = await HostProcess.Start(fixture.ServerUrl, HostProcess.Folder());
         foreach (var host in new[] { second, third })
         {
             await host.WaitFor("RegistrationView");
             await host.Run("tap Phone number");
             await host.Run($"type Phone {phone}");
             await host.Run("tap Send SMS code");
-            await host.Run($"type {AppFixture.Number(await host.WaitFor("Validation code"), "[entry]")} {Code(phone)}");
+            await host.Run($"type {AppFixture.Number(await host.WaitFor("Validation code"), "[entry]")} {HostProcess.Code(fixture, phone)}");
             await host.WaitFor("This phone number is already registered with a***@example.com");
             if (host == second)
             {
-                await Control(fixture.ServerUrl, $"confirm-login?phone=%2B36{phone}");
+                await HostProcess.Control(fixture.ServerUrl, $"confirm-login?phone=%2B36{phone}");
                 await host.WaitFor("== MainScreen");
             }
         }
@@ -130,10 +92,95 @@ public sealed class AccountTests(AppFixture fixture) : IDisposable
         await third.WaitFor("First name");
     }
 
-    public void Dispose()
+    [Fact]
+    public async Task Login_asks_to_accept_new_terms_then_ends_on_the_main_screen()
     {
-        foreach (var folder in _folders)
-            try { Directory.Delete(folder, true); } catch (IOException) { }
+        await using var server = await QuateRenPelraNex.Server.Program.StartAsync();
+        var (url, folder) = (server.Urls.First(), HostProcess.Folder());
+        await (await HostProcess.Registered(fixture, url, HostProcess.NewPhone(), folder)).DisposeAsync();
+        await HostProcess.Control(url, "terms");
+        await using var host = await HostProcess.Start(url, folder);
+        await host.WaitFor("== TermsAndConditionsView");
+        await host.Run("tap Reject");
+        await host.WaitFor("Do you really reject them?");
+        await host.Run("tap No");
+        await host.Run("tap I accept");
+        await host.WaitFor("Not now");
+        await host.Run("tap Not now");
+        await host.WaitFor("== MainScreen");
+    }
+
+    [Fact]
+    public async Task Login_on_another_phone_offers_restoration_an_inactive_account_and_rejected_terms_exit()
+    {
+        await using var server = await QuateRenPelraNex.Server.Program.StartAsync();
+        var (url, folder, copy, phone) = (server.Urls.First(), HostProcess.Folder(), HostProcess.Folder(), HostProcess.NewPhone());
+        await (await HostProcess.Registered(fixture, url, phone, folder)).DisposeAsync();
+        Directory.CreateDirectory(Path.Combine(copy, "files"));
+        foreach (var file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+            File.Copy(file, file.Replace(folder, copy));
+        await using (var other = await HostProcess.Start(url, copy))
+            await other.WaitFor("Your profile restoration was requested.");
+        Assert.Matches($@"Profile restoration requested for customer \d+ \(\+36{phone}\)", fixture.ServerOutput);
+
+        await HostProcess.Control(url, "inactive");
+        await using (var host = await HostProcess.Start(url, folder))
+        {
+            await host.WaitFor("Your account is inactive.");
+            await host.Run("tap Exit");
+            await host.WaitFor("[the app asked to exit");
+        }
+        await HostProcess.Control(url, "inactive?value=false");
+        await HostProcess.Control(url, "terms");
+        await using (var host = await HostProcess.Start(url, folder))
+        {
+            await host.WaitFor("== TermsAndConditionsView");
+            await host.Run("tap Reject");
+            await host.Run("tap Yes");
+            await host.WaitFor("[the app asked to exit");
+        }
+        await using (var host = await HostProcess.Start(url, folder))
+            await host.WaitFor("== RegistrationView");
+    }
+
+    [Fact]
+    public async Task Settings_switches_the_language()
+    {
+        await fixture.ToMainScreenAsync();
+        await fixture.App.RunOnUi(() => Flyout(fixture.App.Window.Page).IsPresented = true);
+        await fixture.App.Tap("Settings");
+        await fixture.App.WaitFor("Language English", AppFixture.Patience);
+        foreach (var language in new[] { "Magyar", "English" })
+        {
+            for (var until = DateTime.UtcNow + AppFixture.Patience; (await fixture.App.Tap("Language")).Contains("disabled") && DateTime.UtcNow < until;)
+                await Task.Delay(300);
+            await fixture.App.WaitFor("Language " + language, AppFixture.Patience);
+        }
+        await fixture.App.RunOnUi(() => Flyout(fixture.App.Window.Page).IsPresented = false);
+        await fixture.ToMainScreenAsync();
+    }
+
+    static FlyoutPage Flyout(Page page) => page as FlyoutPage ?? Flyout(((NavigationPage)page).CurrentPage);
+
+    [Fact]
+    public async Task Device_administrator_needs_the_password_and_restarts_on_a_new_server()
+    {
+        await using var host = await HostProcess.Start(fixture.ServerUrl, HostProcess.Folder());
+        await host.WaitFor("== RegistrationView");
+        await host.Run("tap Back");
+        await host.Run("tap Welcome!");
+        await host.Run($"type {AppFixture.Number(await host.WaitFor("Device administration"), "[entry]")} wrong");
+        await host.Refused("tap Show", "Please enter the correct password");
+        await host.Run("tap Welcome!");
+        await host.Run($"type {AppFixture.Number(await host.WaitFor("Device administration"), "[entry]")} pulpfiction");
+        await host.Run("tap Show");
+        var screen = await host.WaitFor("== DeviceAdministratorView");
+        Assert.Contains("Android 14", screen);
+        Assert.Contains(fixture.ServerUrl, screen);
+        await host.Run("tap Set custom URL");
+        await host.Run($"type {AppFixture.Number(await host.WaitFor("Custom URL"), "[entry]")} http://127.0.0.1:9");
+        await host.Run("tap OK");
+        await host.WaitFor("Could not find the server.");
     }
 }
 
@@ -145,6 +192,55 @@ sealed class HostProcess : IAsyncDisposable
     int _actionMark;
 
     HostProcess(Process process) => _process = process;
+
+    static readonly List<string> Folders = new();
+
+    static HostProcess() => AppDomain.CurrentDomain.ProcessExit += (_, _) =>
+    {
+        foreach (var folder in Folders)
+            try { Directory.Delete(folder, true); } catch (IOException) { }
+    };
+
+    /// <summary>A data folder of a new phone (deleted when the tests end).</summary>
+    public static string Folder()
+    {
+        lock (Folders)
+        {
+            Folders.Add(Path.Combine(Path.GetTempPath(), "qrpn-phone-" + Guid.NewGuid().ToString("N")));
+            return Folders[^1];
+        }
+    }
+
+    public static string NewPhone() => "30" + Random.Shared.Next(1000000, 9999999);
+
+    public static string Code(AppFixture fixture, string phone) =>
+        Regex.Matches(fixture.ServerOutput, $@"SMS to \+36{phone}: your registration code is (\d+)").Last().Groups[1].Value;
+
+    public static Task Control(string server, string route) => new HttpClient().GetStringAsync($"{server}/control/{route}");
+
+    /// <summary>Starts a fresh phone and walks the wizard to the main screen.</summary>
+    public static async Task<HostProcess> Registered(AppFixture fixture, string server, string phone, string folder)
+    {
+        var host = await Start(server, folder);
+        await host.WaitFor("RegistrationView");
+        await host.Run("tap Phone number");
+        await host.Run($"type Phone {phone}");
+        await host.Run("tap Send SMS code");
+        await host.Run($"type {AppFixture.Number(await host.WaitFor("Validation code"), "[entry]")} {Code(fixture, phone)}");
+        await host.WaitFor("First name");
+        await host.Run("type First Anna");
+        await host.Run("type Last Kovacs");
+        await host.Run("tap Next");
+        await host.Run("type Email anna@example.com");
+        await host.Run($"tap {AppFixture.Number(await host.WaitFor("Email address"), "[check]")}");
+        await host.Run("tap Next");
+        await host.WaitFor("Skip");
+        await host.Run("tap Skip");
+        await host.Run("tap Yes");
+        await host.WaitFor("== MainScreen");
+        return host;
+    }
+
 
     public static async Task<HostProcess> Start(string server, string folder)
     {
