@@ -7,8 +7,16 @@ static class CustomerRoutes
     {
         api.Anon("Technical/GetServiceAreaServer", (GetServiceAreaServerRequest r) =>
             new GetServiceAreaServerResponse { Name = "Stand-in service area", ServiceAreaServerUrl = s.BaseUrl, SignalRNETCoreServerUrl = s.BaseUrl });
-        api.Anon("Technical/StoreClientLogs", (StoreClientLogsRequest r) => new StoreClientLogsResponse());
-        api.Anon("Technical/InsertAudit", (InsertAuditRequest r) => new InsertAuditResponse());
+        api.Anon("Technical/StoreClientLogs", (StoreClientLogsRequest r) =>
+        {
+            Store.Print($"LOGS from device {r.DeviceUniqueIdentifier}: {r.LogRecords?.Length ?? 0} records");
+            return new StoreClientLogsResponse();
+        });
+        api.Anon("Technical/InsertAudit", (InsertAuditRequest r) =>
+        {
+            Store.Print($"AUDIT: {r.Logs?.Length ?? 0} records [{string.Join(",", r.Logs?.Select(l => l.ActionEnum).Distinct() ?? [])}]");
+            return new InsertAuditResponse();
+        });
         api.Auth("Technical/GetRideChatHistory", (GetRideChatHistoryRequest r, Customer c) => new GetRideChatHistoryResponse { ChatMessages = s.ChatOf(c, r.RideId) });
         api.Auth("Technical/GetLostLuggageChatHistory", (GetRideChatHistoryRequest r, Customer c) => new GetRideChatHistoryResponse { ChatMessages = s.ChatOf(c, r.RideId) });
 

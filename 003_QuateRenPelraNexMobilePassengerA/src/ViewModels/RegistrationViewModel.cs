@@ -680,6 +680,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 SaveRegistrationCheckPoint(erase: true);
                 this._runtimeCache.AddValueToCache(PassengerAppEnumValues.PassengerAppRuntimeCacheKeyValues.IsFreshRegisteredUser.ToString(), true);
                 ApplicationLifeCycleManager.IsAppLoaded = true;
+                Resolver.Resolve<PassengerPushNotificationManager>().Initalize();
+                Resolver.Resolve<Tasks.RatingSenderTask>().Initialize();
 
                 FirebaseAnalytics.SendEvent("register_success");
 

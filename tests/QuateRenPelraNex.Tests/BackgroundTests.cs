@@ -1,0 +1,142 @@
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using QuateRen.PelraNex.Mobile.Common.Constans;
+using QuateRen.PelraNex.Mobile.Common.IOC;
+using QuateRen.PelraNex.Mobile.Common.Managers;
+using QuateRen.PelraNex.Mobile.Common.Tasks;
+using QuateRen.PelraNex.Mobile.Common.Views.Popups;
+using QuateRen.PelraNex.Mobile.PassengerApp.Service;
+using QuateRen.PelraNex.ServiceData.DTOs.Common;
+using Mopups.Services;
+using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+
+namespace QuateRenPelraNex.Tests;
+
+/// <summary>Jobs 39-41: push messages received and opened, connection lost and back, the background senders.</summary>
+[Collection("app")]
+public sealed class BackgroundTests(AppFixture fixture)
+{
+    static readonly HttpClient Http = new();
+    static readonly Address From = new() { Name = "Deák Ferenc tér", Coordinates = new GPSCoord { Latitude = 47.4979, Longitude = 19.0402 } };
+    static readonly Address To = new() { Name = "Nyugati pályaudvar", Coordinates = new GPSCoord { Latitude = 47.5105, Longitude = 19.0566 } };
+
+    [Fact]
+    public async Task Push_of_a_server_text_message_shows_its_notification_and_dialog()
+    {
+        await fixture.ToMainScreenAsync();
+        var screen = await fixture.App.Push(new Dictionary<string, string> { ["MessageType"] = "TextMessageFromServer", ["Title"] = "Road works", ["Message"] = "Expect delays downtown" });
+        Assert.Contains("[notification 0] Road works: Expect delays downtown", fixture.App.Events);
+        Assert.Contains("== AlertDialogPopup", screen);
+        Assert.Contains("Expect delays downtown", screen);
+        await fixture.App.Tap("Ok");
+    }
+
+    [Fact]
+    public async Task Tapping_the_notification_of_a_push_opens_it()
+    {
+        await fixture.ToMainScreenAsync();
+        Assert.Contains("Received", await fixture.App.Push(new Dictionary<string, string> { ["MessageType"] = "PushNotificationTester", ["Title"] = "Tester" }));
+        await fixture.App.Tap("Ok");
+        var notifications = (Android.App.NotificationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.NotificationService);
+        await fixture.App.RunOnUi(() => { notifications.Active.Values.Last(n => n.ContentTitle == "Tester").ContentIntent.Send(); return 0; });
+        Assert.Contains("Opened", await fixture.App.WaitFor("AlertDialogPopup", AppFixture.Patience));
+        await fixture.App.Tap("Ok");
+    }
+
+    [Fact]
+    public async Task Ride_pushes_open_the_tracker_and_show_the_chat_line_and_the_rating_is_sent()
+    {
+        await fixture.ToMainScreenAsync();
+        var ride = await fixture.App.RunOnUi(() => Resolver.Resolve<CustomerOrderAPIService>()
+            .RequestRide(From, To, PaymentModeType.Cash, null, 0, 0, 0, DateTime.Now, null, [], null, null, null, null, null, null));
+        Assert.True(ride.Success, ride.ErrorMessage);
+        await Control($"assign?ride={ride.RideId}");
+        await Control($"arrive?ride={ride.RideId}");
+        await fixture.App.Push(LastPush("DriverArrived"));
+        await fixture.App.WaitFor("OrderProcessTracker", AppFixture.Patience);
+        await Control($"chat?ride={ride.RideId}&text=I%20am%20at%20the%20door");
+        await fixture.App.Push(LastPush("TextMessage"));
+        await fixture.App.WaitFor("I am at the door", AppFixture.Patience);
+        await Control($"pickup?ride={ride.RideId}");
+        await Control($"finish?ride={ride.RideId}");
+        var rating = await fixture.App.WaitFor("== RatingPopup", AppFixture.Patience);
+        await fixture.App.Tap(Number(rating, "star_unfilled.png", 5));
+        await fixture.App.Tap(Number(rating, "star_unfilled.png", 10));
+        await fixture.App.Tap("OK");
+        await WaitUntil(() => fixture.ServerOutput.Contains($"RIDE {ride.RideId} rated: driver 5, car 5"));
+    }
+
+    [Fact]
+    public async Task Losing_the_connection_shows_the_error_popup_until_it_is_back()
+    {
+        await fixture.ToMainScreenAsync();
+        try
+        {
+            await fixture.App.SetOnline(false);
+            Assert.Contains("== ErrorPopup", await fixture.App.SetOnline(false));
+            Assert.Single(MopupService.Instance.PopupStack.OfType<ErrorPopup>());
+        }
+        finally
+        {
+            Assert.Contains("== MainScreen", await fixture.App.SetOnline(true));
+        }
+    }
+
+    [Fact]
+    public async Task Log_sender_delivers_the_stored_logs_to_the_server()
+    {
+        await fixture.ToMainScreenAsync();
+        var sent = Regex.Matches(fixture.ServerOutput, @"LOGS from device \w+: [1-9]\d* records").Count;
+        await WaitUntil(() => Regex.Matches(fixture.ServerOutput, @"LOGS from device \w+: [1-9]\d* records").Count > sent, 60);
+    }
+
+    [Fact]
+    public async Task Audit_log_sender_delivers_the_offer_audit_to_the_server()
+    {
+        await fixture.ToMainScreenAsync();
+        var audits = Regex.Matches(fixture.ServerOutput, @"AUDIT: \d+ records \[[^\]]*GetOffer").Count;
+        var offer = await fixture.App.RunOnUi(() => Resolver.Resolve<CustomerOrderAPIService>().GetOffer(From, To, [], null, null));
+        Assert.True(offer.Success, offer.ErrorMessage);
+        await WaitUntil(() => Regex.Matches(fixture.ServerOutput, @"AUDIT: \d+ records \[[^\]]*GetOffer").Count > audits);
+    }
+
+    [Fact]
+    public async Task Logs_older_than_the_keep_interval_are_purged()
+    {
+        await fixture.ToMainScreenAsync();
+        var db = LocalDatabaseManager.LoggingDatabase;
+        var old = DateTime.Now - CommonMobileConstans.MaximumLogKeepInterval - TimeSpan.FromDays(1);
+        int OldLogs() => db.GetLogsSynchronously(10, old.AddMinutes(-1), old.AddMinutes(1)).Length;
+        var sending = LogSenderTask.IsLogSendingEnabled;
+        LogSenderTask.IsLogSendingEnabled = false;
+        try
+        {
+            db.SaveLog(LogType.Info, "an old line", old);
+            db.SaveLog(LogType.Info, "a new line");
+            await WaitUntil(() => OldLogs() == 1);
+            db.DeleteLogsOlderThan(DateTime.Now - CommonMobileConstans.MaximumLogKeepInterval);
+            await WaitUntil(() => OldLogs() == 0);
+            Assert.NotEmpty(db.GetLogsSynchronously(1000));
+        }
+        finally
+        {
+            LogSenderTask.IsLogSendingEnabled = sending;
+        }
+    }
+
+    Task Control(string route) => Http.GetStringAsync($"{fixture.ServerUrl}/control/{route}");
+
+    /// <summary>The last push of the type the server printed, as the tester hands it to the host.</summary>
+    Dictionary<string, string> LastPush(string type) => JsonSerializer.Deserialize<Dictionary<string, string>>(
+        Regex.Matches(fixture.ServerOutput, $@"PUSH to customer \d+: (\{{""MessageType"":""{type}"".*\}})").Last().Groups[1].Value);
+
+    /// <summary>The number of the n-th shown line that contains the text.</summary>
+    static string Number(string screen, string text, int n) =>
+        screen.Split('\n').Select(l => l.Trim()).Where(l => l.Contains(text)).ElementAt(n - 1).Split(' ')[0];
+
+    static async Task WaitUntil(Func<bool> condition, int seconds = 30)
+    {
+        for (var until = DateTime.UtcNow.AddSeconds(seconds); !condition(); await Task.Delay(200))
+            Assert.True(DateTime.UtcNow < until, "not in time");
+    }
+}
