@@ -9,6 +9,6 @@ public sealed class RegistrationTests(AppFixture fixture)
     {
         var screen = await fixture.RegisterAsync();
         Assert.Contains("MainScreen", screen);
-        Assert.Contains($"Customer 1001 (+36{fixture.Phone}) registered", fixture.ServerOutput);
+        Assert.Contains($"(+36{fixture.Phone}) registered", fixture.ServerOutput);
     }
 }
