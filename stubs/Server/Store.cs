@@ -146,6 +146,8 @@ sealed class Store
     {
         var d = new Dictionary<string, string> { ["MessageType"] = type };
         foreach (var (k, v) in data) d[k] = Convert.ToString(v, CultureInfo.InvariantCulture);
+        // A title (e.g. "Driver Arrived") makes the phone show the data message as a notification the user can open.
+        d.TryAdd("Title", System.Text.RegularExpressions.Regex.Replace(type, "(?<=[a-z])(?=[A-Z])", " "));
         Print($"PUSH to customer {c?.Id}: {JsonSerializer.Serialize(d)}");
     }
 

@@ -37,8 +37,7 @@ public sealed class BackgroundTests(AppFixture fixture)
         await fixture.ToMainScreenAsync();
         Assert.Contains("Received", await fixture.App.Push(new Dictionary<string, string> { ["MessageType"] = "PushNotificationTester", ["Title"] = "Tester" }));
         await fixture.App.Tap("Ok");
-        var notifications = (Android.App.NotificationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.NotificationService);
-        await fixture.App.RunOnUi(() => { notifications.Active.Values.Last(n => n.ContentTitle == "Tester").ContentIntent.Send(); return 0; });
+        await fixture.App.RunOnUi(() => { Notifications.Active.Values.Last(n => n.ContentTitle == "Tester").ContentIntent.Send(); return 0; });
         Assert.Contains("Opened", await fixture.App.WaitFor("AlertDialogPopup", AppFixture.Patience));
         await fixture.App.Tap("Ok");
     }
@@ -46,24 +45,33 @@ public sealed class BackgroundTests(AppFixture fixture)
     [Fact]
     public async Task Ride_pushes_open_the_tracker_and_show_the_chat_line_and_the_rating_is_sent()
     {
-        await fixture.ToMainScreenAsync();
-        var ride = await fixture.App.RunOnUi(() => Resolver.Resolve<CustomerOrderAPIService>()
-            .RequestRide(From, To, PaymentModeType.Cash, null, 0, 0, 0, DateTime.Now, null, [], null, null, null, null, null, null));
-        Assert.True(ride.Success, ride.ErrorMessage);
-        await Control($"assign?ride={ride.RideId}");
-        await Control($"arrive?ride={ride.RideId}");
+        var ride = await OrderAssignedRideAsync();
+        await Control($"arrive?ride={ride}");
         await fixture.App.Push(LastPush("DriverArrived"));
         await fixture.App.WaitFor("OrderProcessTracker", AppFixture.Patience);
-        await Control($"chat?ride={ride.RideId}&text=I%20am%20at%20the%20door");
+        await Control($"chat?ride={ride}&text=I%20am%20at%20the%20door");
         await fixture.App.Push(LastPush("TextMessage"));
         await fixture.App.WaitFor("I am at the door", AppFixture.Patience);
-        await Control($"pickup?ride={ride.RideId}");
-        await Control($"finish?ride={ride.RideId}");
+        await Control($"pickup?ride={ride}");
+        await Control($"finish?ride={ride}");
         var rating = await fixture.App.WaitFor("== RatingPopup", AppFixture.Patience);
         await fixture.App.Tap(Number(rating, "star_unfilled.png", 5));
         await fixture.App.Tap(Number(rating, "star_unfilled.png", 10));
         await fixture.App.Tap("OK");
-        await WaitUntil(() => fixture.ServerOutput.Contains($"RIDE {ride.RideId} rated: driver 5, car 5"));
+        await WaitUntil(() => fixture.ServerOutput.Contains($"RIDE {ride} rated: driver 5, car 5"));
+    }
+
+    [Fact]
+    public async Task Opening_a_driver_late_notification_asks_to_accept_the_delay()
+    {
+        var ride = await OrderAssignedRideAsync();
+        await Control($"delay?ride={ride}&minutes=7");
+        await fixture.App.Push(LastPush("DriverIsLate"));
+        await fixture.App.RunOnUi(() => { Notifications.Active.Values.Last(n => n.ContentTitle == "Driver Is Late").ContentIntent.Send(); return 0; });
+        Assert.Contains("7 minutes late", await fixture.App.WaitFor("YesNoPopupDialog", AppFixture.Patience));
+        await fixture.App.Tap("Yes");
+        await WaitUntil(() => fixture.ServerOutput.Contains($"RIDE {ride}: the customer accepted the delay"));
+        Assert.True((await fixture.App.RunOnUi(() => Resolver.Resolve<CustomerOrderAPIService>().DeclineRide(ride))).Success);
     }
 
     [Fact]
@@ -122,6 +130,20 @@ public sealed class BackgroundTests(AppFixture fixture)
         {
             LogSenderTask.IsLogSendingEnabled = sending;
         }
+    }
+
+    static Android.App.NotificationManager Notifications =>
+        (Android.App.NotificationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.NotificationService);
+
+    /// <summary>A cash ride ordered the way the app orders it, accepted by a stand-in driver.</summary>
+    async Task<long> OrderAssignedRideAsync()
+    {
+        await fixture.ToMainScreenAsync();
+        var ride = await fixture.App.RunOnUi(() => Resolver.Resolve<CustomerOrderAPIService>()
+            .RequestRide(From, To, PaymentModeType.Cash, null, 0, 0, 0, DateTime.Now, null, [], null, null, null, null, null, null));
+        Assert.True(ride.Success, ride.ErrorMessage);
+        await Control($"assign?ride={ride.RideId}");
+        return ride.RideId;
     }
 
     Task Control(string route) => Http.GetStringAsync($"{fixture.ServerUrl}/control/{route}");

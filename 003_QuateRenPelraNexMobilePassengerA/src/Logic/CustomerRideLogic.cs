@@ -167,7 +167,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Logic
                     if (APIResponseHandler.HandleApiResponseWithoutUserDialog(pollDataResponse))
                     {
                         var rideState = pollDataResponse.RideState;
-                        if (rideState != RideStateDTO.Ordered)
+                        if (rideState != RideStateDTO.Ordered && rideState != RideStateDTO.Accepted)
                         {
                             MobileLogger.Instance.LogInfo($"{nameof(CustomerRideLogic)} at {nameof(HandleRideDelayReceived)}: Ride with {nameof(rideId)}: {rideId} was not in correct state. ({rideState})");
                             DialogHelper.DisplayAlertDialog(
@@ -227,7 +227,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Logic
                         // Arrival can come before or during waiting, so Ordered, WaitingForDriver
                         // and WaitingForCustomer are all accepted. Any other state means the ride
                         // has already moved on.
-                        if (rideState != RideStateDTO.Ordered && rideState != RideStateDTO.WaitingForDriver && rideState != RideStateDTO.WaitingForCustomer)
+                        if (rideState != RideStateDTO.Ordered && rideState != RideStateDTO.Accepted && rideState != RideStateDTO.WaitingForDriver && rideState != RideStateDTO.WaitingForCustomer)
                         {
                             MobileLogger.Instance.LogInfo($"{nameof(CustomerRideLogic)} at {nameof(HandleDriverArrived)}: Ride with {nameof(rideId)}: {rideId} was not in correct state. ({rideState})");
                             DialogHelper.DisplayAlertDialog(
