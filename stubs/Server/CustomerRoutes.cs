@@ -165,6 +165,7 @@ static class CustomerRoutes
         api.Auth("Customer/ChangePreferredLanguage", (ChangePreferredLanguageRequest r, Customer c) =>
         {
             c.Culture = r.PreferredLanguage ?? r.CultureName ?? c.Culture;
+            Store.Print($"Customer {c.Id} prefers {c.Culture}");
             return new ChangePreferredLanguageResponse();
         });
         api.Auth("Customer/GetCustomerInvitedMessage", (GetCustomerInvitedMessageRequest r, Customer c) => new GetCustomerInvitedMessageResponse

@@ -147,20 +147,36 @@ public sealed class AccountTests(AppFixture fixture)
     public async Task Settings_switches_the_language()
     {
         await fixture.ToMainScreenAsync();
-        await fixture.App.RunOnUi(() => Flyout(fixture.App.Window.Page).IsPresented = true);
+        await fixture.App.Tap("Menu");
         await fixture.App.Tap("Settings");
-        await fixture.App.WaitFor("Language English", AppFixture.Patience);
-        foreach (var language in new[] { "Magyar", "English" })
+        var languages = (await fixture.App.WaitFor("[tap] Language", AppFixture.Patience)).Contains("Magyar") ? new[] { "English", "Magyar" } : ["Magyar", "English"];
+        foreach (var language in languages)
         {
             for (var until = DateTime.UtcNow + AppFixture.Patience; (await fixture.App.Tap("Language")).Contains("disabled") && DateTime.UtcNow < until;)
                 await Task.Delay(300);
             await fixture.App.WaitFor("Language " + language, AppFixture.Patience);
         }
-        await fixture.App.RunOnUi(() => Flyout(fixture.App.Window.Page).IsPresented = false);
+        for (var until = DateTime.UtcNow + AppFixture.Patience; !(fixture.ServerOutput.Contains("prefers en-US") && fixture.ServerOutput.Contains("prefers hu-HU")) && DateTime.UtcNow < until;)
+            await Task.Delay(100);
+        Assert.Contains("prefers hu-HU", fixture.ServerOutput);
+        Assert.Contains("prefers en-US", fixture.ServerOutput);
+        if ((await fixture.App.Back()).Contains("== MainScreenViewMenu")) await fixture.App.Back();
         await fixture.ToMainScreenAsync();
     }
 
-    static FlyoutPage Flyout(Page page) => page as FlyoutPage ?? Flyout(((NavigationPage)page).CurrentPage);
+    [Fact]
+    public async Task Log_out_asks_then_wipes_the_phone_and_starts_again()
+    {
+        var (phone, folder) = (HostProcess.NewPhone(), HostProcess.Folder());
+        await using var host = await HostProcess.Registered(fixture, fixture.ServerUrl, phone, folder);
+        await host.Run("tap Menu");
+        await host.Run("tap Log out");
+        Assert.Contains("Anna Kovacs", await host.Run("tap Cancel"));
+        await host.Run("tap Log out");
+        await host.Run($"tap {AppFixture.Number(await host.WaitFor("Do you want to log out?"), "[button]")}");
+        await host.WaitFor("== RegistrationView");
+        Assert.DoesNotContain(phone, File.ReadAllText(Path.Combine(folder, "preferences.json")));
+    }
 
     [Fact]
     public async Task Device_administrator_needs_the_password_and_restarts_on_a_new_server()
@@ -241,7 +257,7 @@ sealed class HostProcess : IAsyncDisposable
         return host;
     }
 
-
+    /// <summary>Starts the built host (stubs/Host, same configuration as the tests) and waits for its first screen.</summary>
     public static async Task<HostProcess> Start(string server, string folder)
     {
         var bin = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
