@@ -92,6 +92,8 @@ public sealed class HostSession
         {
             if (!popup.SendBackButtonPressed()) Popups().GetType().GetMethod("PopAsync")!.Invoke(Popups(), [true]);
         }
+        else if (OpenFlyout(Window?.Page?.Navigation.ModalStack.LastOrDefault() ?? Window?.Page) is FlyoutPage flyout)
+            flyout.IsPresented = false;
         else if (Window != null && !((IWindow)Window).BackButtonClicked())
             Report("[back] not handled: the app would go to the background");
         return "";
@@ -238,6 +240,14 @@ public sealed class HostSession
         return Inner(root?.Navigation.ModalStack.LastOrDefault() ?? root);
     }
 
+    /// <summary>An open drawer (flyout) takes the back key first and closes, as Android's drawer does.</summary>
+    static FlyoutPage OpenFlyout(Page page) => page switch
+    {
+        NavigationPage navigation => OpenFlyout(navigation.CurrentPage),
+        FlyoutPage { IsPresented: true } flyout => flyout,
+        _ => null,
+    };
+
     static Page Inner(Page page) => page switch
     {
         NavigationPage navigation => Inner(navigation.CurrentPage),
@@ -296,7 +306,7 @@ public sealed class HostSession
                 lines.Add(new(element is Entry ? "entry" : "editor", $"{input.Placeholder}: \"{input.Text}\"", input));
                 return;
             case Picker picker:
-                lines.Add(new("picker", $"{picker.Title}: {picker.SelectedItem ?? "-"} (items: {string.Join(" | ", picker.Items)})", picker));
+                lines.Add(new("picker", $"{picker.Title}: {(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "-")} (items: {string.Join(" | ", picker.Items)})", picker));
                 return;
             case DatePicker date:
                 lines.Add(new("date", $"{date.Date:yyyy-MM-dd}", date));
