@@ -7,37 +7,22 @@ namespace QuateRenPelraNex.Host;
 
 static class AppStart
 {
-    static MainActivity _activity;
-    static Android.App.Notification _latest;
-
     /// <summary>
     /// Android's start: creates MainApplication (whose CreateMauiApp calls MauiProgram.CreateMauiApp) and
     /// MainActivity, and returns the app's services; the host then lets MAUI build App and its window.
     /// </summary>
     public static IServiceProvider StartApp(HostSession session)
     {
-        Android.App.NotificationManager.Posted += (id, n) =>
-        {
-            _latest = n;
-            session.Report($"[notification {id}] {n.ContentTitle}: {n.BigText ?? n.ContentText}");
-        };
+        Android.App.NotificationManager.Posted += (id, n) => session.Report($"[notification {id}] {n.ContentTitle}: {n.BigText ?? n.ContentText}");
         Android.Widget.Toast.Shown += t => session.Report($"[toast] {t.Text}");
         Java.Lang.JavaSystem.Exiting += code => session.Report($"[the app asked to exit ({code})]");
         var main = new MainApplication(0, Android.Runtime.JniHandleOwnership.DoNotTransfer);
         main.OnCreate();
-        (_activity = new MainActivity()).PerformCreate();
+        new MainActivity().PerformCreate();
         return main.Services;
     }
 
     /// <summary>Firebase delivering a data message to the app's messaging service.</summary>
     public static void Push(HostSession session, IDictionary<string, string> data) =>
         new PassengerAppFirebaseCloudMessagingService().OnMessageReceived(new Firebase.Messaging.RemoteMessage(data));
-
-    /// <summary>The user taps the latest notification: Android hands its intent to the running single-top activity.</summary>
-    public static bool OpenNotification()
-    {
-        if (_latest?.ContentIntent is not { } tapped) return false;
-        _activity.PerformNewIntent(tapped.Intent);
-        return true;
-    }
 }

@@ -102,9 +102,6 @@ public sealed class HostSession
     /// <summary>A push message arrives; Firebase delivers it on a worker thread, as on the phone.</summary>
     public Task<string> Push(IDictionary<string, string> data) => Settled(Task.Run(() => { AppStart.Push(this, data); return ""; }));
 
-    /// <summary>The user taps the latest notification in the notification bar.</summary>
-    public Task<string> OpenNotification() => Settled(_ui.Invoke(() => AppStart.OpenNotification() ? "" : "no notification"));
-
     public Task<string> SetOnline(bool online) => Settled(_ui.Invoke(() => { Network.SetOnline(online); return ""; }));
 
     public async Task<string> WaitAsync(TimeSpan time)
@@ -142,7 +139,6 @@ public sealed class HostSession
             "back" => Back(),
             "push" => Push(command.Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(p => p.Split('=', 2))
                 .ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : "")),
-            "open" => OpenNotification(),
             "wait" => WaitAsync(TimeSpan.FromSeconds(double.Parse(Arg(1) is "" ? "1" : Arg(1), CultureInfo.InvariantCulture))),
             "net" => SetOnline(Arg(1) != "off"),
             _ => Task.FromResult("commands: show | tap N|text | type N text | enter N | pick N item | check N | back | push key=value ... | wait SECONDS | net on|off | quit"),

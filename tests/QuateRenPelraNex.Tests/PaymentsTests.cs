@@ -14,27 +14,30 @@ public sealed class PaymentsTests(AppFixture fixture)
 
     async Task<JsonElement> Control(string route) => JsonDocument.Parse(await Http.GetStringAsync($"{fixture.ServerUrl}/control/{route}")).RootElement;
 
+    string Me => $"phone=%2B36{fixture.Phone}";
+
     /// <summary>A finished ride of the customer, paid by card unless pay= says cash or voucher.</summary>
     async Task<(long Id, string Serial, double Fare)> PastRide(string pay = "card")
     {
-        var r = await Control("past-ride?pay=" + pay);
+        var r = await Control($"past-ride?{Me}&pay={pay}");
         return (r.GetProperty("Ride").GetInt64(), r.GetProperty("Serial").GetString(), r.GetProperty("Fare").GetDouble());
     }
 
-    /// <summary>The last push of that type the server sent arrives on the phone and the user taps its notification.</summary>
-    async Task<string> OpenPush(string type)
+    /// <summary>The push the server sent about that id arrives on the phone and the user taps its notification.</summary>
+    async Task<string> OpenPush(string type, string key, object id)
     {
-        var json = Regex.Matches(fixture.ServerOutput, @"PUSH to customer \d+: (\{.*\})").Last(m => m.Value.Contains($"\"MessageType\":\"{type}\"")).Groups[1].Value;
-        await App.Push(JsonSerializer.Deserialize<Dictionary<string, string>>(json));
-        return await App.OpenNotification();
+        var json = Regex.Matches(fixture.ServerOutput, @"PUSH to customer \d+: (\{.*\})").Last(m => m.Value.Contains($"\"MessageType\":\"{type}\",\"{key}\":\"{id}\"")).Groups[1].Value;
+        var data = JsonSerializer.Deserialize<Dictionary<string, string>>(json);
+        await App.Push(data);
+        var notifications = (Android.App.NotificationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.NotificationService);
+        await App.RunOnUi(() => { notifications.Active.Values.Last(n => n.ContentTitle == data["Title"]).ContentIntent.Send(); return 0; });
+        return await App.WaitAsync(TimeSpan.Zero);
     }
 
     async Task<string> Menu(string item)
     {
-        await App.RunOnUi(() => ((FlyoutPage)App.Window.Page).IsPresented = true);
-        var screen = await App.Tap(item);
-        await App.RunOnUi(() => ((FlyoutPage)App.Window.Page).IsPresented = false);
-        return screen;
+        await App.Tap("Menu");
+        return await App.Tap(item);
     }
 
     /// <summary>Opens "My rides" and the newest ride (the one the test just made).</summary>
@@ -76,8 +79,8 @@ public sealed class PaymentsTests(AppFixture fixture)
     public Task Unpaid_ride_popup_is_refused_then_paid_by_bank_transfer() => Run(async () =>
     {
         var ride = await PastRide();
-        await Control("refuse-payment");
-        var popup = await OpenPush("PaymentRefused");
+        await Control($"refuse-payment?ride={ride.Id}");
+        var popup = await OpenPush("PaymentRefused", "RideId", ride.Id);
         Assert.Contains("== UnpaidRidePopup", popup);
         Assert.Contains(ride.Serial, popup);
         Assert.Contains("Teréz körút 55", popup);
@@ -99,8 +102,8 @@ public sealed class PaymentsTests(AppFixture fixture)
     public Task Unpaid_ride_accepted_is_charged() => Run(async () =>
     {
         var ride = await PastRide();
-        await Control("refuse-payment");
-        Assert.Contains(ride.Serial, await OpenPush("PaymentRefused"));
+        await Control($"refuse-payment?ride={ride.Id}");
+        Assert.Contains(ride.Serial, await OpenPush("PaymentRefused", "RideId", ride.Id));
         Assert.Contains("== MainScreen", await App.Tap("Accept"));
         await ServerSays($"PAYMENT of ride {ride.Id} accepted");
     });
@@ -109,11 +112,11 @@ public sealed class PaymentsTests(AppFixture fixture)
     public Task Failing_card_shows_an_error_and_card_payment_without_a_card_opens_finances() => Run(async () =>
     {
         var ride = await PastRide();
-        await Control("refuse-payment");
+        await Control($"refuse-payment?ride={ride.Id}");
         await Control("card-fails");
         try
         {
-            await OpenPush("PaymentRefused");
+            await OpenPush("PaymentRefused", "RideId", ride.Id);
             Assert.Contains("Card payment error", await App.Tap("Accept"));
         }
         finally { await Control("card-fails?value=false"); }
@@ -130,8 +133,8 @@ public sealed class PaymentsTests(AppFixture fixture)
     public Task Pending_payments_list_answers_an_invitation_and_a_driver_fare_change() => Run(async () =>
     {
         var ride = await PastRide();
-        await Control("fare-change?fare=2500");
-        await Control("fee-share");
+        await Control($"fare-change?ride={ride.Id}&fare=2500");
+        await Control($"fee-share?{Me}");
         var list = await Menu("Pending payments");
         Assert.Contains("Ride share invitation", list);
         Assert.Contains("Test Inviter", list);
@@ -148,8 +151,8 @@ public sealed class PaymentsTests(AppFixture fixture)
     [Fact]
     public Task Incoming_fare_share_invitation_is_accepted() => Run(async () =>
     {
-        var share = await Control("fee-share");
-        var detail = await OpenPush("StartRideShare");
+        var share = await Control($"fee-share?{Me}");
+        var detail = await OpenPush("StartRideShare", "RideFeeSharingId", share.GetProperty("RideFeeSharingId").GetInt64());
         Assert.Contains("== IncomingRideShareDetailView", detail);
         Assert.Contains("Test Inviter", detail);
         Assert.Contains($"{share.GetProperty("Amount").GetInt32()} HUF", detail);

@@ -342,7 +342,6 @@ public class LoginManager
         await ImageLogic.GetAndSaveProfilePictureFromServer();
 
         IsCustomerLoggedIn = true;
-        Resolver.Resolve<PassengerPushNotificationManager>().Initalize();
         OnCustomerLoggedIn?.Invoke(this, EventArgs.Empty);
     }
 
