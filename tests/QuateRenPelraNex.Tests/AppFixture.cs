@@ -57,8 +57,9 @@ public sealed class AppFixture : IAsyncLifetime
             await App.Tap("Skip");
             await App.Tap("Yes");
             _registered = true;
+            return await App.WaitFor("MainScreen", Patience);
         }
-        return await App.WaitFor("MainScreen", Patience);
+        return await App.Show();
     }
 
     /// <summary>Registers once, then goes back (popups, modals, pages) until the main screen shows.</summary>
