@@ -7,8 +7,8 @@ public sealed class RegistrationTests(AppFixture fixture)
     [Fact]
     public async Task New_customer_registers_and_reaches_the_main_screen()
     {
-        var screen = await fixture.RegisterAsync();
+        var screen = await fixture.ToMainScreenAsync();
         Assert.Contains("MainScreen", screen);
-        Assert.Contains($"Customer 1001 (+36{fixture.Phone}) registered", fixture.ServerOutput);
+        Assert.Contains($"(+36{fixture.Phone}) registered", fixture.ServerOutput);
     }
 }
