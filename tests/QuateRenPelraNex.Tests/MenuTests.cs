@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using QuateRenPelraNex.Host;
@@ -262,6 +263,22 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
         await App.Type("First name", "Annie");
         await App.Back();
         Assert.Contains("Annie Kovacs", await App.WaitFor("MainScreenViewMenu", Patience));
+    }
+
+    [Fact]
+    public async Task Deleting_the_profile_on_a_phone_of_its_own_removes_the_customer()
+    {
+        var phone = HostProcess.NewPhone();
+        await using var host = await HostProcess.Registered(fixture, fixture.ServerUrl, phone, HostProcess.Folder());
+        await host.Run("tap Menu");
+        await host.Run("tap Kovacs");
+        await host.WaitFor("== ProfilePageView");
+        await host.Run("tap Delete profile");
+        await host.WaitFor("Do you want to delete your profile?");
+        await host.Run("tap Delete");
+        await host.WaitFor("== RegistrationView");
+        var id = Regex.Match(fixture.ServerOutput, $@"Customer (\d+) \(\+36{phone}\) registered").Groups[1].Value;
+        Assert.Contains($"Customer {id} deleted", fixture.ServerOutput);
     }
 
     [Fact]
