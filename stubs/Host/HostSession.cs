@@ -57,6 +57,7 @@ public sealed class HostSession
         CheckBox c => Do(() => c.IsChecked = !c.IsChecked),
         InputView input => Do(() => Focus(input)),
         Item item => TapItem(item),
+        Link link => Do(() => ((IWebViewController)link.Web).SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, link.Url))),
         View view => Do(() => SendTaps(view, line.Taps)),
         _ => "nothing to tap",
     });
@@ -224,6 +225,9 @@ public sealed class HostSession
 
     sealed record Item(View List, object Value, int Index, View View, IEnumerable<TapGestureRecognizer> Taps);
 
+    /// <summary>A link of a web page: tapping it starts the web view's navigation to its address.</summary>
+    sealed record Link(WebView Web, string Url);
+
     static object Popups() => System.Type.GetType("Mopups.Services.MopupService, Mopups")?.GetProperty("Instance")!.GetValue(null);
 
     static Page TopPopup() =>
@@ -321,6 +325,8 @@ public sealed class HostSession
                 return;
             case WebView web:
                 lines.Add(new("web", web.Source switch { UrlWebViewSource url => url.Url, HtmlWebViewSource html => $"html ({html.Html?.Length} chars)", _ => "" }, null));
+                foreach (System.Text.RegularExpressions.Match a in System.Text.RegularExpressions.Regex.Matches((web.Source as HtmlWebViewSource)?.Html ?? "", "<a [^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>"))
+                    lines.Add(new("link", a.Groups[2].Value, new Link(web, a.Groups[1].Value)));
                 return;
             case ItemsView or ListView:
                 WalkItems((View)element, lines);

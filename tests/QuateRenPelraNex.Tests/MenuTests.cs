@@ -1,6 +1,4 @@
 using System.Text.RegularExpressions;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
 using QuateRenPelraNex.Host;
 
 namespace QuateRenPelraNex.Tests;
@@ -55,7 +53,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
         {
             await App.Tap("Add new card");
             await App.WaitFor("SimplePayCardAddView", Patience);
-            await FinishCardPageAsync();
+            await App.Tap("Register test card");
             Assert.Contains("Reference number", await App.WaitFor("Card registration failed", Patience));
         }
         finally
@@ -321,19 +319,11 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
         var cards = Count(await App.Show(), "[button] Delete");
         await App.Tap("Add new card");
         await App.WaitFor("SimplePayCardAddView", Patience);
-        await FinishCardPageAsync();
+        await App.Tap("Register test card");
         await App.WaitFor("MainScreenViewMenu", Patience);
         await App.Tap("Finances");
         return await WaitUntilAsync(s => Count(s, "[button] Delete") == cards + 1);
     }
-
-    /// <summary>The payment page's web view goes to the server's "registration done" address, as after the card form.</summary>
-    Task FinishCardPageAsync() => App.RunOnUi(() =>
-    {
-        var web = App.Window.Page.Navigation.ModalStack.Last().GetVisualTreeDescendants().OfType<WebView>().First();
-        ((IWebViewController)web).SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, fixture.ServerUrl + "/info/card-registration-done"));
-        return 0;
-    });
 
     /// <summary>The server gives the customer a company card; Finances lists it (and the menu then offers pre-orders).</summary>
     async Task<string> OpenCompanyCardAsync()
