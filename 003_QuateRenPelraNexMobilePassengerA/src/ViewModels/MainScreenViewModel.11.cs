@@ -234,7 +234,7 @@ public partial class MainScreenViewModel : ViewModel
                     // The tracker becomes the new root, so the user cannot go back to this screen
                     // and order a second time.
                     Navigation.PushToRoot<OrderProcessTrackerViewModel>((viewModel, page) => {
-
+                        viewModel.InitializeAsync(apiResponse.RideId);
                     });
                 }
                 else

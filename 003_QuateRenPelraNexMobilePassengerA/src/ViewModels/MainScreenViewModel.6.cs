@@ -328,7 +328,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 //- offered fare and terms and conditions 
                 //- if the selected payment mode is default B2B, it is necessary to validate it only
                 //  after the cost center is selected
-                if (SelectedPaymentModeItem.PaymentMode == PaymentModeType.B2B)
+                if (SelectedPaymentModeItem?.PaymentMode == PaymentModeType.B2B)
                 {
                     // This is true for any B2B mode that is not the default one. The default B2B
                     // mode is validated only once its cost center is filled in.

@@ -9,6 +9,7 @@ public partial class MainScreenViewContent : ViewBase
     public MainScreenViewContent()
     {
         InitializeComponent();
+        VoucherList.ItemTemplate = new DataTemplate(CreateVoucherItemView);
     }
 
     /// <summary>
