@@ -82,7 +82,14 @@ public sealed class UiThread : SynchronizationContext, IDispatcher, IDispatcherP
         public void Start()
         {
             Stop();
-            _timer = new System.Threading.Timer(_ => ui.Dispatch(Fire), null, Interval, Interval);
+            // Not before the interval by the wall clock (the app checks DateTime.Now against it), as a phone's timer.
+            var due = DateTime.UtcNow + Interval;
+            _timer = new System.Threading.Timer(_ =>
+            {
+                while (DateTime.UtcNow < due) Thread.Sleep(1);
+                due += Interval;
+                ui.Dispatch(Fire);
+            }, null, Interval, Interval);
         }
 
         void Fire()
