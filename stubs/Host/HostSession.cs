@@ -350,7 +350,7 @@ public sealed class HostSession
                 ((BindableObject)built).BindingContext = items[i];
             }
             var view = content switch { ViewCell cell => cell.View, View v => v, _ => null };
-            var text = content switch { TextCell cell => $"{cell.Text} {cell.Detail}".Trim(), View v => TextsIn(v), _ => items[i]?.ToString() };
+            var text = content switch { TextCell cell => $"{cell.Text} {cell.Detail}".Trim(), ViewCell cell => TextsIn(cell.View), View v => TextsIn(v), _ => items[i]?.ToString() };
             lines.Add(new("item", text, new Item(list, items[i], i, view, view == null ? [] : Taps(view).ToList())));
             if (view != null)
                 foreach (var child in Children(view)) Walk(child, lines, true);

@@ -104,11 +104,14 @@ static class Control
         On("rates", q =>
         {
             double Get(string key, double old) => double.TryParse(q.Query[key], System.Globalization.CultureInfo.InvariantCulture, out var v) ? v : old;
-            (s.LastRate, s.Rate) = (s.Rate, Store.NewRate(Get("base", s.Rate.LocalFee), Get("km", s.Rate.LocalKmFee * 1.1), Get("wait", s.Rate.LocalWaitFee)));
+            (s.LastRate, s.Rate) = (s.Rate, Store.NewRate(Get("base", s.Rate.LocalFee), Get("km", Math.Round(s.Rate.LocalKmFee * 1.1)), Get("wait", s.Rate.LocalWaitFee)));
             var changeId = s.NextId().ToString();
             var message = $"New fares: {s.Rate.LocalFee} {Store.Currency} + {s.Rate.LocalKmFee} {Store.Currency}/km.";
-            foreach (var r in s.Rides.Where(x => x.Stage < Stage.Finished))
+            // Orders not yet on board end with the old fares: the app leaves the tracker on this notice.
+            foreach (var r in s.Rides.Where(x => x.Stage < Stage.OnBoard))
             {
+                s.Release(r);
+                r.Stage = Stage.Cancelled;
                 _ = s.Signal(r.Customer, "RateSetChangedNotificationToCustomer", r.Id, changeId, message);
                 s.Push(r.Customer, "RateSetChanged", ("RideId", r.Id), ("RateSetChangeId", changeId), ("Message", message));
             }

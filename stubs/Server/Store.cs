@@ -8,7 +8,7 @@ namespace QuateRenPelraNex.Server;
 
 sealed class Refused(string message) : Exception(message);
 
-enum Stage { Searching, Assigned, Arrived, OnBoard, Finished, Declined, Refused }
+enum Stage { Searching, Assigned, Arrived, OnBoard, Finished, Declined, Refused, Cancelled }
 
 sealed class Customer
 {
@@ -134,7 +134,7 @@ sealed class Store
 
     public static Rate NewRate(double fee, double km, double wait) => new()
     {
-        FareBase = fee, LocalFee = fee, LocalKmFee = km, LocalWaitFee = wait, PeripherialFee = fee, PeripherialKmFee = km * 1.2,
+        FareBase = fee, LocalFee = fee, LocalKmFee = km, LocalWaitFee = wait, PeripherialFee = fee, PeripherialKmFee = Math.Round(km * 1.2),
         PeripherialWaitFee = wait, RejectionFee = 1000, CancellationFee = 1000, LateFee = 500, DriverCompensationAfterDecline = 500, Currency = Currency,
     };
 
@@ -328,7 +328,7 @@ sealed class Store
     public static RideStateDTO TrackerState(Ride r) => State(r.Stage switch
     {
         Stage.Searching => "Unallocated", Stage.Assigned or Stage.Arrived => "Accepted", Stage.OnBoard => "PassengerOnBoard",
-        Stage.Finished => "FinishedByDriver", Stage.Declined => "DeclinedByCustomer", _ => "Rejected",
+        Stage.Finished => "FinishedByDriver", Stage.Declined => "DeclinedByCustomer", Stage.Cancelled => "ServerCancelled", _ => "Rejected",
     });
 
     public static RideStateDTO StartState(Ride r) => State(r.Stage switch { Stage.Searching => "Ordering", Stage.Arrived => "OnSpot", _ => "OnWay" });
