@@ -117,7 +117,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     [Fact]
-    public async Task A_company_code_is_required_and_the_company_card_can_be_named()
+    public async Task A_company_code_is_required_and_the_company_card_can_be_named_and_unnamed()
     {
         await OpenAsync("Finances", "FinancesView");
         await App.Tap("Add company code");
@@ -132,7 +132,12 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
         Assert.Contains("Example Partner Ltd.", await App.WaitFor("EditB2BPaymentModeView", Patience));
         await App.Type("Name (optional)", "Company card");
         await App.Tap("Save");
-        Assert.Contains("Company card", await WaitUntilAsync(s => s.Contains("FinancesView") && s.Contains("Company card")));
+        screen = await WaitUntilAsync(s => s.Contains("FinancesView") && s.Contains("Company card"));
+        await App.Tap(After(screen, "Company card", "[button] Edit"));
+        await App.WaitFor("EditB2BPaymentModeView", Patience);
+        await App.Type("Name (optional)", "");
+        await App.Tap("Save");
+        Assert.Contains("B2B-CARD-1001", await WaitUntilAsync(s => s.Contains("FinancesView") && s.Contains("B2B-CARD-1001")));
     }
 
     [Fact]
@@ -261,6 +266,11 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
         await App.Type("First name", "Annie");
         await App.Back();
         Assert.Contains("Annie Kovacs", await App.WaitFor("MainScreenViewMenu", Patience));
+        await App.Tap("Kovacs");
+        await App.WaitFor("ProfilePageView", Patience);
+        await App.Type("First name", "Anna");
+        await App.Back();
+        await App.WaitFor("Anna Kovacs", Patience);
     }
 
     [Fact]
@@ -331,7 +341,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
         using var http = new HttpClient();
         await http.GetStringAsync($"{fixture.ServerUrl}/control/b2b?phone=%2B36{fixture.Phone}");
         await OpenAsync("Finances", "FinancesView");
-        return await WaitUntilAsync(s => s.Contains("B2B-CARD") || s.Contains("Company card"));
+        return await WaitUntilAsync(s => s.Contains("B2B-CARD"));
     }
 
     /// <summary>Taps an address field, searches the place and picks the suggestion.</summary>
