@@ -69,10 +69,10 @@ public sealed class AppFixture : IAsyncLifetime
         for (var i = 0; i < 10; i++)
         {
             var screen = await App.Show();
-            if (screen.Contains("== MainScreen")) return screen;
+            if (screen.Contains("== MainScreenViewContent")) return screen;
             await App.Back();
         }
-        return await App.WaitFor("== MainScreen", Patience);
+        return await App.WaitFor("== MainScreenViewContent", Patience);
     }
 
     /// <summary>The number of the first shown line that contains the text (for elements without a label).</summary>
