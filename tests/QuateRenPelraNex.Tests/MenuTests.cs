@@ -12,11 +12,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
 
     public Task InitializeAsync() => Task.CompletedTask;
 
-    /// <summary>Back to the main screen with the menu closed.</summary>
-    public async Task DisposeAsync()
-    {
-        if ((await fixture.ToMainScreenAsync()).Contains("MainScreenViewMenu")) await App.Back();
-    }
+    public Task DisposeAsync() => fixture.ToMainScreenAsync();
 
     [Fact]
     public async Task Job26_finances_make_a_card_the_default_and_delete_a_card()
@@ -315,10 +311,11 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
         Assert.Contains(events, e => e.StartsWith("[browser]") && e.Contains("/info/terms"));
     }
 
-    /// <summary>Opens the menu from the main screen (or uses the open menu) and one of its items.</summary>
+    /// <summary>Opens the menu from the main screen and one of its items.</summary>
     async Task<string> OpenAsync(string item, string page)
     {
-        if (!(await fixture.ToMainScreenAsync()).Contains("MainScreenViewMenu")) await App.Tap("Menu");
+        await fixture.ToMainScreenAsync();
+        await App.Tap("Menu");
         await App.Tap(item);
         return await App.WaitFor(page, Patience);
     }
