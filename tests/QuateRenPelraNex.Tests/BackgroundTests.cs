@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using QuateRen.PelraNex.Mobile.Common.Constans;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Managers;
-using QuateRen.PelraNex.Mobile.Common.Tasks;
+using QuateRen.PelraNex.Mobile.Common.Models;
 using QuateRen.PelraNex.Mobile.Common.Views.Popups;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
@@ -112,24 +112,16 @@ public sealed class BackgroundTests(AppFixture fixture)
     public async Task Logs_older_than_the_keep_interval_are_purged()
     {
         await fixture.ToMainScreenAsync();
-        var db = LocalDatabaseManager.LoggingDatabase;
+        // A log database of its own, so the running log sender can't take the lines first.
+        var db = new LoggingDatabase(Path.Combine(Path.GetTempPath(), $"logs-{Guid.NewGuid():N}.db3"));
+        db.Initalize();
         var old = DateTime.Now - CommonMobileConstans.MaximumLogKeepInterval - TimeSpan.FromDays(1);
-        int OldLogs() => db.GetLogsSynchronously(10, old.AddMinutes(-1), old.AddMinutes(1)).Length;
-        var sending = LogSenderTask.IsLogSendingEnabled;
-        LogSenderTask.IsLogSendingEnabled = false;
-        try
-        {
-            db.SaveLog(LogType.Info, "an old line", old);
-            db.SaveLog(LogType.Info, "a new line");
-            await WaitUntil(() => OldLogs() == 1);
-            db.DeleteLogsOlderThan(DateTime.Now - CommonMobileConstans.MaximumLogKeepInterval);
-            await WaitUntil(() => OldLogs() == 0);
-            Assert.NotEmpty(db.GetLogsSynchronously(1000));
-        }
-        finally
-        {
-            LogSenderTask.IsLogSendingEnabled = sending;
-        }
+        db.SaveLog(LogType.Info, "an old line", old);
+        db.SaveLog(LogType.Info, "a new line");
+        await WaitUntil(() => db.GetLogsSynchronously(10).Length == 2);
+        db.DeleteLogsOlderThan(DateTime.Now - CommonMobileConstans.MaximumLogKeepInterval);
+        await WaitUntil(() => db.GetLogsSynchronously(10, old.AddMinutes(-1), old.AddMinutes(1)).Length == 0);
+        Assert.Equal("a new line", Assert.Single(db.GetLogsSynchronously(10)).Message);
     }
 
     static Android.App.NotificationManager Notifications =>
