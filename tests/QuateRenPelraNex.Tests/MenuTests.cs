@@ -208,13 +208,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     [Fact]
     public async Task Job33_a_preorder_is_created_listed_and_deleted()
     {
-        await OpenCompanyCardAsync();
-        await App.Back();
-        await App.WaitFor("Preorders", Patience);
-        await App.Tap("Preorders");
-        await App.WaitFor("PreorderListView", Patience);
-        await App.Tap("New preorder");
-        var screen = await App.WaitFor("PreorderEditorView", Patience);
+        var screen = await OpenPreorderEditorAsync();
         await PickAddressAsync(AppFixture.Number(screen, "BoxView"), "Nyugati", "Teréz körút");
         await PickAddressAsync(Nth(await App.Show(), "BoxView", 2), "Keleti", "Kerepesi út");
         await App.Tap("Save");
@@ -235,15 +229,21 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     [Fact]
     public async Task A_preorder_needs_a_pickup_address()
     {
+        await OpenPreorderEditorAsync();
+        await App.Tap("Save");
+        await App.WaitFor("Please set the pickup address.", Patience);
+    }
+
+    /// <summary>From the company card's page back to the menu, then Preorders and a new one.</summary>
+    async Task<string> OpenPreorderEditorAsync()
+    {
         await OpenCompanyCardAsync();
         await App.Back();
         await App.WaitFor("Preorders", Patience);
         await App.Tap("Preorders");
         await App.WaitFor("PreorderListView", Patience);
         await App.Tap("New preorder");
-        await App.WaitFor("PreorderEditorView", Patience);
-        await App.Tap("Save");
-        await App.WaitFor("Please set the pickup address.", Patience);
+        return await App.WaitFor("PreorderEditorView", Patience);
     }
 
     [Fact]
@@ -335,6 +335,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     /// <summary>The server gives the customer a company card; Finances lists it (and the menu then offers pre-orders).</summary>
     async Task<string> OpenCompanyCardAsync()
     {
+        await fixture.ToMainScreenAsync();
         using var http = new HttpClient();
         await http.GetStringAsync($"{fixture.ServerUrl}/control/b2b?phone=%2B36{fixture.Phone}");
         await OpenAsync("Finances", "FinancesView");
