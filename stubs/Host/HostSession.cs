@@ -103,6 +103,17 @@ public sealed class HostSession
     /// <summary>A push message arrives; Firebase delivers it on a worker thread, as on the phone.</summary>
     public Task<string> Push(IDictionary<string, string> data) => Settled(Task.Run(() => { AppStart.Push(this, data); return ""; }));
 
+    /// <summary>The user taps a posted notification (by the number the host printed, or its title): Android sends its content intent.</summary>
+    public Task<string> Open(string notification) => Settled(_ui.Invoke(() =>
+    {
+        var manager = (Android.App.NotificationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.NotificationService);
+        var (id, posted) = manager.Active.LastOrDefault(n => n.Key.ToString() == notification || n.Value.ContentTitle?.Contains(notification, StringComparison.OrdinalIgnoreCase) == true);
+        if (posted?.ContentIntent == null) return $"no notification '{notification}' to open";
+        if (posted.AutoCancel) manager.Cancel(id);
+        posted.ContentIntent.Send();
+        return "";
+    }));
+
     public Task<string> SetOnline(bool online) => Settled(_ui.Invoke(() => { Network.SetOnline(online); return ""; }));
 
     public async Task<string> WaitAsync(TimeSpan time)
@@ -138,11 +149,12 @@ public sealed class HostSession
             "enter" => Enter(Arg(1)),
             "pick" => Pick(Arg(1), Arg(2)),
             "back" => Back(),
+            "open" => Open(Rest(1)),
             "push" => Push(command.Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(p => p.Split('=', 2))
                 .ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : "")),
             "wait" => WaitAsync(TimeSpan.FromSeconds(double.Parse(Arg(1) is "" ? "1" : Arg(1), CultureInfo.InvariantCulture))),
             "net" => SetOnline(Arg(1) != "off"),
-            _ => Task.FromResult("commands: show | tap N|text | type N text | enter N | pick N item | check N | back | push key=value ... | wait SECONDS | net on|off | quit"),
+            _ => Task.FromResult("commands: show | tap N|text | type N text | enter N | pick N item | check N | back | push key=value ... | open N|title | wait SECONDS | net on|off | quit"),
         };
     }
 

@@ -295,7 +295,8 @@ static class CustomerRoutes
             var result = !KnownAsset(s, c, r.PaymentAssetId) ? ValidationResult.AssetIDNotExists
                 : string.IsNullOrWhiteSpace(r.CostCenterName) ? ValidationResult.NoCostcenter
                 : r.Amount > 50000 ? ValidationResult.QuotaCardError : ValidationResult.Ok;
-            return new CheckPaymentAvailabilityBirdieResponse { IsAvailable = result == ValidationResult.Ok, ValidationResult = result };
+            return new CheckPaymentAvailabilityBirdieResponse { IsAvailable = result == ValidationResult.Ok, ValidationResult = result,
+                Message = result == ValidationResult.Ok ? null : $"The company payment is not available for this ride ({result})." };
         });
     }
 

@@ -247,7 +247,7 @@ public sealed class PaymentsTests(AppFixture fixture)
         await App.Tap("Close");
         await App.Tap("Teréz körút");
         await App.WaitFor(ride.Serial, AppFixture.Patience);
-        Assert.Contains("Example Trading", await App.Tap("Invoices"));
+        Assert.Contains("Example Trading", await App.Tap("Edit invoice details"));
     });
 
     [Fact]

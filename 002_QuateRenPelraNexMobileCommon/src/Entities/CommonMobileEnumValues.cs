@@ -69,7 +69,6 @@ namespace QuateRen.PelraNex.Mobile.Common.Entities
       Card = 0,
       Cash = 1,
       B2B = 2,
-      PrepaidBalance,
       Paypal,
       DigiVoucher
     }

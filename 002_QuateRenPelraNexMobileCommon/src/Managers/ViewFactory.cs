@@ -15,8 +15,9 @@ namespace QuateRen.PelraNex.Mobile.Common.Managers
         }
 
         /// <summary>
-        /// The arguments go to the view model's constructor. The view gets the view model as its
-        /// binding context before activate runs, so the view model's Navigation is set by then.
+        /// The arguments go to the view model's constructor. The view model's Navigation is set
+        /// before activate runs; the view gets the view model as its binding context only after it,
+        /// so the bindings first read the initialized values.
         /// </summary>
         public static TView CreatePage<TViewModel, TView>(bool isModal, Action<TViewModel, TView> activate, params object[] args)
             where TViewModel : ViewModel where TView : Page
@@ -28,9 +29,9 @@ namespace QuateRen.PelraNex.Mobile.Common.Managers
 
             var viewModel = (TViewModel)Activator.CreateInstance(typeof(TViewModel), args is { Length: > 0 } ? args : null);
             var view = (TView)Activator.CreateInstance(viewType);
-            view.BindingContext = viewModel;
             viewModel.Navigation ??= new ViewModelNavigation(view.Navigation);
             activate?.Invoke(viewModel, view);
+            view.BindingContext = viewModel;
             return view;
         }
     }

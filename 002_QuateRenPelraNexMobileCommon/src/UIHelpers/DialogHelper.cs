@@ -17,11 +17,12 @@ namespace QuateRen.PelraNex.Mobile.Common.UIHelpers
 
         /// <summary>
         /// Completes with true once the user confirmed, or at once when the same notice is already open.
+        /// The alert has no entry, so no <paramref name="keyboard"/> is shown.
         /// </summary>
-        public static async Task<bool> DisplayAlertDialog(string title, string content, string closeButtonValue = null, string methodCallPosition = null)
+        public static async Task<bool> DisplayAlertDialog(string title, string content, string closeButtonValue = null, Keyboard keyboard = null)
         {
             using var dialogWrapper = new BirdieDesignDialogWrapper();
-            await dialogWrapper.DisplayAlertDialog(title, content, closeButtonValue ?? Translate("OK"), Guid.NewGuid(), methodCallPosition);
+            await dialogWrapper.DisplayAlertDialog(title, content, closeButtonValue ?? Translate("OK"), Guid.NewGuid(), null);
             return true;
         }
 

@@ -157,7 +157,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Logic
                 var _customerOrderApiService = Resolver.Resolve<CustomerOrderAPIService>();
 
                 // A push can be opened long after it was sent, so the ride is re-polled first.
-                // Only a ride still in Ordered state gets the delay prompt.
+                // Only a ride still in Ordered or Accepted (driver on the way) state gets the delay
+                // prompt.
                 if (isPushNotification)
                 {
                     MobileLogger.Instance.LogInfo($"{nameof(CustomerRideLogic)} at {nameof(HandleRideDelayReceived)}: Handling started from pushnotification, getting ride state for {nameof(rideId)}: {rideId}.");
@@ -224,9 +225,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Logic
                     if (APIResponseHandler.HandleApiResponseWithoutUserDialog(pollDataResponse))
                     {
                         var rideState = pollDataResponse.RideState;
-                        // Arrival can come before or during waiting, so Ordered, WaitingForDriver
-                        // and WaitingForCustomer are all accepted. Any other state means the ride
-                        // has already moved on.
+                        // Arrival can come before or during waiting, so Ordered, Accepted,
+                        // WaitingForDriver and WaitingForCustomer are all accepted. Any other state
+                        // means the ride has already moved on.
                         if (rideState != RideStateDTO.Ordered && rideState != RideStateDTO.Accepted && rideState != RideStateDTO.WaitingForDriver && rideState != RideStateDTO.WaitingForCustomer)
                         {
                             MobileLogger.Instance.LogInfo($"{nameof(CustomerRideLogic)} at {nameof(HandleDriverArrived)}: Ride with {nameof(rideId)}: {rideId} was not in correct state. ({rideState})");

@@ -389,6 +389,16 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
                         HandleNotification(this.OnTextMessageFromServerRecieved, e);
                         break;
                     }
+                case PushNotificationType.PassengerAccountSuspended:
+                    {
+                        HandleNotification(this.OnPassengerAccountSuspendedReceived, e);
+                        break;
+                    }
+                case PushNotificationType.PassengerRegistrationDeleted:
+                    {
+                        HandleNotification(this.OnPassengerRegistrationDeletedReceived, e);
+                        break;
+                    }
                 default:
                 {
                     MobileLogger.Instance.LogWarning($"{nameof(PassengerPushNotificationManager)} at {nameof(OnNotificationReceived)}: Unknown notification type.");
@@ -413,10 +423,10 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
         try
         {
             DialogHelper.DisplayAlertDialog(
-                TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("PassengerPushNotificationManagerGeneralErrorTitle"),
-                TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(dialogContentTranslationKey),
-                TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("PassengerPushNotificationManagerGeneralErrorConfirm"),
-                null
+                title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("PassengerPushNotificationManagerGeneralErrorTitle"),
+                content: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture(dialogContentTranslationKey),
+                closeButtonValue: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("PassengerPushNotificationManagerGeneralErrorConfirm"),
+                keyboard: null
             );
         }
         catch (Exception ex)
@@ -830,10 +840,10 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
             // The dialog call's result is not awaited here. This code therefore does not make the
             // wipe wait for the user's confirmation.
             DialogHelper.DisplayAlertDialog(
-                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedTitle"),
-                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedContent"),
-                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedConfirm"),
-                    null
+                    title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedTitle"),
+                    content: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedContent"),
+                    closeButtonValue: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountSuspendedConfirm"),
+                    keyboard: null
                 );
             // Wiping and restarting is the last step, because the local state the other handlers
             // rely on is gone afterwards.
@@ -851,10 +861,10 @@ class PassengerPushNotificationManager : Common.Managers.PushNotificationManager
         {
             MobileLogger.Instance.LogInfo($"{nameof(PassengerPushNotificationManager)} at {nameof(PassengerPushNotificationManager_OnPassengerRegistrationDeletedReceived)}: Method entered.");
             DialogHelper.DisplayAlertDialog(
-                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedTitle"), 
-                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedContent"), 
-                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedConfirm"),
-                    null
+                    title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedTitle"), 
+                    content: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedContent"), 
+                    closeButtonValue: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("GeneralAccountDeletedConfirm"),
+                    keyboard: null
                 );
             // This follows the same sequence as the suspension handler: show the dialog, then wipe
             // and restart.

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using QuateRen.PelraNex.Mobile.Common.Entities;
-using QuateRen.PelraNex.Mobile.Common.ExtendedControls;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Logging;
 using QuateRen.PelraNex.Mobile.Common.UIHelpers;
@@ -205,7 +204,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             // The address search opens as a modal with no current selection, no callback and no
             // destination coordinates. Whatever is picked there is not sent back to this screen.
             Navigation.PushModalAsync<AutoCompleteSelectorViewModel>((vm, v) => vm.Initalize(
-                currentSelectedTransform: null, callback: null, destinationLatitude: null, destinationLongitude: null));
+                callBackAction: null, predefinedAddress: null, lastKnownUserLocationLatitude: null, lastKnownUserLocationLongitude: null));
         }
 
         private async void JumpTomainScreen(object obj)

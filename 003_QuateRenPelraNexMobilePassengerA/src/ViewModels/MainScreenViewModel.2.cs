@@ -759,63 +759,63 @@ public partial class MainScreenViewModel : ViewModel
 
 
 
-        /// <summary>
-        /// An unpaid ride takes priority: only its dialog is shown and the other pending items are
-        /// left for a later call.
-        /// </summary>
-        private async Task GetUnansweredPendingPaymentsFromServerAsync()
+    /// <summary>
+    /// An unpaid ride takes priority: only its dialog is shown and the other pending items are
+    /// left for a later call.
+    /// </summary>
+    private async Task GetUnansweredPendingPaymentsFromServerAsync()
+    {
+        try
         {
-            try
+            MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Getting unanswered pending payments.");
+
+            var unansweredPendingPaymentsResponse = await _customerOrderApiService.GetPendingRides();
+
+            if (await APIResponseHandler.HandleApiResponse(unansweredPendingPaymentsResponse))
             {
-                MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Getting unanswered pending payments.");
-
-                var unansweredPendingPaymentsResponse = await _customerOrderApiService.GetPendingRides();
-
-                if (await APIResponseHandler.HandleApiResponse(unansweredPendingPaymentsResponse))
+                if (unansweredPendingPaymentsResponse.UnpaidRides is not null && unansweredPendingPaymentsResponse.UnpaidRides.Any())
                 {
-                    if (unansweredPendingPaymentsResponse.UnpaidRides is not null && unansweredPendingPaymentsResponse.UnpaidRides.Any())
-                    {
-                        // Only the first unpaid ride is shown, even when the server returns
-                        // several.
-                        UIHelper.PassengerDialogHelper.DisplayUnpaidRideDialog(unansweredPendingPaymentsResponse.UnpaidRides.First(), true);
-                        return;
-                    }
-                    else if (unansweredPendingPaymentsResponse.DriverFareModifications?.Any() == true
-                             || unansweredPendingPaymentsResponse.DeletedRideFareModifications?.Any() == true
-                             || unansweredPendingPaymentsResponse.RideShareInvitations?.Count > 1)
-                    {
-                        MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Navigating to PendingPaymentsViewModel");
-                        _ = Navigation?.PushModalAsync<PendingPaymentsViewModel>(static (vm, p) => vm.Initalize());
-                    }
-
-                    // This check runs after the pending payments screen may already have been
-                    // pushed, so with two or more invitations both modals are opened.
-                    if (unansweredPendingPaymentsResponse.RideShareInvitations?.Any() == true)
-                    {
-                        MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Navigating to IncomingRideShareDetailViewModel");
-
-                        _ = Navigation?.PushModalAsync<IncomingRideShareDetailViewModel>((vm, v) =>
-                        {
-                            // Only the last invitation in the list is opened in detail.
-                            vm.Initalize(unansweredPendingPaymentsResponse.RideShareInvitations.Last().RideShareInvitationId);
-                        });
-                    }
+                    // Only the first unpaid ride is shown, even when the server returns
+                    // several.
+                    UIHelper.PassengerDialogHelper.DisplayUnpaidRideDialog(unansweredPendingPaymentsResponse.UnpaidRides.First(), true);
+                    return;
                 }
-                else
+                else if (unansweredPendingPaymentsResponse.DriverFareModifications?.Any() == true
+                         || unansweredPendingPaymentsResponse.DeletedRideFareModifications?.Any() == true
+                         || unansweredPendingPaymentsResponse.RideShareInvitations?.Count > 1)
                 {
-                    MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Could not get unanswered pending payments.");
+                    MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Navigating to PendingPaymentsViewModel");
+                    _ = Navigation?.PushModalAsync<PendingPaymentsViewModel>(static (vm, p) => vm.Initalize());
+                }
+
+                // This check runs after the pending payments screen may already have been
+                // pushed, so with two or more invitations both modals are opened.
+                if (unansweredPendingPaymentsResponse.RideShareInvitations?.Any() == true)
+                {
+                    MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Navigating to IncomingRideShareDetailViewModel");
+
+                    _ = Navigation?.PushModalAsync<IncomingRideShareDetailViewModel>((vm, v) =>
+                    {
+                        // Only the last invitation in the list is opened in detail.
+                        vm.Initalize(unansweredPendingPaymentsResponse.RideShareInvitations.Last().RideShareInvitationId);
+                    });
                 }
             }
-            catch (Exception ex)
+            else
             {
-                CommonRuntimeErrorHandler.HandleRuntimeException(
-                    ex,
-                    $"MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Exception occured at getting unanswered pending payments.",
-                    "ErrorMessageOnGetUnansweredPendingPayments");
+                MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Could not get unanswered pending payments.");
             }
-
-            MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Method finished.");
         }
+        catch (Exception ex)
+        {
+            CommonRuntimeErrorHandler.HandleRuntimeException(
+                ex,
+                $"MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Exception occured at getting unanswered pending payments.",
+                "ErrorMessageOnGetUnansweredPendingPayments");
+        }
+
+        MobileLogger.Instance.LogInfo("MainScreenViewModel at GetUnansweredPendingPaymentsFromServerAsync: Method finished.");
+    }
 
     #endregion HTTP APIs
 }

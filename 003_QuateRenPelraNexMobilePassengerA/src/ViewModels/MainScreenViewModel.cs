@@ -383,10 +383,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
         public Command OpenVoucherSelectorCommand => _openVoucherSelectorCommand ?? (_openVoucherSelectorCommand = new Command(() =>
         {
-            // Vouchers can only be chosen with cash payment. With any other mode an alert is shown
-            // and the UI mode stays as it is. This dereferences SelectedPaymentModeItem, so it
-            // assumes a payment mode has already been selected.
-            if (SelectedPaymentModeItem.PaymentMode is not PaymentModeType.Cash) //only show alert if the user want to select voucher and the selectedpaymentmode is not cash
+            // Vouchers can only be chosen with card payment. With any other mode, or none selected
+            // yet, an alert is shown and the UI mode stays as it is.
+            if (SelectedPaymentModeItem?.PaymentMode is not PaymentModeType.Card) //only show alert if the user want to select voucher and the selectedpaymentmode is not card
             {
                 DialogHelper.DisplayAlertDialog(TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("MainScreenViewModelVoucherAlertTitle"), TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("MainScreenViewModelVoucherUseVoucherChangeOnCashPaymentBody"), TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("MainScreenViewModelVoucherAlertConfirm"));
             }

@@ -53,13 +53,14 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         }
 
         /// <summary>
-        /// A ride share or pending payment answered elsewhere (popup, detail page, push) refreshes
-        /// the list; coming back to the page reloads it too.
+        /// A ride share or pending payment answered elsewhere (popup, detail page, push) or an unpaid
+        /// ride paid by card refreshes the list; coming back to the page reloads it too.
         /// </summary>
         public override void Subscribe()
         {
             base.Subscribe();
             CustomerRideLogic.RideShareRefreshed += OnRideShareRefreshed;
+            CustomerRideLogic.UnpaidRidePaymentStarted += OnUnpaidRidePaymentStarted;
             if (Rides != null)
             {
                 _ = GetPendingRidesFromServerAsync();
@@ -69,6 +70,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         public override void Unsubscribe()
         {
             CustomerRideLogic.RideShareRefreshed -= OnRideShareRefreshed;
+            CustomerRideLogic.UnpaidRidePaymentStarted -= OnUnpaidRidePaymentStarted;
             base.Unsubscribe();
         }
 
@@ -76,6 +78,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         {
             _ = GetPendingRidesFromServerAsync();
         }
+
+        private void OnUnpaidRidePaymentStarted(long rideFinancialTransactionId) => OnRideShareRefreshed();
 
         private async Task GetPendingRidesFromServerAsync()
         {

@@ -198,7 +198,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                     to: Preorder.ToAddress.Address,
                     paymentType: EnumMapper.MapPaymentModeToPaymentType(Preorder.SelectedPaymentModeItem.PaymentMode),
                     noteToDriver: Preorder.NoteToDriver,
-                    simplePayRegId: Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.PrepaidBalance
+                    simplePayRegId: Preorder.SelectedPaymentModeItem.PaymentMode == CommonEnum.PaymentModeType.Card
                              ? Preorder.SelectedPaymentModeItem.ServerID
                              : null,
                     abilities: Preorder.SelectedAbilityIds,
@@ -298,7 +298,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                     title: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("BirdieV2_PreorderEditor_PaymentMode_Title"),
                     description: TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("BirdieV2_PreorderEditor_PaymentMode_Description"),
                     values: PaymentModes,
-                    selectionDescriptions: PaymentModes.Select(z => z.PaymentMode == CommonEnum.PaymentModeType.PrepaidBalance ? $"{z.Name} ({z.CardNumber})" : z.HeaderString).ToArray()
+                    selectionDescriptions: PaymentModes.Select(z => z.PaymentMode == CommonEnum.PaymentModeType.Card ? $"{z.Name} ({z.CardNumber})" : z.HeaderString).ToArray()
                     );
                 // If the popup is dismissed and returns null, the current selection is overwritten
                 // with null. Validation then asks for a payment mode again.

@@ -8,6 +8,22 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Views;
 
 public partial class PreviousRideDetailView : ViewBase
 {
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        // Starts the overlay spinner, which stays on until the view model clears IsBusy.
+        if (BindingContext is PreviousRideDetailViewModel viewModel)
+        {
+            viewModel.IsBusy = true;
+        }
+    }
+
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+        (BindingContext as PreviousRideDetailViewModel)?.Unsubscribe();
+    }
+
     private PreviousRideDetailViewModel ViewModel
     {
         get
@@ -68,7 +84,6 @@ public partial class PreviousRideDetailView : ViewBase
         };
 
         var invoicesButton = new Button { Text = "Invoices" };
-        invoicesButton.SetBinding(Button.CommandProperty, nameof(PreviousRideDetailViewModel.EditInvoiceDetailsCommand));
 
         var editInvoiceDetailsButton = new Button { Text = "Edit invoice details" };
         editInvoiceDetailsButton.SetBinding(VisualElement.IsVisibleProperty, nameof(PreviousRideDetailViewModel.IsEditInvoiceDetailsVisible));

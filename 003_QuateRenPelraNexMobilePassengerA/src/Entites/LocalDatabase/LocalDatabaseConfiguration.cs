@@ -1,3 +1,4 @@
+using DigiTaxi.Mobile.PassengerApp.Services;
 using SQLite;
 using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 

@@ -38,6 +38,7 @@ public partial class PaymentModeReviewDialogPopup : PopupPage
     public PaymentModeReviewDialogPopup(Guid identifier, List<PaymentModeItem> paymentModes)
     {
         InitializeComponent();
+        BindingContext = this;
 
         _identifier = identifier;
         this.paymentModes = paymentModes;
