@@ -16,8 +16,6 @@ public sealed class AppFixture : IAsyncLifetime
     public string ServerUrl { get; private set; }
     public string DataFolder { get; } = Path.Combine(Path.GetTempPath(), "qrpn-tests-" + Guid.NewGuid().ToString("N"));
     public HostSession App { get; private set; }
-    /// <summary>The screen the fresh device showed once the loading screen finished.</summary>
-    public string FirstScreen { get; private set; }
     public string Phone { get; } = "30" + Random.Shared.Next(1000000, 9999999);
     bool _registered;
 
@@ -27,7 +25,7 @@ public sealed class AppFixture : IAsyncLifetime
         Server = await QuateRenPelraNex.Server.Program.StartAsync();
         ServerUrl = Server.Urls.First();
         App = await HostStart.StartAsync(new HostOptions { DataFolder = DataFolder, ServerUrl = ServerUrl });
-        FirstScreen = await App.WaitFor("RegistrationView", Patience);
+        await App.WaitFor("RegistrationView", Patience);
     }
 
     /// <summary>What the server printed (SMS codes, push messages).</summary>

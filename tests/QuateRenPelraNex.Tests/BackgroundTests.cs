@@ -37,7 +37,7 @@ public sealed class BackgroundTests(AppFixture fixture)
         await fixture.ToMainScreenAsync();
         Assert.Contains("Received", await fixture.App.Push(new Dictionary<string, string> { ["MessageType"] = "PushNotificationTester", ["Title"] = "Tester" }));
         await fixture.App.Tap("Ok");
-        await fixture.App.RunOnUi(() => { Notifications.Active.Values.Last(n => n.ContentTitle == "Tester").ContentIntent.Send(); return 0; });
+        await fixture.App.Open("Tester");
         Assert.Contains("Opened", await fixture.App.WaitFor("AlertDialogPopup", AppFixture.Patience));
         await fixture.App.Tap("Ok");
     }
@@ -67,7 +67,7 @@ public sealed class BackgroundTests(AppFixture fixture)
         var ride = await OrderAssignedRideAsync();
         await Control($"delay?ride={ride}&minutes=7");
         await fixture.App.Push(LastPush("DriverIsLate"));
-        await fixture.App.RunOnUi(() => { Notifications.Active.Values.Last(n => n.ContentTitle == "Driver Is Late").ContentIntent.Send(); return 0; });
+        await fixture.App.Open("Driver Is Late");
         Assert.Contains("7 minutes late", await fixture.App.WaitFor("YesNoPopupDialog", AppFixture.Patience));
         await fixture.App.Tap("Yes");
         await WaitUntil(() => fixture.ServerOutput.Contains($"RIDE {ride}: the customer accepted the delay"));
@@ -109,23 +109,32 @@ public sealed class BackgroundTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Logs_older_than_the_keep_interval_are_purged()
+    public async Task Logs_older_than_the_keep_interval_are_purged_at_start()
     {
-        await fixture.ToMainScreenAsync();
-        // A log database of its own, so the running log sender can't take the lines first.
-        var db = new LoggingDatabase(Path.Combine(Path.GetTempPath(), $"logs-{Guid.NewGuid():N}.db3"));
+        var folder = HostProcess.Folder();
+        var db = new LoggingDatabase(Path.Combine(Directory.CreateDirectory(Path.Combine(folder, "files")).FullName, "LoggingDB.db3"));
         db.Initalize();
         var old = DateTime.Now - CommonMobileConstans.MaximumLogKeepInterval - TimeSpan.FromDays(1);
         db.SaveLog(LogType.Info, "an old line", old);
-        db.SaveLog(LogType.Info, "a new line");
+        db.SaveLog(LogType.Info, "a new line", DateTime.Now.AddMinutes(-1));
         await WaitUntil(() => db.GetLogsSynchronously(10).Length == 2);
-        db.DeleteLogsOlderThan(DateTime.Now - CommonMobileConstans.MaximumLogKeepInterval);
-        await WaitUntil(() => db.GetLogsSynchronously(10, old.AddMinutes(-1), old.AddMinutes(1)).Length == 0);
-        Assert.Equal("a new line", Assert.Single(db.GetLogsSynchronously(10)).Message);
+        await using var phone = await HostProcess.Start(fixture.ServerUrl, folder);
+        Assert.Empty(db.GetLogsSynchronously(10, old.AddMinutes(-1), old.AddMinutes(1)));
+        Assert.Single(db.GetLogsSynchronously(10, DateTime.Now.AddMinutes(-2), DateTime.Now.AddSeconds(-30)));
     }
 
-    static Android.App.NotificationManager Notifications =>
-        (Android.App.NotificationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.NotificationService);
+    [Fact]
+    public async Task A_suspended_account_push_shows_the_notice_wipes_the_data_and_restarts_at_registration()
+    {
+        var folder = HostProcess.Folder();
+        await using var phone = await HostProcess.Registered(fixture, fixture.ServerUrl, HostProcess.NewPhone(), folder);
+        Assert.DoesNotContain("\"CustomerID\":-9223372036854775808", File.ReadAllText(Path.Combine(folder, "preferences.json")));
+        await phone.Run("push MessageType=PassengerAccountSuspended Title=Suspended");
+        await phone.WaitFor("Your account has been suspended.");
+        await phone.Run("tap OK");
+        await phone.WaitFor("RegistrationView");
+        Assert.Contains("\"CustomerID\":-9223372036854775808", File.ReadAllText(Path.Combine(folder, "preferences.json")));
+    }
 
     /// <summary>A cash ride ordered the way the app orders it, accepted by a stand-in driver.</summary>
     async Task<long> OrderAssignedRideAsync()

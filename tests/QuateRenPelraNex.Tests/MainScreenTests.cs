@@ -75,6 +75,22 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
+    public async Task Job5_a_last_address_picked_in_the_route_planner_becomes_the_destination()
+    {
+        await StartAsync();
+        await ToPaymentAsync();
+        await App.Tap("Cash");
+        await App.Tap("Order taxi");
+        await App.WaitFor("Searching for a driver", Patience);
+        await CancelOrderAsync();
+        await App.Tap("dropofficon1.png");
+        await App.WaitFor("Teréz körút 55", Patience);
+        await App.Tap("Teréz körút 55");
+        Assert.Contains("Nyugati pályaudvar", await App.WaitFor("[item] Normal taxi", Patience));
+        await App.Tap("closeicon.png");
+    }
+
+    [Fact]
     public async Task Job6_offers_are_listed_and_a_car_type_leads_to_payment()
     {
         await StartAsync();
@@ -154,7 +170,36 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job9_order_is_placed_and_the_tracker_follows_the_ride()
+    public async Task Job8_a_voucher_chosen_by_hand_with_a_card_lowers_the_charged_fare()
+    {
+        await StartAsync();
+        await App.Tap("Menu");
+        await App.Tap("Promotions");
+        await App.Type("AABBCC12345", "WELCOME");
+        await App.Tap("Use promotion code");
+        await App.WaitFor("WELCOME", Patience);
+        await App.Back();
+        await App.Back();
+        await ToPaymentAsync();
+        await App.Tap("Cash");
+        Assert.Contains("Vouchers go with card payment", await App.Tap("Choose voucher"));
+        await App.Tap("OK");
+        await ToCardAsync();
+        await App.Tap("Choose voucher");
+        await App.Tap(AppFixture.Number(await App.WaitFor("WELCOME", Patience), "WELCOME"));
+        await App.WaitFor("Order taxi", Patience);
+        await App.Tap("Order taxi");
+        await App.WaitFor("Searching for a driver", Patience);
+        var order = System.Text.RegularExpressions.Regex.Matches(fixture.ServerOutput, @"RIDE (\d+) ordered by customer \d+: .*, about (\d+) HUF").Last();
+        foreach (var step in new[] { "assign", "arrive", "pickup", "finish" })
+            await Control($"{step}?ride={order.Groups[1].Value}");
+        await App.WaitFor("== RatingPopup", Patience);
+        Assert.Contains($"RIDE {order.Groups[1].Value} finished: {int.Parse(order.Groups[2].Value) - 1000} HUF", fixture.ServerOutput);
+        await App.Tap("OK");
+    }
+
+    [Fact]
+    public async Task Job9_order_is_placed_and_the_tracker_searches_for_a_driver()
     {
         await StartAsync();
         await ToPaymentAsync();
@@ -162,20 +207,45 @@ public sealed class MainScreenTests(AppFixture fixture)
         await App.Tap("Order taxi");
         await App.WaitFor("Searching for a driver", Patience);
         Assert.Matches(@"RIDE \d+ ordered by customer \d+: Deák Ferenc tér -> Nyugati pályaudvar", fixture.ServerOutput);
-        await Control("assign");
-        await App.WaitFor("Arrives in", Patience);
-        await Control("arrive");
-        await App.WaitFor("Driver arrived", Patience);
-        await App.Tap("Skip");
-        await Control("pickup");
-        await App.WaitFor("Ride in progress", Patience);
-        await Control("finish");
-        var screen = await App.WaitFor("RatingPopup", Patience);
-        var stars = screen.Split('\n').Where(l => l.Contains("star_")).Select(l => l.Trim().Split(' ')[0]).ToList();
-        await App.Tap(stars[4]);
-        await App.Tap(stars[9]);
-        await App.Tap("OK");
-        await App.WaitFor("== MainScreenViewContent", Patience);
+        await CancelOrderAsync();
+    }
+
+    [Fact]
+    public async Task Job9_a_refused_card_offers_the_payment_modes_again_and_the_order_goes_on_with_the_chosen_one()
+    {
+        await StartAsync();
+        await ToPaymentAsync();
+        await ToCardAsync();
+        await Control("card-fails?value=true");
+        try
+        {
+            var popup = await App.Tap("Order taxi");
+            popup = await App.WaitFor("== PaymentModeReviewDialogPopup", Patience);
+            Assert.Contains("****", popup);
+            await App.Tap(AppFixture.Number(popup, "[tap] Cash"));
+            await App.Tap("Select");
+            await App.WaitFor("Searching for a driver", Patience);
+            Assert.Matches(@"RIDE \d+ ordered by customer \d+: Deák Ferenc tér -> Nyugati pályaudvar", fixture.ServerOutput);
+        }
+        finally
+        {
+            await Control("card-fails?value=false");
+        }
+        await CancelOrderAsync();
+    }
+
+    [Fact]
+    public async Task Back_key_steps_back_through_the_order_and_asks_before_leaving()
+    {
+        await StartAsync();
+        await ToPaymentAsync();
+        await App.Back();
+        await App.WaitFor("[item] Normal taxi", Patience);
+        await App.Back();
+        await App.WaitFor("[tap] Deák Ferenc tér", Patience);
+        Assert.Contains("Do you want to close the app?", await App.Back());
+        await App.Tap("Stay");
+        Assert.Contains("== MainScreenViewContent", await App.Show());
     }
 
     [Fact]
@@ -192,9 +262,7 @@ public sealed class MainScreenTests(AppFixture fixture)
         Assert.DoesNotContain("Searching for a driver", await App.Show());
         await App.Tap("Order taxi");
         await App.WaitFor("Searching for a driver", Patience);
-        await App.Tap("Cancel order");
-        await App.Tap("Yes, cancel");
-        await App.WaitFor("== MainScreenViewContent", Patience);
+        await CancelOrderAsync();
     }
 
     /// <summary>The main screen in address selecting mode, the pickup found from the device's location.</summary>
@@ -213,6 +281,32 @@ public sealed class MainScreenTests(AppFixture fixture)
         await App.WaitFor(suggestion, Patience);
         await App.Tap(suggestion);
         return await App.WaitFor("[item] Normal taxi", Patience);
+    }
+
+    /// <summary>On the payment step: the customer's bank card (registered on Finances first when there is none) is chosen.</summary>
+    async Task ToCardAsync()
+    {
+        if (!(await App.Show()).Contains("****"))
+        {
+            await App.Tap("Back");
+            await App.Tap("closeicon.png");
+            await App.Tap("Menu");
+            await App.Tap("Finances");
+            await App.Tap("Add new card");
+            await App.WaitFor("SimplePayCardAddView", Patience);
+            await App.Tap("Register test card");
+            await App.WaitFor("MainScreenViewMenu", Patience);
+            await App.Back();
+            await ToPaymentAsync();
+        }
+        await App.Tap(AppFixture.Number(await App.Show(), "****"));
+    }
+
+    async Task CancelOrderAsync()
+    {
+        await App.Tap("Cancel order");
+        await App.Tap("Yes, cancel");
+        await App.WaitFor("== MainScreenViewContent", Patience);
     }
 
     async Task ToPaymentAsync()

@@ -206,11 +206,22 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Job33_a_preorder_is_created_listed_and_deleted()
+    public async Task Job33_a_preorder_paid_by_card_is_created_listed_and_deleted()
     {
-        var screen = await OpenPreorderEditorAsync();
+        var screen = await OpenPreorderEditorAsync(withCard: true);
+        var (date, earliest, latest) = await App.RunOnUi(() =>
+        {
+            var picker = App.Window.Page.Navigation.ModalStack.Last().GetVisualTreeDescendants().OfType<DatePicker>().Single();
+            return (picker.Date.Value, picker.MinimumDate.Value, picker.MaximumDate.Value);
+        });
+        Assert.InRange(earliest, DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1));
+        Assert.InRange(date, earliest, latest);
+        Assert.True(latest > DateTime.Today);
         await PickAddressAsync(AppFixture.Number(screen, "BoxView"), "Nyugati", "Teréz körút");
         await PickAddressAsync(Nth(await App.Show(), "BoxView", 2), "Keleti", "Kerepesi út");
+        await App.Tap(After(await App.Show(), "Payment mode", "[tap]"));
+        var card = Lines(await App.WaitFor("(****", Patience)).First(l => l.Contains("(****"));
+        await App.Tap(card.Split(' ')[0]);
         await App.Tap("Save");
         screen = await WaitUntilAsync(s => s.Contains("CostCenterChooserView") || s.Contains("PreorderListView"));
         if (screen.Contains("CostCenterChooserView"))
@@ -220,6 +231,8 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
         }
         screen = await WaitUntilAsync(s => s.Contains("PreorderListView") && s.Contains("Teréz körút 55"));
         Assert.Contains("Kerepesi út 2", screen);
+        Assert.Contains(card[(card.IndexOf(' ', card.IndexOf(']')) + 1)..card.IndexOf(" (****")], screen);
+        Assert.DoesNotContain("Unknown payment mode", screen);
         await App.Tap("Delete");
         await App.WaitFor("Delete preorder", Patience);
         await App.Tap("Delete");
@@ -235,9 +248,9 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     /// <summary>From the company card's page back to the menu, then Preorders and a new one.</summary>
-    async Task<string> OpenPreorderEditorAsync()
+    async Task<string> OpenPreorderEditorAsync(bool withCard = false)
     {
-        await OpenCompanyCardAsync();
+        if (!(await OpenCompanyCardAsync()).Contains("**** ****") && withCard) await RegisterCardAsync();
         await App.Back();
         await App.WaitFor("Preorders", Patience);
         await App.Tap("Preorders");

@@ -29,9 +29,7 @@ public sealed class PaymentsTests(AppFixture fixture)
         var json = Regex.Matches(fixture.ServerOutput, @"PUSH to customer \d+: (\{.*\})").Last(m => m.Value.Contains($"\"MessageType\":\"{type}\",\"{key}\":\"{id}\"")).Groups[1].Value;
         var data = JsonSerializer.Deserialize<Dictionary<string, string>>(json);
         await App.Push(data);
-        var notifications = (Android.App.NotificationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.NotificationService);
-        await App.RunOnUi(() => { notifications.Active.Values.Last(n => n.ContentTitle == data["Title"]).ContentIntent.Send(); return 0; });
-        return await App.WaitAsync(TimeSpan.Zero);
+        return await App.Open(data["Title"]);
     }
 
     async Task<string> Menu(string item)

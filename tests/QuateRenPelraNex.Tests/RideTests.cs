@@ -148,9 +148,19 @@ public sealed class RideTests(AppFixture fixture)
         await App.Tap("Clean car");
         await App.Tap("OK");
         await WaitUntil(() => fixture.ServerOutput.Contains($"RIDE {ride} rated: driver 4, car 5, options [12] Thanks"));
-        await App.RunOnUi(() => { _ = CustomerRateLogic.DisplayRatingDialog(ride); return Task.CompletedTask; });
+        await App.Push(new Dictionary<string, string> { ["MessageType"] = "RideRatingRequired", ["RideId"] = ride.ToString(), ["Title"] = "Rate your ride" });
+        await App.Open("Rate your ride");
         Assert.Contains("You have already rated this ride.", await App.WaitFor("Already rated", Patience));
         await App.Tap("OK");
+    }
+
+    [Fact]
+    public async Task Back_key_on_the_tracker_asks_before_leaving()
+    {
+        await OrderAsync();
+        Assert.Contains("Do you want to close the app?", await App.Back());
+        await App.Tap("Stay");
+        await CancelAsync();
     }
 
     [Fact]

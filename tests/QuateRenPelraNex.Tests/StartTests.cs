@@ -8,9 +8,10 @@ namespace QuateRenPelraNex.Tests;
 public sealed class StartTests(AppFixture fixture)
 {
     [Fact]
-    public void Fresh_device_ends_on_the_registration_screen()
+    public async Task Fresh_device_ends_on_the_registration_screen()
     {
-        Assert.Contains("RegistrationView", fixture.FirstScreen);
+        await using var phone = await HostProcess.Start(fixture.ServerUrl, HostProcess.Folder());
+        Assert.Contains("== RegistrationView", await phone.WaitFor("Send SMS code"));
     }
 
     [Fact]
