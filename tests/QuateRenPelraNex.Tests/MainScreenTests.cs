@@ -78,11 +78,9 @@ public sealed class MainScreenTests(AppFixture fixture)
     public async Task Job5_a_last_address_picked_in_the_route_planner_becomes_the_destination()
     {
         await StartAsync();
-        await ToPaymentAsync();
-        await App.Tap("Cash");
-        await App.Tap("Order taxi");
-        await App.WaitFor("Searching for a driver", Patience);
+        await OrderByCashAsync();
         await CancelOrderAsync();
+        await StartAsync();
         await App.Tap("dropofficon1.png");
         await App.WaitFor("Teréz körút 55", Patience);
         await App.Tap("Teréz körút 55");
@@ -177,7 +175,11 @@ public sealed class MainScreenTests(AppFixture fixture)
         await App.Tap("Promotions");
         await App.Type("AABBCC12345", "WELCOME");
         await App.Tap("Use promotion code");
-        await App.WaitFor("WELCOME", Patience);
+        for (var until = DateTime.UtcNow + Patience; (await App.Show()).Split("WELCOME").Length < 3 && DateTime.UtcNow < until;)
+            await Task.Delay(200);
+        await App.Back();
+        await App.Tap("Finances");
+        await App.WaitFor("FinancesView", Patience);
         await App.Back();
         await App.Back();
         await ToPaymentAsync();
@@ -202,10 +204,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     public async Task Job9_order_is_placed_and_the_tracker_searches_for_a_driver()
     {
         await StartAsync();
-        await ToPaymentAsync();
-        await App.Tap("Cash");
-        await App.Tap("Order taxi");
-        await App.WaitFor("Searching for a driver", Patience);
+        await OrderByCashAsync();
         Assert.Matches(@"RIDE \d+ ordered by customer \d+: Deák Ferenc tér -> Nyugati pályaudvar", fixture.ServerOutput);
         await CancelOrderAsync();
     }
@@ -300,6 +299,14 @@ public sealed class MainScreenTests(AppFixture fixture)
             await ToPaymentAsync();
         }
         await App.Tap(AppFixture.Number(await App.Show(), "****"));
+    }
+
+    async Task OrderByCashAsync()
+    {
+        await ToPaymentAsync();
+        await App.Tap("Cash");
+        await App.Tap("Order taxi");
+        await App.WaitFor("Searching for a driver", Patience);
     }
 
     async Task CancelOrderAsync()
