@@ -129,6 +129,9 @@ public sealed class BackgroundTests(AppFixture fixture)
         var folder = HostProcess.Folder();
         await using var phone = await HostProcess.Registered(fixture, fixture.ServerUrl, HostProcess.NewPhone(), folder);
         Assert.DoesNotContain("\"CustomerID\":-9223372036854775808", File.ReadAllText(Path.Combine(folder, "preferences.json")));
+        // The main screen's start-up calls (pickup geocoding, payment modes) have answered before the push.
+        await phone.WaitFor("[tap] Deák Ferenc tér");
+        await phone.Run("wait 2");
         await phone.Run("push MessageType=PassengerAccountSuspended Title=Suspended");
         await phone.WaitFor("Your account has been suspended.");
         await phone.Run("tap OK");
