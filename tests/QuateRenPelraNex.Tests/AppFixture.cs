@@ -60,7 +60,7 @@ public sealed class AppFixture : IAsyncLifetime
         return await App.Show();
     }
 
-    /// <summary>Registers once, then goes back (popups, modals, pages) until the main screen shows.</summary>
+    /// <summary>Registers once, then goes back (popups, modals, pages; a ride in progress is cancelled) until the main screen shows.</summary>
     public async Task<string> ToMainScreenAsync()
     {
         await RegisterAsync();
@@ -68,7 +68,10 @@ public sealed class AppFixture : IAsyncLifetime
         {
             var screen = await App.Show();
             if (screen.Contains("== MainScreenViewContent")) return screen;
-            await App.Back();
+            if (screen.Contains("Do you want to close the app?")) await App.Tap("Stay");
+            else if (screen.Contains("[button] Cancel order")) await App.Tap("Cancel order");
+            else if (screen.Contains("Do you want to cancel your order?")) await App.Tap("Yes, cancel");
+            else await App.Back();
         }
         return await App.WaitFor("== MainScreenViewContent", Patience);
     }

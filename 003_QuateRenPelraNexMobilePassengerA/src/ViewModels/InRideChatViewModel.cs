@@ -85,8 +85,10 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             _rideId = rideId;
 
             // The refresh is not awaited. Earlier messages arrive through
-            // OnPreviousMessagesUpdated, which is only handled after OnViewAppearing subscribes.
+            // OnPreviousMessagesUpdated, so the handlers are attached before it starts and a
+            // history that comes back before the view appears is not missed.
             // This continuation only reports a failed or empty result.
+            SubscribeEvents();
             _passengerChatManager.RefreshRideChatMessagesAsync(false)
                 .ContinueWith(x =>
                 {
