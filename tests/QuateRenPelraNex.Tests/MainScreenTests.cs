@@ -218,8 +218,8 @@ public sealed class MainScreenTests(AppFixture fixture)
         await Control("card-fails?value=true");
         try
         {
-            var popup = await App.Tap("Order taxi");
-            popup = await App.WaitFor("== PaymentModeReviewDialogPopup", Patience);
+            await App.Tap("Order taxi");
+            var popup = await App.WaitFor("== PaymentModeReviewDialogPopup", Patience);
             Assert.Contains("****", popup);
             await App.Tap(AppFixture.Number(popup, "[tap] Cash"));
             await App.Tap("Select");
