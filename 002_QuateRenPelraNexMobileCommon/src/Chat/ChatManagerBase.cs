@@ -81,9 +81,13 @@ namespace QuateRen.PelraNex.Mobile.Common.Chat
                 try
                 {
                     await this.semaphore.WaitAsync();
-                    // An exception from SendMessages leaves the loop and ends background sending
-                    // for this instance; the finally still frees the semaphore.
+                    // An exception from SendMessages is logged and the next pass tries again;
+                    // the finally still frees the semaphore.
                     await SendMessages();
+                }
+                catch (Exception ex)
+                {
+                    Logging.MobileLogger.Instance.LogInfo($"{nameof(ChatManagerBase)} SendMessages failed: {ex}");
                 }
                 finally
                 {
