@@ -45,6 +45,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Communication
 		/// Disconnect empties it, and the next Connect registers the chat handlers again.
 		/// </summary>
 		private List<IDisposable> _events;
+		private bool _technicalChatSubscribed;
 		private IDictionary<string, string> _httpHeaders;
 
 		public event EventHandler<CommonMobileEnumValues.ConnectionQuality> ConnectionQualityChanged;
@@ -110,6 +111,8 @@ namespace QuateRen.PelraNex.Mobile.Common.Communication
 			_hubConnection.Closed += OnConnectionClosed;
 			_hubConnection.Reconnecting += OnReconnecting;
 			_hubConnection.Reconnected += OnReconnected;
+			// The new connection has no handlers yet, so the next Connect registers the chat handlers.
+			_technicalChatSubscribed = false;
 			// Set only after the handlers are attached, so Connect does not build a second
 			// connection.
 			_initalized = true;
@@ -171,6 +174,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Communication
 			AuditLogger.Instance.LogAudit(CommonMobileEnumValues.AuditGeneralActionType.SignalRReconnected,
 				"SignalRCommunicator-OnReconnected", null, null);
 			MobileLogger.Instance.LogInfo($"{nameof(SignalRCommunicator)} at {nameof(OnReconnected)}: Reconnected. {arg}");
+			EvaluateConnectionQuality(HubConnectionState.Connected);
 		}
 
 		private async Task OnReconnecting(Exception exception)
@@ -199,8 +203,12 @@ namespace QuateRen.PelraNex.Mobile.Common.Communication
 			}
 
 			// Registers the chat handlers before StartAsync, so messages pushed right after the
-			// handshake are not missed. This also runs when the connection is already up.
-			SubscribeToTechnicalChatEvents();
+			// handshake are not missed. They are registered only once until unsubscribed.
+			if (!_technicalChatSubscribed)
+			{
+				SubscribeToTechnicalChatEvents();
+				_technicalChatSubscribed = true;
+			}
 			MobileLogger.Instance.LogInfo($"{nameof(SignalRCommunicator)} at {nameof(Connect)}: ConnectionState={_hubConnection.State}");
 			// Any state other than Disconnected (Connecting, Connected, Reconnecting) is left
 			// alone. StartAsync is allowed only from Disconnected.
@@ -214,6 +222,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Communication
 			{
 				MobileLogger.Instance.LogInfo($"{nameof(SignalRCommunicator)} at {nameof(Connect)}: Starting connection");
 				await _hubConnection.StartAsync();
+				EvaluateConnectionQuality(_hubConnection.State);
 			}
 			catch (Exception e)
 			{
@@ -337,6 +346,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Communication
 			}
 
 			_events.Clear();
+			_technicalChatSubscribed = false;
 		}
 
 		/// <summary>
