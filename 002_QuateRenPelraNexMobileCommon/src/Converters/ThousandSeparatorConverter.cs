@@ -38,7 +38,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Converters
             double result = 0;
             // NumberStyles.Any with the invariant culture accepts "1 234.50"-style text; anything
             // unparsable becomes 0, so it cannot be told apart from a real 0.
-            if (double.TryParse(value.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat, out result) == false)
+            if (double.TryParse(value.ToString().Replace(" ", string.Empty), NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat, out result) == false)
             {
                 return 0;
             }
