@@ -16,7 +16,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Extensions.MarkupExtensions
         {
             get
             {
-                // MainPage height is 0 before the first layout, and also when there is no
+                // MainPage height is -1 before the first layout, and 0 when there is no
                 // MainPage.
                 double screenHeight = Application.Current.MainPage?.Height ?? 0;
 
@@ -30,7 +30,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Extensions.MarkupExtensions
 
 				// Before layout, the physical display height is divided by density to give
 				// device-independent units; for example, 2400 / 3 = 800.
-				if (screenHeight == 0)
+				if (screenHeight <= 0)
 					return DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density;
 
 				return _tallestScreenHeight;
@@ -54,7 +54,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Extensions.MarkupExtensions
                     return _widestScreenWidth;
                 }
 
-				if (screenWidth == 0)
+				if (screenWidth <= 0)
 					return DeviceDisplay.MainDisplayInfo.Width / DeviceDisplay.MainDisplayInfo.Density;
 
 				return _widestScreenWidth;
