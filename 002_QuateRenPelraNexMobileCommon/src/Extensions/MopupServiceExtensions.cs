@@ -11,7 +11,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Extensions
     public static class MopupServiceExtensions
     {
         /// <summary>
-        /// Null is returned when nothing matches or on error, so a caller that awaits the result
+        /// Null is returned on error, so a caller that awaits the result
         /// directly gets a NullReferenceException.
         /// </summary>
         public static Task PopLastByTypeAsync<T>(this IPopupNavigation navigation, bool animate = true)
@@ -20,7 +20,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Extensions
             {
                 var popups = navigation.PopupStack.Where(p => p is T);
                 if (popups == null || popups.Count() == 0)
-                    return null;
+                    return Task.CompletedTask;
 
                 // Only the topmost popup of type T is removed; older ones stay on the stack.
                 var last = popups.Last();
