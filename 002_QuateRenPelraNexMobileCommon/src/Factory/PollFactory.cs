@@ -33,6 +33,11 @@ namespace QuateRen.PelraNex.Mobile.Common.Factory
 		static Task _mainExecuteTask = null;
 
 		/// <summary>
+		/// Indicates whether a MainExecute loop is currently alive.
+		/// </summary>
+		static bool _mainExecuteRunning = false;
+
+		/// <summary>
 		/// Contains the pollTask.
 		/// </summary>
 		static ConcurrentDictionary<Guid, PollFactoryTask> _pollTaskList = null;
@@ -156,13 +161,14 @@ namespace QuateRen.PelraNex.Mobile.Common.Factory
 				{
 					// A new loop starts only when none exists or the previous one has completed,
 					// so repeated resume or online events never run two loops at once.
-					if (_mainExecuteTask == null || (_mainExecuteTask?.IsCompleted ?? false))
+					_executionEnabled = true;
+					if (!_mainExecuteRunning)
 					{
-						_executionEnabled = true;
 						// MainExecute is async void, so the task returned here completes at the
-						// first await and not when the loop ends. While the loop waits on its
-						// delay, this check sees a completed task and starts another loop.
+						// first await and not when the loop ends. The running flag tracks the
+						// loop itself and is cleared by the loop when it exits.
 						_mainExecuteTask = Task.Factory.StartNew(MainExecute);
+						_mainExecuteRunning = true;
 					}
 				}
 			}
@@ -193,10 +199,14 @@ namespace QuateRen.PelraNex.Mobile.Common.Factory
 
 						// The flag is checked only once per task, so an empty list keeps the loop
 						// alive even after a stop request.
-						if (_executionEnabled == false)
+						lock (_mainExecutionLock)
 						{
-							MobileLogger.Instance.LogInfo($"PollFactory at MainExecute: Polling factory MainExecute stop requested");
-							return;
+							if (_executionEnabled == false)
+							{
+								_mainExecuteRunning = false;
+								MobileLogger.Instance.LogInfo($"PollFactory at MainExecute: Polling factory MainExecute stop requested");
+								return;
+							}
 						}
 
 						var task = currentPollTaskKV.Value;
@@ -258,6 +268,10 @@ namespace QuateRen.PelraNex.Mobile.Common.Factory
 			}
 			catch (Exception ex)
 			{
+				lock (_mainExecutionLock)
+				{
+					_mainExecuteRunning = false;
+				}
 				MobileLogger.Instance.LogException(ex, "PollFactory at MainExecute: Main executing failed, exception occured");
 			}
 
@@ -282,10 +296,6 @@ namespace QuateRen.PelraNex.Mobile.Common.Factory
 				pollTask.LastInvoked = DateTime.Now;
 				result = await pollTask.ExecutingAction.Invoke(pollTask.ExecutingActionParameters);
 				await pollTask.CallBackAction.Invoke(result);
-
-				// IsRunning is reset only on success. After any exception the task stays marked as
-				// running, so it is skipped on every later pass.
-				pollTask.IsRunning = false;
 			}
 
 			catch (PollCancelledException pex)
@@ -306,6 +316,11 @@ namespace QuateRen.PelraNex.Mobile.Common.Factory
 				{
 					MobileLogger.Instance.LogException(inntex, "PollFactory at ExecuteCustomLogic: Could not invoke exception callback action");
 				}
+			}
+			finally
+			{
+				// IsRunning is reset after every run, so the task is polled again on later passes.
+				pollTask.IsRunning = false;
 			}
 		}
 
