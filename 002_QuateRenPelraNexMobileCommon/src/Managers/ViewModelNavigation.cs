@@ -674,8 +674,8 @@ namespace QuateRen.PelraNex.Mobile.Common.Managers
         public async Task PopAllModalAsync()
         {
             MobileLogger.Instance.LogInfo("Popping all modal pages from modalstack");
-            // Loops until the stack is empty. A pop that throws is logged and retried, so if the
-            // same pop keeps failing this loop never ends.
+            // Loops until the stack is empty. A pop that throws is logged and the loop stops, so
+            // a pop that keeps failing cannot hold up the caller.
             while (ModalStack?.Any() == true)
             {
                 try
@@ -685,6 +685,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Managers
                 catch (Exception ex)
                 {
                     MobileLogger.Instance.LogException(ex, nameof(ViewModelNavigation) + " at " + nameof(PopAllModalAsync) + ": Could not pop modal, exception occured.");
+                    break;
                 }
             }
         }
@@ -714,7 +715,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Managers
             }
             // Stack.Pop throws when the mirror is already empty. There is no try here, so that
             // exception reaches the caller, and in PopAllModalAsync it is caught and the loop
-            // repeats.
+            // stops.
             PopPageFromModalStack();
 
             // Once the last modal is gone, the root regains its subscription. Otherwise the new
