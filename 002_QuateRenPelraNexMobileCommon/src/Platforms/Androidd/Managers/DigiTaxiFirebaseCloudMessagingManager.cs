@@ -487,7 +487,9 @@ public class DigiTaxiFirebaseCloudMessagingManager
 
         var notificationManager = GetNotificationManager(fcmServiceContext);
         // MessageType selects the channel by push type name, falling back to the default channel.
-        var notificationChannel = GetNotificationChannelForPushType(fcmServiceContext, messageType?.ToString(), notificationManager);
+        var notificationChannel = (int)Build.VERSION.SdkInt >= 26
+            ? GetNotificationChannelForPushType(fcmServiceContext, messageType?.ToString(), notificationManager)
+            : null;
 
         // The sound and vibration set here only take effect below API 26; on newer versions the
         // channel decides.
@@ -528,7 +530,10 @@ public class DigiTaxiFirebaseCloudMessagingManager
                 // over the lock screen while the dismiss request is pending.
                 WindowManager.AddDismissKeyguardAndShowWhenLockedAndTurnScreenOnFlags();
 
-                keyguardManager.RequestDismissKeyguard(Platform.CurrentActivity, null);
+                if ((int)Build.VERSION.SdkInt >= 26)
+                {
+                    keyguardManager.RequestDismissKeyguard(Platform.CurrentActivity, null);
+                }
 
                 // After 30 seconds the flags are cleared, so the activity does not keep waking the
                 // screen or staying above the lock screen. Returning false makes the timer run
