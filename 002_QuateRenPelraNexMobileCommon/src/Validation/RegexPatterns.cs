@@ -2,7 +2,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Validation
 {
     public static class RegexPatterns
     {
-        public const string BankAccountNumberPattern = @"^(\d{8}-\d{8}-\d{8})|(\d{8}\d{8}\d{8})$";
+        public const string BankAccountNumberPattern = @"^(?:(\d{8}-\d{8}-\d{8})|(\d{8}\d{8}\d{8}))$";
 
         public const string NamePattern = @"^[\p{L}-\.\s']+$";
 
@@ -15,7 +15,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Validation
 
         public const string ZipCodePattern = @"\d{4}";
 
-        public const string EmailAddressPattern = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$";
+        public const string EmailAddressPattern = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$";
 
         public const string NumbersOnlyPattern = @"\d+";
 
