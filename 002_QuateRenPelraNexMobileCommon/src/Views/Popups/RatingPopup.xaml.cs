@@ -25,7 +25,7 @@ public partial class RatingPopup:PopupPage, INotifyPropertyChanged
     private ObservableCollection<PredefinedRatingTextItem> _availablePredefinedTexts;
     public ObservableCollection<PredefinedRatingTextItem> AvailablePredefinedTexts { get => _availablePredefinedTexts; set { if (_availablePredefinedTexts == value) return; _availablePredefinedTexts = value; } }
 
-    public string SelectedPredefinedTextsString => ((AvailablePredefinedTexts == null) || (AvailablePredefinedTexts.Count == 0)) ? TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("PlaceholderRaterPopupPredefinedText") : String.Join(", ", AvailablePredefinedTexts.Select(y => y.IsSelected));
+    public string SelectedPredefinedTextsString => ((AvailablePredefinedTexts == null) || (AvailablePredefinedTexts.Count == 0)) ? TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("PlaceholderRaterPopupPredefinedText") : String.Join(", ", AvailablePredefinedTexts.Where(y => y.IsSelected).Select(y => y.Text));
 
     private CommonMobileEnumValues.RatingPopupUIMode _uiMode;
     public CommonMobileEnumValues.RatingPopupUIMode UIMode
