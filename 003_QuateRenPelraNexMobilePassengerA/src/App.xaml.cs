@@ -109,24 +109,23 @@ public partial class App : Application
             // The loading page is recorded as the root so the navigation state can later hand it
             // back as RootPage when the app is restored.
             ViewModelNavigation.SetLastNavigatedRootPage(MainPage);
+
+            // The push handlers are attached only on the first start, so they are added once per
+            // process rather than once per constructor run.
+            SubscribeToNotifications();
         }
         else //App has been initiazed.
         {
             SavedViewModelNavigationState vmState = ViewModelNavigation.SavedViewModelNavigationState;
 
             // BuildIOC is not run on this path, so the manager comes from the container filled on
-            // the first start. SubscribeToNotifications below needs this field set before it runs
-            // on Android.
+            // the first start. The push notification handlers of this instance need this field set.
             _passengerPushNotificationManager = Resolver.Resolve<PassengerPushNotificationManager>();
 
             MainPage = vmState.RootPage;
             vmState.RootViewModel?.Subscribe();
             OnResume(); //Manually invoking OnResume because it is only called when the app is really in the background and gets to foreground. 
         }
-
-        // This runs on both branches, so the push handlers are attached again every time the
-        // constructor runs.
-        SubscribeToNotifications();
 
         // The flag is reset on every construction, whether the start is fresh or restored.
         ApplicationLifeCycleManager.IsApplicationTerminated = false;
