@@ -45,8 +45,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Entites
             LastName = dto.LastName;
             Email = dto.Email;
             IsProfileCreateAllowed = dto.IsProfileCreateAllowed;
-            // IsNewsLetterAllowed is filled from the DTO's IsProfileCreateAllowed here.
-            IsNewsLetterAllowed = dto.IsProfileCreateAllowed;
+            // IsNewsLetterAllowed is filled from the DTO's IsNewsLetterAllowed here.
+            IsNewsLetterAllowed = dto.IsNewsLetterAllowed;
         }
 
         public ServiceData.DTOs.CustomerData.CustomerData MapToDTO()
