@@ -65,6 +65,7 @@ public class CustomMapHandler : MapHandler
             {
                 marker.Remove();
             }
+            customHandler.Markers.Clear();
             customHandler.AddPins(map.Pins);
         }
     }
