@@ -33,6 +33,7 @@ public class LoginManager
 
     private object _isLoginEnabledLock;
     private bool _isLoginEnabled;
+    private bool _isAfterLoginStartDataSaved;
 
     public event EventHandler? OnCustomerLoggedIn;
     public event EventHandler? OnActiveTermsAndConditionsLoadFailed;
@@ -339,6 +340,10 @@ public class LoginManager
     {
         await GetB2BPaymentModesAsync();
         await GetAfterLoginStartData();
+        if (!_isAfterLoginStartDataSaved)
+        {
+            return;
+        }
         await ImageLogic.GetAndSaveProfilePictureFromServer();
 
         IsCustomerLoggedIn = true;
@@ -374,6 +379,7 @@ public class LoginManager
     {
         try
         {
+            _isAfterLoginStartDataSaved = false;
             GetAfterLoginStartDataAPIResponse loginStartDataResponse = await _customerAPIService.GetAfterLoginStartData();
 
             // Without start data the app cannot continue, so a null or unsuccessful response leads
@@ -414,7 +420,7 @@ public class LoginManager
                 ServerID = k.Id,
                 AbilityType = 0
 
-            }).ToList();
+            }).ToList() ?? new List<AbilityLite>();
 
             availableAbilities.AddRange(loginStartDataResponse.ExtraAbilities?.Select(k => new AbilityLite()
             {
@@ -423,7 +429,7 @@ public class LoginManager
                 ServerID = k.Id,
                 AbilityType = 1
 
-            }));
+            }) ?? Enumerable.Empty<AbilityLite>());
 
             await PassengerLocalDatabaseManager.PassengerLocalDatabase.ReplaceAvailableAbilitiesAsync(availableAbilities.ToArray());
 
@@ -455,6 +461,7 @@ public class LoginManager
             _preferenceCacheInstance.CustomerPromotionCodeToShare = loginStartDataResponse.InvitationCode;
             _preferenceCacheInstance.DispatcherHQPhoneNumber = loginStartDataResponse.DispatcherHQPhoneNumber;
             _preferenceCacheInstance.LightWeightOfferRefreshTimeInSec = loginStartDataResponse.LightWeightOfferRefreshTimeInSec;
+            _isAfterLoginStartDataSaved = true;
 
             return;
         }
