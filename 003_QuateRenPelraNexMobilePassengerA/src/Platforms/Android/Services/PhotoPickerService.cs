@@ -44,13 +44,17 @@ public class PhotoPickerService : IPhotoPickerService
         MainActivity.ImageUri = photoURI;
 
         var takePhoto = new Intent(MediaStore.ActionImageCapture);
-        // With no camera app the intent is not started, yet a task is still returned and stays
-        // pending until completed elsewhere.
+        // With no camera app the intent is not started and a task completed with null is
+        // returned.
         if (takePhoto.ResolveActivity(Platform.CurrentActivity.PackageManager) != null)
         {
             takePhoto.PutExtra(MediaStore.ExtraOutput, photoURI!);
             Platform.CurrentActivity.StartActivityForResult(takePhoto, 100);
 
+        }
+        else
+        {
+            return Task.FromResult<string?>(null);
         }
 
         var activity = Platform.CurrentActivity as MainActivity;
