@@ -246,8 +246,9 @@ public partial class PassengerAppMap : ContentView
     {
         if (bindable is PassengerAppMap map && newValue is bool isMoveAllowed)
         {
-            // The custom map's zoom control visibility is set again from AreZoomControlsVisible
-            // whenever moving is switched on or off.
+            // AreZoomControlsVisible follows the move-allowed flag, and the custom map's zoom
+            // control visibility is set from it whenever moving is switched on or off.
+            map.AreZoomControlsVisible = isMoveAllowed;
             map.DisplayMap.SetZoomControlsVisibility(map.AreZoomControlsVisible);
         }
     }
