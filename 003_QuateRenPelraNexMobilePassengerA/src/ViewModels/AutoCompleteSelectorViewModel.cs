@@ -173,6 +173,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
         private async Task AutoCompleteAddress()
         {
+            bool claimedAutoCompletion = false;
             try
             {
                 // Old results are cleared before the empty check, so clearing the text also
@@ -190,19 +191,22 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 var geocodeIdentifier = Guid.NewGuid();
                 var logger = MobileLogger.Instance;
                 logger.LogInfo($"{TAG} at {nameof(AutoCompleteAddress)}: Geocoding started for searchstring {SearchAddressString}. Identifier: {geocodeIdentifier}");
-                // Only the latest requested text is recorded here. Any running loop picks it up on
+                // Only the latest requested text is recorded here, and the last completed text is
+                // forgotten so the same text can be searched again. Any running loop picks it up on
                 // its next check instead of a second concurrent call being started.
                 lock (_autoCompleteLock)
                 {
                     _requestedAutoCompleteAddress = SearchAddressString;
+                    _lastAutoCompletedAddress = null;
                 }
 
                 // Coalescing loop: only one request is in flight at a time. Text typed during a
                 // call updates _requestedAutoCompleteAddress, and after the call the loop runs
                 // again for the newest text. It stops once the last completed text equals the
-                // requested one, so a repeated identical string never triggers a second request.
+                // requested one, so the loop never repeats a request for the same text.
                 while (CanInitiateAutoCompletion())
                 {
+                    claimedAutoCompletion = true;
                     string searchAddress;
                     lock (_autoCompleteLock)
                     {
@@ -240,10 +244,18 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                     // loop repeats only if newer text has been requested in the meantime.
                     _isAutoCompleting = false;
                     _lastAutoCompletedAddress = searchAddress;
+                    claimedAutoCompletion = false;
                 }
             }
             catch (Exception ex)
             {
+                if (claimedAutoCompletion)
+                {
+                    lock (_autoCompleteLock)
+                    {
+                        _isAutoCompleting = false;
+                    }
+                }
                 MobileLogger.Instance.LogException(ex, $"{TAG} at {nameof(AutoCompleteAddress)}: Could not start geocoding, exception occured. {nameof(SearchAddressString)}: {SearchAddressString}");
                 _toastDisplayer.DisplayShortAtTopByTranslationKey(InternetErrorTryAgainKey);
             }
@@ -258,8 +270,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             lock (_autoCompleteLock)
             {
                 // Checks the flag and claims it under the same lock, so two timer callbacks can't
-                // both start a request. The flag is cleared only at the end of a loop pass, so an
-                // exception thrown by the API call leaves it set and blocks later passes.
+                // both start a request. The flag is cleared at the end of a loop pass, or in the
+                // catch block when the API call throws.
                 bool canStart = !_isAutoCompleting && _lastAutoCompletedAddress != _requestedAutoCompleteAddress;
                 if (canStart)
                 {
