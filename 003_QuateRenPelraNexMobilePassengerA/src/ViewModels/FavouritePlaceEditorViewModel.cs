@@ -429,8 +429,15 @@ public class FavouritePlaceEditorViewModel : ViewModel
                 await LockUserInterfaceAsync();
                 // The lock is released before the response is handled, so the dialog shown by
                 // HandleApiResponse is not behind a locked interface.
-                ApiResponseBase response = await _customerAPIService.DeleteFavouriteLocation(_underEditingAddress.ServerId);
-                UnlockUserInterfaceAsync();
+                ApiResponseBase response;
+                try
+                {
+                    response = await _customerAPIService.DeleteFavouriteLocation(_underEditingAddress.ServerId);
+                }
+                finally
+                {
+                    UnlockUserInterfaceAsync();
+                }
                 // False only if not successfull in API
                 if (await APIResponseHandler.HandleApiResponse(response))
                 {
