@@ -395,8 +395,11 @@ public class LoadingScreenViewModel : ViewModel
 
 
                 // Handlers are subscribed just before login, and whichever event fires first
-                // unsubscribes all three. This keeps a retried startup from stacking duplicate
-                // handlers on the shared LoginManager.
+                // unsubscribes all three. Any earlier subscriptions are removed first, which keeps
+                // a retried startup from stacking duplicate handlers on the shared LoginManager.
+                LoginManager.InstanceInIOCContainer.OnCustomerLoggedIn -= OnCustomerLoggedIn;
+                LoginManager.InstanceInIOCContainer.OnActiveTermsAndConditionsLoadFailed -= OnActiveTermsAndConditionsLoadFailed;
+                LoginManager.InstanceInIOCContainer.OnNewRegistrationNeeded -= OnNewRegistrationNeeded;
                 LoginManager.InstanceInIOCContainer.OnCustomerLoggedIn += OnCustomerLoggedIn;
                 LoginManager.InstanceInIOCContainer.OnActiveTermsAndConditionsLoadFailed += OnActiveTermsAndConditionsLoadFailed;
                 LoginManager.InstanceInIOCContainer.OnNewRegistrationNeeded += OnNewRegistrationNeeded;
