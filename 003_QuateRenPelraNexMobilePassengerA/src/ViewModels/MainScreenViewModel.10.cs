@@ -258,15 +258,15 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
             _isCostCenterBalanceProcessBusy = true;
 
-            // SelectedCostCenter and SelectedPaymentMode are dereferenced before the try block, so
-            // a null value here leaves the busy flag set.
+            // SelectedCostCenter and SelectedPaymentMode may still be null here, so they are read
+            // with null-conditional access.
             MobileLogger.Instance.LogInfo($"MainScreenViewModel at GetUserBalanceDetails: Getting user's balance details." +
-                $" SelectedCostCenter: {SelectedCostCenter.CostCenterId} '{SelectedCostCenter.Description}'; " +
-                $" SelectedPaymentMode: {SelectedPaymentMode.PaymentMode}.");
+                $" SelectedCostCenter: {SelectedCostCenter?.CostCenterId} '{SelectedCostCenter?.Description}'; " +
+                $" SelectedPaymentMode: {SelectedPaymentMode?.PaymentMode}.");
 
             try
             {
-                IEnumerable<Entities.PaymentModeItem> paymentModes = await _customerBalanceApiService.GetAllPaymentMode(this.PendingRequestList.RecommendedCarTypeId, SelectedCostCenter.CostCenterId == null ? "" : SelectedCostCenter.CostCenterId);
+                IEnumerable<Entities.PaymentModeItem> paymentModes = await _customerBalanceApiService.GetAllPaymentMode(this.PendingRequestList.RecommendedCarTypeId, SelectedCostCenter?.CostCenterId ?? "");
 
                 // Only cash modes are kept in the list, so the fallbacks below matter only when
                 // the server returns no cash mode.
