@@ -84,8 +84,7 @@ public partial class MainScreenViewModel : ViewModel
 		});
 
         // AvailableBankCards is enumerated without a null check, so this loop throws if the bank
-        // card load left it null; the same holds for AvailableB2BOptions below, which the B2B load
-        // sets to null when the database returns null.
+        // card load left it null.
         foreach (BankCardLite bankCard in AvailableBankCards)
 		{
 			uiPaymentModes.Add(new PaymentModeItem()
@@ -101,7 +100,7 @@ public partial class MainScreenViewModel : ViewModel
 
 		}
 
-		foreach (B2BPaymentOptionLite b2bPaymentOption in AvailableB2BOptions)
+		foreach (B2BPaymentOptionLite b2bPaymentOption in AvailableB2BOptions ?? new ObservableCollection<B2BPaymentOptionLite>())
 		{
 			uiPaymentModes.Add(new PaymentModeItem()
 			{
