@@ -76,14 +76,15 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 						if (geocodeAPIResponse.Addresses == null || geocodeAPIResponse.Addresses.Count == 0)
 						{
 							MobileLogger.Instance.LogWarning($"{nameof(MainScreenViewModel)} at {nameof(ReverseGeocodeAddressAndSetAsFromAddressAsync)}: The server responded with no result for {positionToReverseGeocode.ToDebugString()}");
-							// The slot must be released before leaving, or later position changes
-							// could never start a lookup.
+							// The slot must be released before the next pass, or later position
+							// changes could never start a lookup.
 							lock (_reverseGeocodingLock)
 							{
 								_isReverseGeocoding = false;
 							}
 							SetFromAddressOnGeocodingFailure();
-							return;
+							_lastReverseGeocodedPosition = toReverseGeocode;
+							continue;
 						}
 						var geocodedAddress = geocodeAPIResponse.Addresses[0];
 						// Holds the server's coordinates until the end of the pass, where it is
@@ -214,9 +215,11 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 				MapSpan newMapSpan = null;
 				ObservableCollection<DisplayableMapElement> newDisplayableMapElements = null;
 				// Route pins, the span and the curve exist only in modes other than
-				// OutOfServiceArea and None. Those modes require both addresses with coordinates,
+				// OutOfServiceArea and None, and not while selecting an address without a
+				// destination. Those cases require both addresses with coordinates,
 				// and the checks below throw otherwise.
-				if (UIMode != PassengerAppEnumValues.MainScreenViewUIMode.OutOfServiceArea && UIMode != PassengerAppEnumValues.MainScreenViewUIMode.None)
+				if (UIMode != PassengerAppEnumValues.MainScreenViewUIMode.OutOfServiceArea && UIMode != PassengerAppEnumValues.MainScreenViewUIMode.None
+					&& !(UIMode == PassengerAppEnumValues.MainScreenViewUIMode.AddressSelecting && ToAddress == null))
 				{
 					if (FromAddress == null)
 					{
