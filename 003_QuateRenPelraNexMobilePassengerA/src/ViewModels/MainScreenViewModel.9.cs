@@ -124,7 +124,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         /// An empty or null name part adds nothing; for "anna" and "kiss" this gives "AK". A
         /// whitespace first character is kept as is.
         /// </summary>
-        public string Initials => $"{FirstName?.ToUpper()?.First()}{LastName?.ToUpper()?.First()}";
+        public string Initials => $"{FirstName?.ToUpper()?.Substring(0, Math.Min(1, FirstName.Length))}{LastName?.ToUpper()?.Substring(0, Math.Min(1, LastName.Length))}";
 
         /// <summary>
         /// With either part null this keeps the separating space, e.g. " Kiss".
@@ -293,10 +293,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                             // start a fresh timer.
                             _lastOfferSelectionDateTime = null;
 
-                            // This passes the value captured by the first selection of the burst,
-                            // which can differ from _selectedOffer when the user has since picked
-                            // another offer.
-                            OnSelectedOfferChanged(value);
+                            // This passes the offer selected last in the burst, so a later pick
+                            // within the window is the one handled.
+                            OnSelectedOfferChanged(_selectedOffer);
 
                             return false;
                         });
