@@ -1107,18 +1107,20 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
             if (UIMode is not PassengerAppEnumValues.OrderProcessTrackerViewUIMode.PassengerInCar
                 && FromAddress?.Coordinates is not null)
             {
-                // EstimatedArriveDate must have a value whenever a pickup pin is drawn. If it is
-                // null this throws, the catch logs the error and the map keeps its previous
-                // content.
-                var timeDifference = EstimatedArriveDate!.Value.ToLocalTime() - DateTime.Now;
-                // Convert.ToInt32 rounds to the nearest integer, with halves going to the even
-                // neighbour: 1.4 minutes gives 1 and shows "<1", 2.6 gives 3 and shows "3", and a
-                // past ETA also shows "<1".
-                var timeInMinutes = Convert.ToInt32(timeDifference.TotalMinutes);
+                // The ETA text is only computed when EstimatedArriveDate has a value; the pickup
+                // pin is drawn either way.
                 string imageText = "<1";
-                if (timeInMinutes > 1)
+                if (EstimatedArriveDate.HasValue)
                 {
-                    imageText = timeInMinutes.ToString();
+                    var timeDifference = EstimatedArriveDate.Value.ToLocalTime() - DateTime.Now;
+                    // Convert.ToInt32 rounds to the nearest integer, with halves going to the even
+                    // neighbour: 1.4 minutes gives 1 and shows "<1", 2.6 gives 3 and shows "3", and a
+                    // past ETA also shows "<1".
+                    var timeInMinutes = Convert.ToInt32(timeDifference.TotalMinutes);
+                    if (timeInMinutes > 1)
+                    {
+                        imageText = timeInMinutes.ToString();
+                    }
                 }
 
                 newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.FromAddress)
@@ -1126,11 +1128,11 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
                     Location = new Location(FromAddress.Coordinates.Latitude, FromAddress.Coordinates.Longitude),
                     Label = "",
                 });
-                if (LastKnownDriverLocation is not null)
+                if (LastKnownDriverLocation is not null && EstimatedArriveDate.HasValue)
                 {
                     // The ETA bubble sits on the pickup point; its anchor depends on where the
                     // driver is relative to the pickup, so it is only added when a driver position
-                    // is known.
+                    // and an ETA are known.
                     newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.Bubble)
                     {
                         Location = new Location(FromAddress.Coordinates.Latitude, FromAddress.Coordinates.Longitude),
