@@ -38,8 +38,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         #region Commands
         private Command _savePreorderCommand;
         /// <summary>
-        /// The command is always enabled. Repeat taps are not prevented until the interface is
-        /// locked, and that happens only after validation and cost center selection.
+        /// The command is always enabled. Repeat taps are ignored while a save is already running,
+        /// including during validation and cost center selection.
         /// </summary>
         public Command SavePreorderCommand => _savePreorderCommand ??= new Command(
             execute: () => { SavePreorder(); },
@@ -68,6 +68,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         private readonly CustomerOrderAPIService _customerOrderApiService;
         private readonly PaymentAPIService _paymentAPIService;
         private readonly PassengerAppPreferenceCache _passengerAppPreferenceCache;
+        private bool _isSaving;
         #endregion
 
         public PreorderEditorViewModel()
@@ -164,6 +165,11 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
         async Task SavePreorder()
         {
+            if (_isSaving)
+            {
+                return;
+            }
+            _isSaving = true;
             try
             {
                 if (!ValidatePreorder())
@@ -229,6 +235,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             finally
             {
+                _isSaving = false;
                 await UnlockUserInterfaceAsync();
             }
         }
@@ -347,8 +354,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 // This is a sentinel meaning the chooser has not answered yet. It has to differ
                 // from null, because null is a valid answer meaning the user chose nothing, and
                 // the wait loops below tell the two cases apart. When no chooser is shown and the
-                // final else branch is taken, the sentinel itself is returned as the cost center
-                // name.
+                // final else branch is taken, the value is reset to null.
                 string selectedCostCenter = "<no result>";
 
                 if (apiResponse.CostCenters != null && apiResponse.CostCenters.Count > 0)
@@ -415,11 +421,11 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 else
                 {
                     MobileLogger.Instance.LogInfo($"PreorderEditorViewModel at GetCostCenterNameForB2bPaymentMode: No CostCenters need to select.");
+                    selectedCostCenter = null;
                 }
 
-                // The check catches only an explicit null from the chooser. The sentinel left by
-                // the "no cost centers" branch is not null, so it passes this check even when a
-                // cost center is required.
+                // The check catches a null from the chooser or from the "no cost centers" branch
+                // when a cost center is required.
                 if (selectedCostCenter == null && apiResponse.IsCostCenterRequired)
                 {
                     // CostCenter not selected, but required
