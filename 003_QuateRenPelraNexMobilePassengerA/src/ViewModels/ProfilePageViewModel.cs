@@ -362,9 +362,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 }
 
                 // A missing or blank name contributes nothing, e.g. FirstName "anna", LastName
-                // null gives "A". A whitespace-only name that is not null would make First()
+                // null gives "A". A whitespace-only name that is not null would make Take(1)
                 // return the space.
-                return $"{CustomerData.FirstName?.ToUpper()?.First()}{CustomerData.LastName?.ToUpper()?.First()}";
+                return $"{new string(CustomerData.FirstName?.ToUpper()?.Take(1).ToArray())}{new string(CustomerData.LastName?.ToUpper()?.Take(1).ToArray())}";
             }
         }
         /// <summary>
