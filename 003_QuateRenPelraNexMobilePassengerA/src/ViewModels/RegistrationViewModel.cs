@@ -399,8 +399,12 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                     if (AvailablePhoneCountries?.Count > 0)
                     {
 
-                        //Set Hungary as default country
-                        if (AvailablePhoneCountries.Any(z => z.CountryCode?.ToLower() == "hu"))
+                        //Keep the country of an already restored area code, otherwise set Hungary as default country
+                        if (!string.IsNullOrWhiteSpace(PhoneNumberArea) && AvailablePhoneCountries.Any(z => z.PhoneNumberArea == PhoneNumberArea))
+                        {
+                            SelectedPhoneCountry = AvailablePhoneCountries.First(z => z.PhoneNumberArea == PhoneNumberArea);
+                        }
+                        else if (AvailablePhoneCountries.Any(z => z.CountryCode?.ToLower() == "hu"))
                         {
                             SelectedPhoneCountry = AvailablePhoneCountries.FirstOrDefault(z => z.CountryCode?.ToLower() == "hu");
                         }
@@ -565,6 +569,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 this.NewsLetterAllowed = point.NewsLetterAllowed;
                 this.PhoneNumberArea = point.PhoneNumberArea;
                 this.PhoneNumberEnd = point.PhoneNumberEnd;
+                this._alreadyExistingCustomerMaskedEmailAddress = point.AlreadyExistingCustomerMaskedEmailAddress;
                 await ChangeUIModeAsync(point.LastUIMode);
 
                 // A masked email address shows that the user was matched to an existing account,
@@ -882,8 +887,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                         if (dialogResult == CommonMobileEnumValues.MultiPurposeDialogResult.Yes)
                         {
                             // This flag pauses the parallel poll while the refusal request runs.
-                            // It stays set if the response is a plain failure, so the poll remains
-                            // paused until a later attempt clears it.
+                            // It is cleared again once the response has been handled.
                             IsWaitingForNotMeResult = true;
 
                             MobileLogger
@@ -930,6 +934,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                                     this.UIMode = PassengerAppEnumValues.RegistrationViewUIMode.ProfileConfirmed;
                                     IsWaitingForNotMeResult = false;
                                 }
+
+                                IsWaitingForNotMeResult = false;
                             }
                         }
                         else if (dialogResult == CommonMobileEnumValues.MultiPurposeDialogResult.Dismissed)
@@ -944,6 +950,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
             catch (Exception ex)
             {
+                IsWaitingForNotMeResult = false;
                 CommonRuntimeErrorHandler
                     .HandleRuntimeException(ex, $"RegistrationViewModel at StartLoginStatePollAndDisplayNotMeDialog: Could not start polling login state, and displaying not me dialog.", "RegisterViewModelCouldNotPollLoginStateAndDisplayNotMeDialog");
             }
