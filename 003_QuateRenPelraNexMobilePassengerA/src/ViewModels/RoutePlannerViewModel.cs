@@ -667,8 +667,8 @@ public class RoutePlannerViewModel : ViewModel
                     _toastDisplayer.DisplayShortAtTopByTranslationKey(InternetErrorTryAgainKey);
                 }
 
-                // Written outside the lock. If the API call throws, the catch leaves
-                // _isAutoCompleting true and blocks later autocompletes.
+                // Written outside the lock. If the API call throws, the catch clears
+                // _isAutoCompleting so later autocompletes can run.
                 _isAutoCompleting = false;
                 _lastAutoCompletedAddress = searchAddress;
             }
@@ -676,6 +676,10 @@ public class RoutePlannerViewModel : ViewModel
         catch (Exception exception)
         {
             MobileLogger.Instance.LogException(exception: exception, message: $"{TAG} at {nameof(GetAutoCompleteResultsForAddress)}: Could not start autocompleting, exception occured. {nameof(geocodeMode)}: {geocodeMode}, {nameof(FromAddressSearchString)}: {FromAddressSearchString}, {nameof(ToAddressSearchString)}: {ToAddressSearchString}");
+            lock (_autoCompleteLock)
+            {
+                _isAutoCompleting = false;
+            }
             _toastDisplayer.DisplayShortAtTopByTranslationKey(InternetErrorTryAgainKey);
         }
         finally
