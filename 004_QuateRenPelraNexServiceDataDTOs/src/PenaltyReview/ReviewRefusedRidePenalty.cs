@@ -42,6 +42,12 @@ namespace QuateRen.PelraNex.ServiceData.DTOs.PenaltyReview
                     return 0;
                 }
 
+                // Zero original distance: the change is unbounded, so saturate to the int range
+                if (OriginalDistanceInMeters == 0)
+                {
+                    return RecalculatedDistanceInMeters > 0 ? int.MaxValue : int.MinValue;
+                }
+
                 // + / - eset
                 double val = (double)RecalculatedDistanceInMeters / (double)OriginalDistanceInMeters;
                 // Both branches compute val - 1. The split only shows the sign of the change.
