@@ -9,8 +9,9 @@ namespace QuateRen.PelraNex.ServiceData.DTOs.RideTransfer6x6
     public class GetUnaccountedPenaltiesRequest
     {
         /// <summary>
-        /// Carries no DataMember, so the data contract serializer does not send it.
+        /// The driver whose unsettled penalties are requested.
         /// </summary>
+        [DataMember]
         public int? Legacy6x6DriverId { get; set; }
     }
 }
