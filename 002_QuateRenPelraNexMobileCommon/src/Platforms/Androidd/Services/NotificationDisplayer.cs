@@ -58,7 +58,9 @@ namespace QuateRen.PelraNex.Mobile.Common.Platforms.Androidd.Services
                                                                                 _activityType,
                                                                                 null,
                                                                                 null,
-                                                                                DigiTaxiFirebaseCloudMessagingManager.Instance.GetNotificationChannelForPushType(AndroidMaui.Platform.AppContext, request.Type.ToString()).Id,
+                                                                                (int)Build.VERSION.SdkInt >= 26
+                                                                                    ? DigiTaxiFirebaseCloudMessagingManager.Instance.GetNotificationChannelForPushType(AndroidMaui.Platform.AppContext, request.Type.ToString()).Id
+                                                                                    : null,
                                                                                 data,
                                                                                 request.Id);
                         }
