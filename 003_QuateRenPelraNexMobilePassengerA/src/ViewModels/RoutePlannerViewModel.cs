@@ -609,11 +609,12 @@ public class RoutePlannerViewModel : ViewModel
                     throw new Exception($"Unknown geocodemode: {geocodeMode}");
             }
 
-            // Records the newest text to search for. A request already running picks it up on its
-            // next loop pass.
+            // Records the newest text to search for and forgets the last completed one, so the same
+            // text can be searched again. A request already running picks it up on its next loop pass.
             lock (_autoCompleteLock)
             {
                 _requestedAutoCompleteAddress = GetAddressSearchString(geocodeMode);
+                _lastAutoCompletedAddress = null;
             }
 
             MobileLogger.Instance.LogInfo($"{TAG} at {nameof(GetAutoCompleteResultsForAddress)}: Geocoding started for searchstring {GetAddressSearchString(geocodeMode)}");
