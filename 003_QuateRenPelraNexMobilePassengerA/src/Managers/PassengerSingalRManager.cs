@@ -96,7 +96,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Managers
             {
                 // Handlers are registered only after the connection is open and only when it was
                 // not already connected, so a second Connect call while connected never subscribes
-                // twice.
+                // twice. Registrations left from a failed start are removed first.
+                _signalRCommunicatorInstance.UnsubscribeFromAllEvents();
                 await _signalRCommunicatorInstance.Connect();
 
                 // Each handler's type parameters must match the argument count and order the
