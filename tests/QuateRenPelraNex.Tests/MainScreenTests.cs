@@ -1,4 +1,6 @@
 using Microsoft.Maui.Maps;
+using QuateRen.PelraNex.Mobile.Common.Entities;
+using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRenPelraNex.Host;
 using MauiMap = Microsoft.Maui.Controls.Maps.Map;
 
@@ -37,6 +39,9 @@ public sealed class MainScreenTests(AppFixture fixture)
     public async Task Job4_pickup_follows_the_location_and_the_map()
     {
         await StartAsync();
+        for (var until = DateTime.UtcNow + Patience; await FreeTaxiPinsAsync() == 0 && DateTime.UtcNow < until; )
+            await Task.Delay(200);
+        Assert.NotEqual(0, await FreeTaxiPinsAsync());
         await DragMapTo(47.5105, 19.0566);
         await App.WaitFor("Nyugati pályaudvar", Patience);
         await DragMapTo(46.9, 17.9);
@@ -332,6 +337,10 @@ public sealed class MainScreenTests(AppFixture fixture)
             .MoveToRegion(MapSpan.FromCenterAndRadius(new Location(latitude, longitude), Distance.FromMeters(500)));
         return Task.CompletedTask;
     });
+
+    /// <summary>The free taxis drawn on the main screen's map.</summary>
+    Task<int> FreeTaxiPinsAsync() => App.RunOnUi(() => App.Window.Page.GetVisualTreeDescendants().OfType<MauiMap>().First()
+        .Pins.OfType<PassengerAppMapPin>().Count(pin => pin.PinType == CommonMobileEnumValues.MapPinType.FreeDriver));
 
     async Task Control(string route)
     {
