@@ -73,6 +73,16 @@ public sealed class MainScreenTests(AppFixture fixture)
     public async Task Job5_route_planner_sets_the_destination_from_a_suggestion()
     {
         await StartAsync();
+        await App.Tap("dropofficon1.png");
+        await App.Type("Destination", "Keleti");
+        await App.WaitFor("Kerepesi út 2", Patience);
+        await App.Type("Destination", "");
+        await App.WaitAsync(TimeSpan.FromSeconds(1));
+        Assert.DoesNotContain("Kerepesi út 2", await App.Show());
+        await App.Type("Destination", "Keleti");
+        await App.WaitFor("Kerepesi út 2", Patience);
+        await App.Back();
+        await App.WaitFor("[tap] Deák Ferenc tér", Patience);
         var screen = await RouteToAsync("nyugati", "Teréz körút 55");
         Assert.Contains("Deák Ferenc tér Nyugati pályaudvar", screen);
         await App.Tap("closeicon.png");

@@ -52,7 +52,13 @@ public sealed class RideTests(AppFixture fixture)
     {
         await OrderAsync();
         await App.Tap("Change pickup address");
-        await App.Type(AppFixture.Number(await App.WaitFor("AutoCompleteSelectorView", Patience), "[entry]"), "Nyugati");
+        var entry = AppFixture.Number(await App.WaitFor("AutoCompleteSelectorView", Patience), "[entry]");
+        await App.Type(entry, "Nyugati");
+        await App.WaitFor("Nyugati pályaudvar", Patience);
+        await App.Type(entry, "");
+        await App.WaitAsync(TimeSpan.FromSeconds(1));
+        Assert.DoesNotContain("Nyugati pályaudvar", await App.Show());
+        await App.Type(entry, "Nyugati");
         await App.WaitFor("Nyugati pályaudvar", Patience);
         await App.Tap("Nyugati pályaudvar");
         await App.WaitFor("OrderProcessTrackerView", Patience);
