@@ -1,6 +1,8 @@
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using QuateRen.PelraNex.Mobile.Common.Constans;
+using QuateRen.PelraNex.Mobile.Common.Factory;
+using QuateRen.PelraNex.Mobile.Common.Interfaces;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Managers;
 using QuateRen.PelraNex.Mobile.Common.Models;
@@ -159,6 +161,23 @@ public sealed class BackgroundTests(AppFixture fixture)
     /// <summary>The number of the n-th shown line that contains the text.</summary>
     static string Number(string screen, string text, int n) =>
         screen.Split('\n').Select(l => l.Trim()).Where(l => l.Contains(text)).ElementAt(n - 1).Split(' ')[0];
+
+    [Fact]
+    public async Task A_poll_that_fails_once_is_run_again()
+    {
+        await fixture.ToMainScreenAsync();
+        var runs = 0;
+        var id = PollFactory.AddPollTask(PollFactory.CreatePollFactoryTask(100,
+            _ => ++runs == 1 ? throw new HttpRequestException("no answer") : Task.FromResult<IPollFactoryResult>(null), _ => { }, null));
+        try
+        {
+            await WaitUntil(() => runs > 1, 10);
+        }
+        finally
+        {
+            PollFactory.RemovePollTask(id);
+        }
+    }
 
     static async Task WaitUntil(Func<bool> condition, int seconds = 30)
     {
