@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 namespace QuateRenPelraNex.Tests;
 
 /// <summary>
-/// Jobs 2, 3, 35, 37 and 38: registration branches, login with terms, settings, log out and the device
+/// Registration branches, login with terms, settings, log out and the device
 /// administrator. What needs a restart or a fresh device runs the built host in a process of its own.
 /// </summary>
 [Collection("app")]

@@ -14,7 +14,7 @@ using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 
 namespace QuateRenPelraNex.Tests;
 
-/// <summary>Jobs 39-41: push messages received and opened, connection lost and back, the background senders.</summary>
+/// <summary>Push messages received and opened, connection lost and back, the background senders.</summary>
 [Collection("app")]
 public sealed class BackgroundTests(AppFixture fixture)
 {

@@ -6,7 +6,7 @@ using MauiMap = Microsoft.Maui.Controls.Maps.Map;
 
 namespace QuateRenPelraNex.Tests;
 
-/// <summary>Jobs 4-9, ordering a ride on the main screen, and the menu: pickup, route, offers, extras, payment, order, tracker.</summary>
+/// <summary>Ordering a ride on the main screen, and the menu: pickup, route, offers, extras, payment, order, tracker.</summary>
 [Collection("app")]
 public sealed class MainScreenTests(AppFixture fixture)
 {
@@ -36,7 +36,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job4_pickup_follows_the_location_and_the_map()
+    public async Task Pickup_follows_the_location_and_the_map()
     {
         await StartAsync();
         for (var until = DateTime.UtcNow + Patience; await FreeTaxiPinsAsync() == 0 && DateTime.UtcNow < until; )
@@ -58,7 +58,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job4_a_place_with_points_of_interest_asks_which_one()
+    public async Task A_place_with_points_of_interest_asks_which_one()
     {
         await StartAsync();
         await DragMapTo(47.4369, 19.2556);
@@ -70,7 +70,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job5_route_planner_sets_the_destination_from_a_suggestion()
+    public async Task Route_planner_sets_the_destination_from_a_suggestion()
     {
         await StartAsync();
         await App.Tap("dropofficon1.png");
@@ -90,7 +90,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job5_a_last_address_picked_in_the_route_planner_becomes_the_destination()
+    public async Task A_last_address_picked_in_the_route_planner_becomes_the_destination()
     {
         await StartAsync();
         await OrderByCashAsync();
@@ -104,7 +104,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job6_offers_are_listed_and_a_car_type_leads_to_payment()
+    public async Task Offers_are_listed_and_a_car_type_leads_to_payment()
     {
         await StartAsync();
         var screen = await RouteToAsync("Keleti", "Kerepesi út 2");
@@ -121,7 +121,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job6_too_close_addresses_get_no_offer()
+    public async Task Too_close_addresses_get_no_offer()
     {
         await StartAsync();
         await DragMapTo(47.4979, 19.0540);
@@ -140,7 +140,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job7_extras_and_note_change_the_offer_request()
+    public async Task Extras_and_note_change_the_offer_request()
     {
         await StartAsync();
         await RouteToAsync("Hősök", "Hősök tere 1");
@@ -160,7 +160,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job8_company_payment_asks_for_a_cost_centre()
+    public async Task Company_payment_asks_for_a_cost_centre()
     {
         await StartAsync();
         using (var http = new HttpClient()) await http.GetStringAsync($"{fixture.ServerUrl}/control/b2b?phone=%2B36{fixture.Phone}");
@@ -183,7 +183,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job8_a_voucher_chosen_by_hand_with_a_card_lowers_the_charged_fare()
+    public async Task A_voucher_chosen_by_hand_with_a_card_lowers_the_charged_fare()
     {
         await StartAsync();
         await App.Tap("Menu");
@@ -216,7 +216,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job9_order_is_placed_and_the_tracker_searches_for_a_driver()
+    public async Task Order_is_placed_and_the_tracker_searches_for_a_driver()
     {
         await StartAsync();
         await OrderByCashAsync();
@@ -225,7 +225,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job9_a_refused_card_offers_the_payment_modes_again_and_the_order_goes_on_with_the_chosen_one()
+    public async Task A_refused_card_offers_the_payment_modes_again_and_the_order_goes_on_with_the_chosen_one()
     {
         await StartAsync();
         await ToPaymentAsync();
@@ -263,7 +263,7 @@ public sealed class MainScreenTests(AppFixture fixture)
     }
 
     [Fact]
-    public async Task Job9_new_terms_must_be_accepted_before_ordering()
+    public async Task New_terms_must_be_accepted_before_ordering()
     {
         await StartAsync();
         await Control("terms");

@@ -3,7 +3,7 @@ using QuateRenPelraNex.Host;
 
 namespace QuateRenPelraNex.Tests;
 
-/// <summary>Jobs 26–34 and 36: the screens of the flyout menu, each opened from the main screen's menu.</summary>
+/// <summary>The screens of the flyout menu, each opened from the main screen's menu.</summary>
 [Collection("app")]
 public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
 {
@@ -15,7 +15,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     public Task DisposeAsync() => fixture.ToMainScreenAsync();
 
     [Fact]
-    public async Task Job26_finances_make_a_card_the_default_and_delete_a_card()
+    public async Task Finances_make_a_card_the_default_and_delete_a_card()
     {
         var screen = await OpenAsync("Finances", "FinancesView");
         if (!screen.Contains("**** ****")) screen = await RegisterCardAsync();
@@ -32,7 +32,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Job27_a_bank_card_registers_through_the_payment_page()
+    public async Task A_bank_card_registers_through_the_payment_page()
     {
         var cards = Count(await OpenAsync("Finances", "FinancesView"), "[button] Delete");
         var screen = await RegisterCardAsync();
@@ -61,7 +61,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Job28_billing_data_and_card_name_are_saved()
+    public async Task Billing_data_and_card_name_are_saved()
     {
         var screen = await OpenAsync("Finances", "FinancesView");
         if (!screen.Contains("**** ****")) await RegisterCardAsync();
@@ -97,7 +97,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Job29_a_company_code_is_added_as_a_payment_option_and_deleted()
+    public async Task A_company_code_is_added_as_a_payment_option_and_deleted()
     {
         await OpenAsync("Finances", "FinancesView");
         await App.Tap("Add company code");
@@ -137,7 +137,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Job30_a_promotion_code_adds_a_voucher()
+    public async Task A_promotion_code_adds_a_voucher()
     {
         await OpenAsync("Promotions", "PromotionsView");
         await App.Type("AABBCC12345", "TAXI500");
@@ -159,7 +159,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Job31_the_invitation_goes_to_the_share_sheet()
+    public async Task The_invitation_goes_to_the_share_sheet()
     {
         var screen = await OpenAsync("Invite friends", "PromotionShareCodeView");
         var code = Line(screen, AppFixture.Number(screen, "FRIEND")).Split(' ').Last();
@@ -168,7 +168,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Job32_a_favourite_place_is_added_renamed_and_deleted()
+    public async Task A_favourite_place_is_added_renamed_and_deleted()
     {
         await OpenAsync("Favourite places", "FavouriteAddressManagerView");
         await App.Tap("Add new place");
@@ -206,7 +206,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Job33_a_preorder_paid_by_card_is_created_listed_and_deleted()
+    public async Task A_preorder_paid_by_card_is_created_listed_and_deleted()
     {
         var screen = await OpenPreorderEditorAsync(withCard: true);
         var (date, earliest, latest) = await App.RunOnUi(() =>
@@ -260,7 +260,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Job34_profile_photo_name_and_the_delete_confirmation()
+    public async Task Profile_photo_name_and_the_delete_confirmation()
     {
         var screen = await OpenAsync("Kovacs", "ProfilePageView");
         await App.Tap(After(screen, "Personal information", "[tap]"));
@@ -311,7 +311,7 @@ public sealed class MenuTests(AppFixture fixture) : IAsyncLifetime
     }
 
     [Fact]
-    public async Task Job36_help_dials_mails_and_opens_the_terms()
+    public async Task Help_dials_mails_and_opens_the_terms()
     {
         await OpenAsync("Help", "HelpView");
         var before = App.Events.Count;

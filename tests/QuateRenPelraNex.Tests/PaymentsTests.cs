@@ -5,7 +5,7 @@ using QuateRenPelraNex.Host;
 
 namespace QuateRenPelraNex.Tests;
 
-/// <summary>Jobs 18–25: unpaid rides, pending payments, fare sharing, previous rides, fare dispute, invoice details, lost luggage.</summary>
+/// <summary>Unpaid rides, pending payments, fare sharing, previous rides, fare dispute, invoice details, lost luggage.</summary>
 [Collection("app")]
 public sealed class PaymentsTests(AppFixture fixture)
 {

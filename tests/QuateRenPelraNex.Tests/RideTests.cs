@@ -8,7 +8,7 @@ using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
 
 namespace QuateRenPelraNex.Tests;
 
-/// <summary>Jobs 10-17: the ride tracker from the driver search to the rating, driven by the stand-in drivers.</summary>
+/// <summary>The ride tracker from the driver search to the rating, driven by the stand-in drivers.</summary>
 [Collection("app")]
 public sealed class RideTests(AppFixture fixture)
 {

@@ -3,7 +3,7 @@ using System.Net.Sockets;
 
 namespace QuateRenPelraNex.Tests;
 
-/// <summary>Job 1, start-up: the loading screen's steps against the server end on the right screen.</summary>
+/// <summary>Start-up: the loading screen's steps against the server end on the right screen.</summary>
 [Collection("app")]
 public sealed class StartTests(AppFixture fixture)
 {
