@@ -1,54 +1,69 @@
-using QuateRen.PelraNex.Mobile.Common.Entities;
-using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
-using Microsoft.Maui.Controls.Xaml;
 using System;
 using System.Globalization;
-using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Controls.Xaml;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Converters
 {
+    /// <summary>
+    /// Payment mode selection border style converter.
+    /// </summary>
     public class PaymentModeSelectionBorderStyleConverter : IValueConverter, IMarkupExtension
     {
         /// <summary>
-        /// Applies only to bool values, such as IsSelected in the payment template. Any other
-        /// value, including null, throws InvalidOperationException.
+        /// Initializes a new instance of the <see cref="T:PaymentModeSelectionBorderStyleConverter"/> class.
         /// </summary>
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public PaymentModeSelectionBorderStyleConverter()
         {
-            object returnObj = null;
-            if (value is bool)
-            {
-                if ((bool)value == true)
-                {
-                    // The style is looked up in application-level resources, so the key must exist
-                    // there.
-                    returnObj = Application.Current.Resources["HighlightPaymentModeSelectionBorderStyle"];
-                }
-                else
-                {
-                    returnObj = Application.Current.Resources["HighlightPaymentModeSelectionBorderStyle"];
-                }
-            }
-            else
-            {
-                throw new InvalidOperationException("Cannot convert value");
-            }
-            return returnObj;
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotSupportedException();
         }
 
         /// <summary>
-        /// Returning itself lets XAML use the converter inline as a markup extension. No
-        /// StaticResource entry is needed.
+        /// Convert the specified value, targetType, parameter and culture.
         /// </summary>
+        /// <param name="value">Value.</param>
+        /// <param name="targetType">Target type.</param>
+        /// <param name="parameter">Parameter.</param>
+        /// <param name="culture">Culture.</param>
+        public object Convert(object? value, Type targetType, object? parameter, CultureInfo culture)
+        {
+            // A non-bool or null value falls through to the unselected style, so an unset binding
+            // looks unselected.
+            if (value is bool isSelected)
+            {
+                if (!isSelected)
+                {
+                    // Both "UnSelectedPaymentMode" and "SelectedPaymentMode" must exist in the
+                    // application resources, or the lookup throws.
+                    return (Style)Application.Current.Resources["UnSelectedPaymentMode"];
+                }
+
+                return (Style)Application.Current.Resources["SelectedPaymentMode"];
+            }
+
+            return (Style)Application.Current.Resources["UnSelectedPaymentMode"];
+        }
+
+        /// <summary>
+        /// Convert the back value, targetType, parameter and culture.
+        /// </summary>
+        /// <param name="value">Value.</param>
+        /// <param name="targetType">Target type.</param>
+        /// <param name="parameter">Parameter.</param>
+        /// <param name="culture">Culture.</param>
+        public object ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture)
+        {
+            // The binding is one way, so converting back yields null.
+            return null!;
+        }
+
+        /// <summary>
+        /// Provides the value.
+        /// </summary>
+        /// <returns>The value.</returns>
+        /// <param name="serviceProvider">Service provider.</param>
         public object ProvideValue(IServiceProvider serviceProvider)
         {
             return this;
         }
     }
-
 }

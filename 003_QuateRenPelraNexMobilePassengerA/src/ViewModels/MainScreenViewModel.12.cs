@@ -1,8 +1,0 @@
-using QuateRen.PelraNex.Mobile.Common.ViewModels;
-
-namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
-{
-    public partial class MainScreenViewModel : ViewModel
-    {
-    }
-}
