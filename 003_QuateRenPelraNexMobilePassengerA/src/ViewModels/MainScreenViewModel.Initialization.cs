@@ -727,17 +727,17 @@ public partial class MainScreenViewModel : ViewModel
         {
             MobileLogger.Instance.LogInfo($"{nameof(MainScreenViewModel)} at {nameof(SetAvailableBankCardsFromLocalDatabaseAsync)}: Getting available BankCards from local database");
 
-            var aewarabeBankCards = await PassengerLocalDatabaseManager.PassengerLocalDatabase.GetBankCardsAsync();
+            var bankCards = await PassengerLocalDatabaseManager.PassengerLocalDatabase.GetBankCardsAsync();
 
             // A null result from the database leaves AvailableBankCards null rather than an empty
             // collection.
-            if (aewarabeBankCards is null)
+            if (bankCards is null)
             {
                 AvailableBankCards = null;
             }
             else
             {
-                AvailableBankCards = new ObservableCollection<BankCardLite>(aewarabeBankCards);
+                AvailableBankCards = new ObservableCollection<BankCardLite>(bankCards);
             }
 
             MobileLogger.Instance.LogInfo($"{nameof(MainScreenViewModel)} at {nameof(SetAvailableBankCardsFromLocalDatabaseAsync)}: Sucessed. {nameof(AvailableBankCards)}: {AvailableBankCards?.ToDebugString()}");

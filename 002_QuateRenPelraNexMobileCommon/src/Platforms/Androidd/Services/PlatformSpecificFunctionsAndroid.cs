@@ -100,7 +100,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Platforms.Androidd.Services
 
         public void LoadCommonPlatformSpecificProjectsToMemory()
         {
-            Platforms.Androidd.Initainer.Initalize();
+            Platforms.Androidd.Initializer.Initalize();
         }
 
         public void AcquireWakeLock()

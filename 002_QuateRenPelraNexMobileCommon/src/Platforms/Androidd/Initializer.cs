@@ -8,14 +8,14 @@ using AndroidSecure = Android.Provider.Settings.Secure;
 
 namespace QuateRen.PelraNex.Mobile.Common.Platforms.Androidd
 {
-    public static class Initainer
+    public static class Initializer
     {
         /// <summary>
         /// Only writes a debug log line; calling it gives no other effect from this code.
         /// </summary>
         public static void Initalize()
         {
-            MobileLogger.Instance.LogDebug(nameof(Initainer), "Initainer initalize on Android");
+            MobileLogger.Instance.LogDebug(nameof(Initializer), "Initializer initalize on Android");
         }
     }
 }
