@@ -75,7 +75,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp
 
             if (requestCode == REQUEST_SELECT_FILE)
             {
-                if ((int)resultCode == (int)Android.App.Result.Ok && data != null)
+                if (resultCode == Android.App.Result.Ok && data != null)
                 {
                     // The content stream is opened twice because reading EXIF consumes it before
                     // the bitmap can be decoded.
@@ -93,7 +93,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp
             {
                 // ImageUri has to be set before the camera is launched; without it the result is
                 // treated as cancelled.
-                if ((int)resultCode == (int)Android.App.Result.Ok && ImageUri != null)
+                if (resultCode == Android.App.Result.Ok && ImageUri != null)
                 {
                     var rotation = Rotation(ContentResolver.OpenInputStream(ImageUri));
                     var path = DownscalePhoto(ContentResolver.OpenInputStream(ImageUri), rotation);

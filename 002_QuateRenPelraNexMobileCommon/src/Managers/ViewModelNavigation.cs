@@ -553,7 +553,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Managers
 
                 // The first argument differs from the modal overload, which passes true. Only this
                 // root overload forwards the constructor arguments to the factory.
-                Page page = ViewFactory.CreatePage<TViewModel, Page>(false, activateAction, args) as Page;
+                Page page = ViewFactory.CreatePage<TViewModel, Page>(false, activateAction, args);
 
                 await PushToRoot(page, reason);
             }
@@ -668,7 +668,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Managers
         public Task PushModalAsync<TViewModel>(Action<TViewModel, Page> activateAction, bool animated = true, string reason = null) where TViewModel : ViewModel
         {
             // Modal pages are created with the flag set to true and without constructor arguments.
-            return PushModalAsync(ViewFactory.CreatePage<TViewModel, Page>(true, activateAction) as Page, animated, reason);
+            return PushModalAsync(ViewFactory.CreatePage<TViewModel, Page>(true, activateAction), animated, reason);
         }
 
         public async Task PopAllModalAsync()

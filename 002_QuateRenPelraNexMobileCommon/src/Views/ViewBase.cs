@@ -120,7 +120,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Views
 
         public void FadeInUserControl(View userControlToFadeIn, uint animationLength, Easing easingType)
         {
-            userControlToFadeIn.FadeTo(1d, (uint)animationLength, easingType);
+            userControlToFadeIn.FadeTo(1d, animationLength, easingType);
         }
 
         public void FadeOutUserControl(View userControlToFadeOut)
@@ -130,7 +130,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Views
 
         public void FadeOutUserControl(View userControlToFadeOut, uint animationLength, Easing easingType)
         {
-            userControlToFadeOut.FadeTo(0d, (uint)animationLength, easingType);
+            userControlToFadeOut.FadeTo(0d, animationLength, easingType);
         }
 
 

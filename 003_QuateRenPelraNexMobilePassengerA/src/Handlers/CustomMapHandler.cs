@@ -92,7 +92,7 @@ public class CustomMapHandler : MapHandler
 
                         // When the image is not a BitmapDrawable the marker is still added, with
                         // the default icon, rotation and anchor.
-                        if ((result?.Value as BitmapDrawable) is BitmapDrawable drawable)
+                        if (result?.Value is BitmapDrawable drawable)
                         {
                             Bitmap? image = drawable.Bitmap;
                             markerOption.SetIcon(BitmapDescriptorFactory.FromBitmap(image));

@@ -345,7 +345,7 @@ public partial class PassengerAppMap : ContentView
                 return;
             }
 
-            Thickness oldThickness = (Thickness)typedBindable.Margin;
+            Thickness oldThickness = typedBindable.Margin;
             // Only the bottom edge is replaced. The left, top and right margins are kept.
             typedBindable.Margin = new Thickness(oldThickness.Left, oldThickness.Top, oldThickness.Right, (double)newMargin);
         }

@@ -337,11 +337,10 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             }
 
             MobileLogger.Instance.LogInfo($"PreorderEditorViewModel at GetCostCentersAPIResponse: Getting CostCenters for b2b payment mode.");
-            var response = await _paymentAPIService.GetCostCentersByB2BAssetIdAndPhoneNumber(
+            GetCostCentersAPIResponse apiResponse = await _paymentAPIService.GetCostCentersByB2BAssetIdAndPhoneNumber(
                 paymentAssetType: CommonMobileMappers.MapToPaymentAssetType(b2BPaymentData.Type),
                 phoneNumber: _passengerAppPreferenceCache.PhoneNumber,
                 b2bPaymentOptionAssetId: b2BPaymentData.AssetId);
-            GetCostCentersAPIResponse apiResponse = response;
 
             if (await APIResponseHandler.HandleApiResponse(apiResponse))
             {
