@@ -12,8 +12,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Entities
     /// </summary>
     public static PushNotificationType MapPushNotificationTypeStringToPushNotificationType(this string typeString)
     {
-      var convertedValue = (PushNotificationType)Enum.Parse(typeof(PushNotificationType), typeString);
-      return convertedValue;
+      return (PushNotificationType)Enum.Parse(typeof(PushNotificationType), typeString);
     }
 
     /// <summary>

@@ -94,8 +94,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Helpers
                 await Application.Current.MainPage.Dispatcher.DispatchAsync(async () =>
                 {
                     // A null time is shown as "-".
-                    var result = await bubble.SetTexts(offeredTimeInMinutes ?? "-", addressString);
-                    scrResult = result;
+                    scrResult = await bubble.SetTexts(offeredTimeInMinutes ?? "-", addressString);
 
                 });
 

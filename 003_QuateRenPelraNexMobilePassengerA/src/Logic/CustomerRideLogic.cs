@@ -116,9 +116,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Logic
                 throw new InvalidOperationException($"{nameof(CustomerRideLogic)} at {nameof(PollRideStateLogic)}: Cannot resolve CustomerOrderAPIService from IOC container");
 
             }
-            var pollFactory = await resolver.PollRide(rideId.Value);
-
-            return pollFactory;
+            return await resolver.PollRide(rideId.Value);
         }
 
         public static async Task<IPollFactoryResult> PollOfferUpdates(params object[] parameters)
@@ -142,9 +140,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Logic
             };
             // ConfigureAwait(false) lets the method continue off the UI thread; nothing after the
             // await touches the UI.
-            var result = await Resolver.Resolve<CustomerOrderAPIService>().GetOfferUpdatesAsync(request).ConfigureAwait(false);
-
-            return result;
+            return await Resolver.Resolve<CustomerOrderAPIService>().GetOfferUpdatesAsync(request).ConfigureAwait(false);
 
         }
 

@@ -21,8 +21,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Logic
         {
             MobileLogger.Instance.LogInfo($"{nameof(PaymentLogic)} at {nameof(PollSimplePayCardRegistrationProgress)}: Getting simplepay card registration progress.");
             var service = Resolver.Resolve<CustomerAPIService>();
-            var pollResp = await service.PollCardRegistrationProgress();
-            return pollResp;
+            return await service.PollCardRegistrationProgress();
 
         }
 

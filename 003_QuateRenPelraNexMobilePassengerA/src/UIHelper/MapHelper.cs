@@ -10,8 +10,7 @@ public static class MapHelper
     public static MapSpan CalculateMapSpanForCoordinate(double latitude, double longitude, double? customZoomLevelInMeters = null)
     {
         // Without a custom radius the span covers 100 meters around the point.
-        var result = MapSpan.FromCenterAndRadius(new Location(latitude, longitude), Distance.FromMeters(customZoomLevelInMeters ?? 100));
-        return result;
+        return MapSpan.FromCenterAndRadius(new Location(latitude, longitude), Distance.FromMeters(customZoomLevelInMeters ?? 100));
     }
 
     /// <summary>

@@ -240,8 +240,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             // All() stops at the first failing check, so only the earliest failing rule is
             // reported. Order matters: the emptiness checks run before the pattern and e-mail
             // checks on the same field.
-            var result = checkFunctions.All(vr => vr());
-            return result;
+            return checkFunctions.All(vr => vr());
         }
 
         private async void OpenPhotoPicker()

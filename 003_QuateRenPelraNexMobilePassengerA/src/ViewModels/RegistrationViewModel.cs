@@ -508,11 +508,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         {
             // The checkpoint is replaced as a whole. Any value not listed here is lost on each
             // save.
-            PassengerAppPreferenceCache passengerAppPreferenceCache = _passengerAppPreferenceCache;
-
             // When erase is true the stored checkpoint becomes null. Code that later reads
             // RegistrationCheckPoint, such as the phone number lookups, would then fail.
-            passengerAppPreferenceCache.RegistrationCheckPoint = erase
+            _passengerAppPreferenceCache.RegistrationCheckPoint = erase
                 ? null
                 : new RegistrationCheckPoint()
                 {

@@ -53,8 +53,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Platforms.Androidd.Services
             {
                 string permission = GetAndroidPermissionType(runtimePermissionType);
                 // Only checks the current state and never prompts the user.
-                var hasPermission = ContextCompat.CheckSelfPermission(Platform.AppContext, permission) == Permission.Granted;
-                return hasPermission;
+                return ContextCompat.CheckSelfPermission(Platform.AppContext, permission) == Permission.Granted;
             }
             catch (Exception e)
             {
