@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+using QuateRen.PelraNex.Mobile.Common.Constans;
 using QuateRen.PelraNex.Mobile.Common.Entities.LocalDatabase;
 using QuateRen.PelraNex.Mobile.Common.Extensions;
 using QuateRen.PelraNex.Mobile.Common.IOC;
@@ -81,7 +82,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Models
         /// </summary>
         public Task<AuditLogRecordLite[]> GetFirstNAuditLogRecordsAsync()
         {
-            int numberOfRecordsToRetrieve = 100;
+            int numberOfRecordsToRetrieve = CommonMobileConstans.AuditLogRecordsCountToSend;
 
             return database.Table<AuditLogRecordLite>().OrderBy(x => x.ActionTime).Skip(0).Take(numberOfRecordsToRetrieve)
                 .ToArrayAsync();

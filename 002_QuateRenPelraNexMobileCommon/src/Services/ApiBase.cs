@@ -1,6 +1,7 @@
 using System;
 using QuateRen.PelraNex.Common.CommunicationBase;
 using QuateRen.PelraNex.Mobile.Common.Cache;
+using QuateRen.PelraNex.Mobile.Common.Constans;
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
 using QuateRen.PelraNex.Mobile.Common.Exceptions;
 using QuateRen.PelraNex.Mobile.Common.Logging;
@@ -89,7 +90,7 @@ public abstract class ApiBase
         }
     }
     protected long GetBrandID()
-        => 1L;
+        => CommonMobileConstans.TaxiBrandID;
     protected string GetBearerToken()
     {
         return _preferenceCacheInstance.CurrentBearerToken;

@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using QuateRen.PelraNex.Common.CommunicationBase;
 using QuateRen.PelraNex.Mobile.Common.Cache;
+using QuateRen.PelraNex.Mobile.Common.Constans;
 using QuateRen.PelraNex.Mobile.Common.Entities.ApiResponses;
 using QuateRen.PelraNex.Mobile.Common.Entities.LocalDatabase;
 using QuateRen.PelraNex.Mobile.Common.IOC;
@@ -93,9 +94,9 @@ public static class LogSenderTask
                     continue;
                 }
 
-                if (logs != null && _continousNetworkFailureCount <= 0 && logs.Length >= 20)
+                if (logs != null && _continousNetworkFailureCount <= 0 && logs.Length >= CommonMobileConstans.LogSenderMaximumLogPacketSize)
                 {
-                    await Task.Delay(200);
+                    await Task.Delay(CommonMobileConstans.LogSenderSuccessSendSleepThresholdInMilisec);
                 }
                 else
                 {
@@ -164,7 +165,7 @@ public static class LogSenderTask
 
     private static LogRecord[] GetLogsToSend()
     {
-        return LocalDatabaseManager.LoggingDatabase.GetLogsSynchronously(20);
+        return LocalDatabaseManager.LoggingDatabase.GetLogsSynchronously(CommonMobileConstans.LogSenderMaximumLogPacketSize);
     }
 
     private static int GetThreadSleepIntervalInSeconds()

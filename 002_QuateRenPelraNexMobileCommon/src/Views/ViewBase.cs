@@ -115,7 +115,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Views
         /// </summary>
         public void FadeInUserControl(View userControlToFadeIn)
         {
-            FadeInUserControl(userControlToFadeIn, 300, CommonMobileConstans.DefaultEasingForFadeInAnimation);
+            FadeInUserControl(userControlToFadeIn, CommonMobileConstans.DefaultFadeInAnimationLength, CommonMobileConstans.DefaultEasingForFadeInAnimation);
         }
 
         public void FadeInUserControl(View userControlToFadeIn, uint animationLength, Easing easingType)
@@ -125,7 +125,7 @@ namespace QuateRen.PelraNex.Mobile.Common.Views
 
         public void FadeOutUserControl(View userControlToFadeOut)
         {
-            FadeOutUserControl(userControlToFadeOut, 150, CommonMobileConstans.DefaultEasingForFadeOutAnimation);
+            FadeOutUserControl(userControlToFadeOut, CommonMobileConstans.DefaultFadeOutAnimationLength, CommonMobileConstans.DefaultEasingForFadeOutAnimation);
         }
 
         public void FadeOutUserControl(View userControlToFadeOut, uint animationLength, Easing easingType)

@@ -5,6 +5,7 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
 using Newtonsoft.Json;
 using System.Linq.Expressions;
+using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Cache
 {
@@ -301,12 +302,12 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Cache
         {
             // Applies only until a value has been stored: 60 seconds, and code length 4 in the
             // next property.
-            get => Preferences.Get("RegistrationSMSResendIntervalInSeconds", 60);
+            get => Preferences.Get("RegistrationSMSResendIntervalInSeconds", PassengerAppConstans.DefaultRegistrationSMSResendIntervalInSeconds);
             set => Preferences.Set("RegistrationSMSResendIntervalInSeconds", value);
         }
         public int RegistrationSMSRegistrationCodeLength
         {
-            get => Preferences.Get("RegistrationSMSRegistrationCodeLength", 4);
+            get => Preferences.Get("RegistrationSMSRegistrationCodeLength", PassengerAppConstans.DefaultRegistrationSMSRegistrationCodeLength);
             set => Preferences.Set("RegistrationSMSRegistrationCodeLength", value);
         }
         public string? SimplePayLiveUpdateTimeoutMagicString
@@ -326,17 +327,17 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Cache
         {
             // Defaults apply only until a value has been stored: 800 meters here, plus the map
             // center coordinates below.
-            get => Preferences.Get("MinimumDistanceToOrderInMeter", 800.0);
+            get => Preferences.Get("MinimumDistanceToOrderInMeter", PassengerAppConstans.DefaultMinimumDistanceToOrderInMeter);
             set => Preferences.Set("MinimumDistanceToOrderInMeter", value);
         }
         public double DefaultMapCenterCoordinateLatitude
         {
-            get => Preferences.Get("DefaultMapCenterCoordinateLatitude", 47.497913);
+            get => Preferences.Get("DefaultMapCenterCoordinateLatitude", PassengerAppConstans.DefaultMapCenterCoordinateLatitude);
             set => Preferences.Set("DefaultMapCenterCoordinateLatitude", value);
         }
         public double DefaultMapCenterCoordinateLongitude
         {
-            get => Preferences.Get("DefaultMapCenterCoordinateLongitude", 19.040236);
+            get => Preferences.Get("DefaultMapCenterCoordinateLongitude", PassengerAppConstans.DefaultMapCenterCoordinateLongitude);
             set => Preferences.Set("DefaultMapCenterCoordinateLongitude", value);
         }
 
@@ -344,17 +345,17 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.Cache
         {
             // Polling defaults: 2 seconds for ride state and offer updates, and 1 minute for the
             // map inactivity refresh.
-            get => Preferences.Get("RideStatePollThresoldInSec", 2);
+            get => Preferences.Get("RideStatePollThresoldInSec", PassengerAppConstans.DefaultRideStatePollThresoldInSec);
             set => Preferences.Set("RideStatePollThresoldInSec", value);
         }
         public int OfferUpdatesPollThresoldInSec
         {
-            get => Preferences.Get("OfferUpdatesPollThresoldInSec", 2);
+            get => Preferences.Get("OfferUpdatesPollThresoldInSec", PassengerAppConstans.DefaultOfferUpdatesPollThresoldInSec);
             set => Preferences.Set("OfferUpdatesPollThresoldInSec", value);
         }
         public int MapInactivityRefreshThresoldInMinute
         {
-            get => Preferences.Get("MapInactivityRefreshThresoldInMinute", 1);
+            get => Preferences.Get("MapInactivityRefreshThresoldInMinute", PassengerAppConstans.DefaultMapInactivityRefreshThresoldInMinute);
             set => Preferences.Set("MapInactivityRefreshThresoldInMinute", value);
         }
 

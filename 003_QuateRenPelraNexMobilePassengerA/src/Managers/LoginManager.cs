@@ -418,7 +418,7 @@ public class LoginManager
                 DisplayName = k.DisplayName,
                 CommonName = k.Name,
                 ServerID = k.Id,
-                AbilityType = 0
+                AbilityType = (int)PassengerAppEnumValues.AbilityType.CarAbility
 
             }).ToList() ?? new List<AbilityLite>();
 
@@ -427,7 +427,7 @@ public class LoginManager
                 DisplayName = k.DisplayName,
                 CommonName = k.Name,
                 ServerID = k.Id,
-                AbilityType = 1
+                AbilityType = (int)PassengerAppEnumValues.AbilityType.ExtraAbility
 
             }) ?? Enumerable.Empty<AbilityLite>());
 

@@ -8,6 +8,7 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites.LocalDatabase;
 using SQLite;
 using static QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.Models;
 
@@ -358,7 +359,7 @@ public class PassengerDatabase
         // Uses local time, the same as SaveRating, so both sides of the comparison share one
         // clock. For example, at 10:00 on day 40 only ratings created after 10:00 on day 9 are
         // returned.
-        var minDateTime = DateTime.Now.AddDays(-31);
+        var minDateTime = DateTime.Now.AddDays(-PassengerAppConstans.RatingSendIntervalInDays);
 
         // A rating counts as unsent while SyncedWithServer is null. SetSyncedTimeOnRatingAsync
         // fills it in.

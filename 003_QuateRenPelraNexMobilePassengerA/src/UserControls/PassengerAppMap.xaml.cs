@@ -4,6 +4,7 @@ using Microsoft.Maui.Maps;
 using QuateRen.PelraNex.Mobile.PassengerApp.Entites;
 using System.Collections.ObjectModel;
 using Microsoft.Maui.Controls.Maps;
+using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.UserControls;
 
@@ -393,7 +394,7 @@ public partial class PassengerAppMap : ContentView
             {
                 // The current zoom radius is kept when moving to the user's position. A radius of
                 // 100 m is used only when the map has no visible region yet.
-                var distance = map.DisplayMap.VisibleRegion?.Radius ?? Distance.FromMeters(100);
+                var distance = map.DisplayMap.VisibleRegion?.Radius ?? Distance.FromMeters(PassengerAppConstans.DefaultUserLocationMapZoomDistanceInMeters);
 
                 // Any non-null request object triggers a move. Setting a request with the same
                 // position again only moves the map if it is a different instance, because the
@@ -428,7 +429,7 @@ public partial class PassengerAppMap : ContentView
             typedBindable._viewModelRequestedPosition = location;
 
             // A bound centre always moves the map with a 500 m radius, whatever zoom the user had.
-            typedBindable.DisplayMap.MoveToRegion(MapSpan.FromCenterAndRadius(location, Distance.FromMeters(500)));
+            typedBindable.DisplayMap.MoveToRegion(MapSpan.FromCenterAndRadius(location, Distance.FromMeters(PassengerAppConstans.MapZoomDistanceInMeters)));
         }
         catch (Exception e)
         {
@@ -456,7 +457,7 @@ public partial class PassengerAppMap : ContentView
             // position with a 500 m radius.
             if (oldUIMode == PassengerAppEnumValues.MainScreenUIMode.Ordering && newUIMode == PassengerAppEnumValues.MainScreenUIMode.Journey)
             {
-                typedBindable.DisplayMap.MoveToRegion(MapSpan.FromCenterAndRadius(typedBindable._viewModelRequestedPosition, Distance.FromMeters(500)));
+                typedBindable.DisplayMap.MoveToRegion(MapSpan.FromCenterAndRadius(typedBindable._viewModelRequestedPosition, Distance.FromMeters(PassengerAppConstans.MapZoomDistanceInMeters)));
                 OnMapPinsChanged(typedBindable, null, null);
             }
         }

@@ -20,6 +20,7 @@ using QuateRen.PelraNex.ServiceData.DTOs.Common;
 using Microsoft.Maui.Controls;
 using Mopups.Services;
 using Location = Microsoft.Maui.Devices.Sensors.Location;
+using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
 
@@ -399,7 +400,7 @@ public class AddressSelectorViewModel : ViewModel
 
             // A move is skipped when it arrives between 500 and 1000 ms after
             // _lastMapMoveRequested.
-            if (_lastMapMoveRequested.AddMilliseconds(500) < DateTime.Now && DateTime.Now < _lastMapMoveRequested.AddMilliseconds(1000))
+            if (_lastMapMoveRequested.AddMilliseconds(PassengerAppConstans.GeocodingReverseLastMoveRequestedLowerTimeIncrementerInMilisec) < DateTime.Now && DateTime.Now < _lastMapMoveRequested.AddMilliseconds(PassengerAppConstans.GeocodingReverseLastMoveRequestedHigherTimeIncrementerInMilisec))
             {
                 return;
             }

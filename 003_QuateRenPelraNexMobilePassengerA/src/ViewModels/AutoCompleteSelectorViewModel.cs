@@ -12,6 +12,7 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Entites.ApiResponses;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
 using QuateRen.PelraNex.ServiceData.DTOs.Common;
 using System.Collections.ObjectModel;
+using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 {
@@ -77,8 +78,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             _customerOrderAPIService = Resolver.Resolve<CustomerOrderAPIService>();
             // Debounce: each text change restarts this 500 ms timer, so a search runs only after
             // typing pauses.
-            _autoCompleteTimer = new ConcurrencyTimer(TimeSpan.FromMilliseconds(500), () => { AutoCompleteAddress(); });
-            _autoCompleteSessionTokenUpdateTimer = new ConcurrencyTimer(TimeSpan.FromMilliseconds(5000), () => { UpdateAutoCompleteSessionToken(); });
+            _autoCompleteTimer = new ConcurrencyTimer(TimeSpan.FromMilliseconds(PassengerAppConstans.AddressAutoCompleteViewModelAutoCompleteThresholdInMilisec), () => { AutoCompleteAddress(); });
+            _autoCompleteSessionTokenUpdateTimer = new ConcurrencyTimer(TimeSpan.FromMilliseconds(PassengerAppConstans.AutoCompleteSessionTokenUpdateInterval), () => { UpdateAutoCompleteSessionToken(); });
             _toastDisplayer = DependencyService.Get<IToastDisplayer>();
         }
 

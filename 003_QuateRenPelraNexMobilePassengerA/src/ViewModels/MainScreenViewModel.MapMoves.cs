@@ -30,6 +30,7 @@ using Mopups.Services;
 using APIResponseHandler = QuateRen.PelraNex.Mobile.Common.UIHelpers.APIResponseHandler;
 using CommonRuntimeErrorHandler = QuateRen.PelraNex.Mobile.Common.UIHelpers.CommonRuntimeErrorHandler;
 using GPSHelper = QuateRen.PelraNex.Mobile.Common.UIHelpers.GPSHelper;
+using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 {
@@ -69,7 +70,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 // A fix within 3 meters of the last geocoded point restores the previous address
                 // text instead of leaving the placeholder, because no new geocode will follow the
                 // move.
-                if (GetDistanceFromlastReverseGeocodedPositionInMeters(currentLocation.ToPosition()) < 3)
+                if (GetDistanceFromlastReverseGeocodedPositionInMeters(currentLocation.ToPosition()) < MinimumDistanceForGeocodingInMeters)
                 {
                     FromAddressString = originalFromAddressString;
                 }
@@ -135,7 +136,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 if (currentUserLocation.Latitude != lastReverseGeocodedPosition.Latitude ||
                     currentUserLocation.Longitude != lastReverseGeocodedPosition.Longitude)
                 {
-                    if (distanceDifference > 3.0)
+                    if (distanceDifference > MinimumDistanceForGeocodingInMeters)
                     {
                         this._lastKnownUserLocation = currentUserLocation;
                         
@@ -250,7 +251,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 }
                 
                 // Movements under 3 meters are treated as jitter and do not cause another geocode.
-                if (GetDistanceFromlastReverseGeocodedPositionInMeters(newMapSpan.Center) < 3)
+                if (GetDistanceFromlastReverseGeocodedPositionInMeters(newMapSpan.Center) < MinimumDistanceForGeocodingInMeters)
                 {
                     return;
                 }
@@ -258,7 +259,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 // Between 0.5 and 1 second after the last programmatic map move, camera settle
                 // events are ignored so they do not trigger a second reverse geocode. Outside that
                 // window, before 0.5 seconds or after 1 second, the move is handled normally.
-                if (this._lastMapMoveRequested.AddMilliseconds(500) < DateTime.Now && DateTime.Now < this._lastMapMoveRequested.AddMilliseconds(1000))
+                if (this._lastMapMoveRequested.AddMilliseconds(PassengerAppConstans.GeocodingReverseLastMoveRequestedLowerTimeIncrementerInMilisec) < DateTime.Now && DateTime.Now < this._lastMapMoveRequested.AddMilliseconds(PassengerAppConstans.GeocodingReverseLastMoveRequestedHigherTimeIncrementerInMilisec))
                 {
                     return;
                 }

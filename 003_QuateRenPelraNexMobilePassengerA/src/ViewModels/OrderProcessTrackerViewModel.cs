@@ -35,6 +35,7 @@ using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Maps;
 
 using Mopups.Services;
+using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
 
 #endregion Using Directives
 
@@ -407,7 +408,7 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
             MobileLogger.Instance.LogInfo($"{nameof(OrderProcessTrackerViewModel)} at {nameof(InitalizePollFactory)}: " +
                 $"Creating PollFactory task for User location polling.");
             var userLocationPollFactoryTask = PollFactory.CreatePollFactoryTask(
-                2000,
+                PassengerAppConstans.TrackerViewModelLocationPollThresholdInMilisec,
                 UserLocationLogic.PollUserLocationLogic,
                 OnUserLocationPollResultGot,
                 OnUserLocationPollExceptionOccured

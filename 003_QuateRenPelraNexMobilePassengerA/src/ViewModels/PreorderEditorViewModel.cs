@@ -23,6 +23,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
     using System.Linq;
     using System.Threading.Tasks;
     using CommonEnum = QuateRen.PelraNex.Mobile.Common.Entities.CommonMobileEnumValues;
+    using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
 
     public class PreorderEditorViewModel : ViewModel
     {
@@ -95,7 +96,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             // The picker range runs from 30 minutes to 30 days ahead, measured when Initialize
             // runs, and is not refreshed afterwards. For example, opening the editor at 12:00
             // gives a minimum of 12:30.
-            MinimumPreorderTime = DateTime.Now.AddMinutes(30);
+            MinimumPreorderTime = DateTime.Now.AddMinutes(PassengerAppConstans.PreorderMinTimePassThresholdInMinutes);
             MaximumPreorderTime = DateTime.Now.AddDays(30);
 
             // A stored default payment mode wins. Otherwise Cash is used if it is in the list.
@@ -143,7 +144,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             // example, at 10:00 a time of 09:45 passes and 09:29 fails. This is looser than the
             // 30-minutes-ahead MinimumPreorderTime offered by the picker. The translated message
             // has the number 30 appended to it.
-            if (Preorder.PreorderTime.AddMinutes(30) < DateTime.Now)
+            if (Preorder.PreorderTime.AddMinutes(PassengerAppConstans.PreorderMinTimePassThresholdInMinutes) < DateTime.Now)
             {
                 DialogHelper.DisplayAlertDialog(TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("BirdieV2_PreorderEditor_ValidationError_Title"),
                    TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("BirdieV2_PreorderEditor_ValidationError_Time") + 30,

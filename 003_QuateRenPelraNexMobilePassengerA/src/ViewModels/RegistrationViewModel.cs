@@ -21,6 +21,7 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Managers;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
 using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels.Registration;
+using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 {
@@ -976,7 +977,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                     // the refusal.
                     if (IsWaitingForNotMeResult)
                     {
-                        await Task.Delay(1500);
+                        await Task.Delay(PassengerAppConstans.RegistrationViewModelPollLoginStateIntervalInMiliseconds);
                         continue;
                     }
 
@@ -1018,7 +1019,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                         .LogException(ex, $"{nameof(RegistrationViewModel)} at {nameof(PollLoginStateOnRefuseRegistration)}: {nameof(Exception)} occured on polling login state in refused registration.");
                 }
 
-                await Task.Delay(1500);
+                await Task.Delay(PassengerAppConstans.RegistrationViewModelPollLoginStateIntervalInMiliseconds);
             }
         }
 
@@ -1089,7 +1090,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
             {
                 // When the customer data fetch fails, this starts a new, unawaited polling loop
                 // after 1.5 seconds. That loop will try the whole login again.
-                await Task.Delay(1500);
+                await Task.Delay(PassengerAppConstans.RegistrationViewModelPollLoginStateIntervalInMiliseconds);
                 PollLoginStateOnRefuseRegistration();
             }
         }

@@ -19,6 +19,7 @@ using QuateRen.PelraNex.Mobile.PassengerApp.Managers;
 using QuateRen.PelraNex.Mobile.PassengerApp.Service;
 using QuateRen.PelraNex.Mobile.PassengerApp.UIHelper;
 using QuateRen.PelraNex.ServiceData.DTOs.CustomerRideOrderQuotations;
+using QuateRen.PelraNex.Mobile.PassengerApp.Constans;
 
 namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
 
@@ -347,19 +348,19 @@ public class RoutePlannerViewModel : ViewModel
         // 300 ms debounce. Each keystroke restarts the timer, so autocomplete runs only after
         // typing pauses.
         _fromAddressAutoCompleteTimer = new ConcurrencyTimer(
-            timeout: TimeSpan.FromMilliseconds(300),
+            timeout: TimeSpan.FromMilliseconds(PassengerAppConstans.RoutePlannerViewModelAutoCompleteThresholdInMilisec),
             action: () => GetAutoCompleteResultsForAddress(geocodeMode: PassengerAppEnumValues.GeocodeMode.From)
         );
 
         _toAddressAutoCompleteTimer = new ConcurrencyTimer(
-            timeout: TimeSpan.FromMilliseconds(300),
+            timeout: TimeSpan.FromMilliseconds(PassengerAppConstans.RoutePlannerViewModelAutoCompleteThresholdInMilisec),
             action: () => GetAutoCompleteResultsForAddress(geocodeMode: PassengerAppEnumValues.GeocodeMode.To)
         );
 
         // Restarted after each successful autocomplete response, so a fresh session token is
         // created only after 5 s without new results.
         _autoCompleteSessionTokenUpdateTimer = new ConcurrencyTimer(
-            timeout: TimeSpan.FromMilliseconds(5000),
+            timeout: TimeSpan.FromMilliseconds(PassengerAppConstans.AutoCompleteSessionTokenUpdateInterval),
             action: UpdateAutoCompleteSessionToken
         );
     }

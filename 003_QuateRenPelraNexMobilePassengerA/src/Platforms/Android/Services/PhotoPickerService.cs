@@ -24,7 +24,7 @@ public class PhotoPickerService : IPhotoPickerService
 
         Platform.CurrentActivity.StartActivityForResult(
             Intent.CreateChooser(galleryPhoto, TranslationManager.InstanceInIOCContainer.GetTranslationByKeyForCurrentCulture("PlatformSpecificImageChooserTitle")),
-            200);
+            MainActivity.REQUEST_SELECT_FILE);
 
         var activity = Platform.CurrentActivity as MainActivity;
         // The completion source is replaced after the chooser starts; a pending earlier pick is
@@ -49,7 +49,7 @@ public class PhotoPickerService : IPhotoPickerService
         if (takePhoto.ResolveActivity(Platform.CurrentActivity.PackageManager) != null)
         {
             takePhoto.PutExtra(MediaStore.ExtraOutput, photoURI!);
-            Platform.CurrentActivity.StartActivityForResult(takePhoto, 100);
+            Platform.CurrentActivity.StartActivityForResult(takePhoto, MainActivity.REQUEST_CAMERA_TEST);
 
         }
         else
