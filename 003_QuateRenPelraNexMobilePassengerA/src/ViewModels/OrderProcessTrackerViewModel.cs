@@ -1182,8 +1182,7 @@ public class OrderProcessTrackerViewModel : Common.ViewModels.ViewModel
                 // 200 in the units returned by CalculateDistanceFromCoordinate. At or beyond this
                 // distance from the pickup, the user pin and a dashed line to the pickup are drawn
                 // and the view is framed around both points.
-                const double MaxDistance = 200;
-                if (distance >= MaxDistance)
+                if (distance >= PassengerAppConstans.TrackerMapPickupPointDisplayIfFarerThanInMeter)
                 {
                     newPinsToDisplay.Add(new PassengerAppMapPin(CommonMobileEnumValues.MapPinType.User)
                     {
