@@ -1,3 +1,4 @@
+using QuateRen.PelraNex.Mobile.Common.Chat;
 using QuateRen.PelraNex.Mobile.Common.IOC;
 using QuateRen.PelraNex.Mobile.Common.Managers;
 using QuateRen.PelraNex.Mobile.PassengerApp.Logic;
@@ -85,6 +86,9 @@ public sealed class RideTests(AppFixture fixture)
         await App.WaitFor("sent you a message Hello", Patience);
         await App.Tap("Message driver");
         await App.WaitFor("[item] Hello", Patience);
+        // The host gives views no platform, so a list keeps the scroll it is asked for as pending.
+        var list = await App.RunOnUi(() => App.Window.Page.Navigation.ModalStack.Last().GetVisualTreeDescendants().OfType<ListView>().Single());
+        var pendingScroll = typeof(ListView).GetField("_pendingScroll", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         Assert.Contains("The message is empty.", await App.Tap("Send"));
         await App.Tap("Ok");
         await App.Type("questions", "On my way");
@@ -92,6 +96,7 @@ public sealed class RideTests(AppFixture fixture)
         await WaitUntil(() => fixture.ServerOutput.Contains($"CHAT ride {ride} customer -> driver: On my way"));
         await Control("chat?text=See you");
         Assert.Contains("[item] On my way", await App.WaitFor("[item] See you", Patience));
+        await WaitUntil(() => pendingScroll.GetValue(list) is ITemplatedItemsListScrollToRequestedEventArgs { Item: ChatMessage { Text: "See you" } });
         await App.Back();
         await CancelAsync();
     }

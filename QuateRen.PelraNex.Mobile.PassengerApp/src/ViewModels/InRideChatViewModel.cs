@@ -220,6 +220,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                         // bindings to DisplayableChatMessages get a property change as well as the
                         // item add.
                         DisplayableChatMessages = new ObservableCollection<ChatMessage>(DisplayableChatMessages);
+                        MessagingCenter.Send<InRideChatViewModel, ChatMessage>(this, "ChatMessageAdded", chatMessage);
                     }
                     else
                     {

@@ -18,9 +18,9 @@ public partial class InRideChatView : ViewBase
             Microsoft.Maui.ApplicationModel.Platform.CurrentActivity?.Window?.SetSoftInputMode(Android.Views.SoftInput.AdjustResize);
         });
 
-        // Only "ChatMessageAdded" messages sent with an InRideChatView as sender reach this
+        // Only "ChatMessageAdded" messages sent with an InRideChatViewModel as sender reach this
         // handler.
-        MessagingCenter.Subscribe<InRideChatView, ChatMessage>(this, "ChatMessageAdded", (vm, chatMessage) => { OnChatMessageAdded(chatMessage); });
+        MessagingCenter.Subscribe<InRideChatViewModel, ChatMessage>(this, "ChatMessageAdded", (vm, chatMessage) => { OnChatMessageAdded(chatMessage); });
     }
 
     void OnChatMessageAdded(ChatMessage chatMessage)
