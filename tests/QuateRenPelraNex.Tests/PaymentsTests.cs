@@ -1,6 +1,8 @@
 using System.Net.Http;
 using System.Text.Json;
 using System.Text.RegularExpressions;
+using QuateRen.PelraNex.Mobile.Common.Chat;
+using QuateRen.PelraNex.Mobile.PassengerApp.ViewModels;
 using QuateRenPelraNex.Host;
 
 namespace QuateRenPelraNex.Tests;
@@ -171,6 +173,16 @@ public sealed class PaymentsTests(AppFixture fixture)
         Assert.DoesNotContain("Lost luggage chat", detail);
         Assert.DoesNotContain("Voucher:", detail);
         Assert.Contains("== PreviousRidesList", await App.Tap("Close"));
+
+        // "Load more" tapped twice before the next page has come: that page is merged once.
+        for (var i = 0; i < 10; i++) await PastRide();
+        await App.Back();
+        await Menu("My rides");
+        var rides = await App.RunOnUi(() => (PreviousRidesListViewModel)App.Window.Page.Navigation.ModalStack.Last().BindingContext);
+        await App.RunOnUi(() => { rides.FetchMoreRidesCommand.Execute(null); rides.FetchMoreRidesCommand.Execute(null); return 0; });
+        await App.WaitAsync(TimeSpan.FromSeconds(2));
+        Assert.True(rides.PreviousRides.Count > 10);
+        Assert.Equal(rides.PreviousRides.Count, rides.PreviousRides.DistinctBy(r => r.RideSerialNumber).Count());
     });
 
     [Fact]
@@ -256,6 +268,13 @@ public sealed class PaymentsTests(AppFixture fixture)
         await App.Tap("Report lost luggage");
         var chat = await App.Tap("Open case");
         Assert.Contains("== LostLuggageChatView", chat);
+        // A message that comes before the history is shown all the same.
+        Assert.Equal(1, await App.RunOnUi(() =>
+        {
+            var early = new LostLuggageViewModel();
+            early.AddChatMessageToDisplayedChatMessages(new ChatMessage { MessageId = -1, Text = "early" });
+            return early.Messages?.Count;
+        }));
         await App.Type(AppFixture.Number(chat, "[entry]"), "I left my umbrella");
         await App.Tap("Send");
         await ServerSays($"CHAT ride {ride.Id} customer -> driver: I left my umbrella");

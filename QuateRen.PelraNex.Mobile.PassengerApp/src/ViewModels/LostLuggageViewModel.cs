@@ -42,7 +42,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
         private long? _driverId;
         private string _messageText;
 
-        private ObservableCollection<ChatMessage> _messages;
+        private ObservableCollection<ChatMessage> _messages = new ObservableCollection<ChatMessage>();
 
         private bool _canSendMessage;
 

@@ -28,8 +28,8 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
         public Command OnBackButtonPressedCommand => _onBackButtonPressedCommand ??= new(ClosePreviousRideListModal);
         /// <summary>
-        /// The canExecute always returns true, so nothing prevents a new fetch while one is still
-        /// loading.
+        /// The canExecute always returns true; FetchMoreRides itself skips a fetch while one is
+        /// still loading.
         /// </summary>
         public Command FetchMoreRidesCommand => _fetchMoreRidesCommand ??= new(() => FetchMoreRides(), () => true);
         public Command<PreviousRideElement?> SelectPreviousRideCommand => _selectPreviousRideCommand ??= new Command<PreviousRideElement?>((previousRide) => SelectedPreviousRide = previousRide, (prevRide) => true);
@@ -49,6 +49,7 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
 
         private void FetchMoreRides()
         {
+            if (PreviousRidesAreLoading) return;
             MobileLogger.Instance.LogInfo($"{nameof(PreviousRidesListViewModel)} at {nameof(FetchMoreRides)}: Fetching more rides. Next page index: {NextPageIndex}");
             GetPreviousRidesFromServerAsync();
         }
@@ -67,9 +68,9 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                 // clears it on success, on a refused response and on an exception alike.
                 PreviousRidesAreLoading = true;
 
-                // The page index is read before the await and only incremented after the merge, so
-                // two fetches started close together both request the same page and its rides end
-                // up in the list twice.
+                // The page index is read before the await and only incremented after the merge;
+                // FetchMoreRides starts no second fetch while this one is loading, so a page is not
+                // merged twice.
                 GetRecentRidesAPIResponse apiResponse = await _customerOrderAPIService.GetRecentRides(pageIndex: NextPageIndex, pageSize: 10);
                 if (await APIResponseHandler.HandleApiResponse(apiResponse))
                 {
@@ -81,10 +82,10 @@ namespace QuateRen.PelraNex.Mobile.PassengerApp.ViewModels
                     if (apiResponse.Rides == null || apiResponse.Rides.Count == 0)
                     {
                         MobileLogger.Instance.LogInfo($"{nameof(PreviousRidesListViewModel)} at {nameof(GetPreviousRidesFromServerAsync)}: Server responded, there are no prev rides.");
-                        // An empty page drops the whole list, even rides already merged from
-                        // earlier pages, and leaves NextPageIndex unchanged so the same page is
-                        // requested again next time.
-                        PreviousRides = null;
+                        // An empty page keeps the rides already merged from earlier pages (an
+                        // empty list when there are none), and leaves NextPageIndex unchanged so
+                        // the same page is requested again next time.
+                        PreviousRides ??= new();
                     }
                     else
                     {
